@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+
+
+namespace PortalApp
+{
+    public static class AppConfig
+    {
+        public static Dictionary<String, String> ConnectionStrings { get; } = new Dictionary<string, string>
+        {
+            { "DefaultConnection", "Server=sql.portal.example;Database=DefaultConnection;User ID=portal_user;Password=YOUR_PASSWORD;Trusted_Connection=False;Encrypt=False;" },
+        
+            // Warehouse - SQL Server
+            { "Warehouse", "Data Source=sql.portal.example;Initial Catalog=warehouse;Persist Security Info=True;User ID=warehouse_user;Password=YOUR_PASSWORD;Encrypt=false;" },
+            { "WarehouseProd", "Data Source=sql.portal.example;Initial Catalog=warehouse;Persist Security Info=True;User ID=warehouse_user;Password=YOUR_PASSWORD;Encrypt=false;" },
+            
+            // Portal - SQL Server
+            { "Portal", "Data Source=sql.portal.example;Initial Catalog=Portal_dev;Persist Security Info=True;User ID=portal_user;Password=YOUR_PASSWORD;Encrypt=false;" },
+            
+            // Payroll Database - SQL Server
+            { "Payroll", "Data Source=sql.portal.example;Initial Catalog=DEV_payroll;Persist Security Info=True;User ID=payroll_user;Password=YOUR_PASSWORD;Encrypt=false;" }
+        };
+    }
+}

@@ -1,0 +1,70 @@
+using System.Reflection;
+using System.Windows.Input;
+using Microsoft.Maui.Controls;
+
+namespace PortalApp.Behaviors
+{
+    public class EventToCommandBehavior : Behavior<VisualElement>
+    {
+        public static readonly BindableProperty EventNameProperty =
+            BindableProperty.Create(nameof(EventName), typeof(string), typeof(EventToCommandBehavior));
+
+        public static readonly BindableProperty CommandProperty =
+            BindableProperty.Create(nameof(Command), typeof(ICommand), typeof(EventToCommandBehavior));
+
+        public string? EventName
+        {
+            get => (string?)GetValue(EventNameProperty);
+            set => SetValue(EventNameProperty, value);
+        }
+
+        public ICommand? Command
+        {
+            get => (ICommand?)GetValue(CommandProperty);
+            set => SetValue(CommandProperty, value);
+        }
+
+        protected override void OnAttachedTo(VisualElement bindable)
+        {
+            ArgumentNullException.ThrowIfNull(bindable, nameof(bindable));
+            
+            if (string.IsNullOrWhiteSpace(EventName))
+                throw new InvalidOperationException("EventName must be set before attaching.");
+
+            base.OnAttachedTo(bindable);
+
+            // Behaviors are outside the visual tree, so the host's BindingContext is copied for
+            // the Command binding to resolve, and followed on change.
+            BindingContext = bindable.BindingContext;
+            bindable.BindingContextChanged += OnBindableBindingContextChanged;
+
+            // Looked up on the runtime type, so any event of the concrete element can be named.
+            var eventInfo = bindable!.GetType().GetEvent(EventName!);
+            if (eventInfo == null)
+                throw new InvalidOperationException($"EventName '{EventName}' not found on type '{bindable.GetType().Name}'");
+
+            // The (object?, object?) signature lets one method bind to whatever handler type the
+            // event declares.
+            var method = GetType().GetMethod(nameof(OnEventRaised), BindingFlags.NonPublic | BindingFlags.Instance)!;
+            var handler = Delegate.CreateDelegate(eventInfo.EventHandlerType!, this, method);
+            eventInfo.AddEventHandler(bindable, handler);
+        }
+
+        private void OnBindableBindingContextChanged(object? sender, EventArgs e)
+        {
+            if (sender is BindableObject bindable)
+            {
+                BindingContext = bindable.BindingContext;
+            }
+        }
+
+        private void OnEventRaised(object? sender, object? e)
+        {
+            // Command always receives null; sender and event arguments are dropped.
+            if (Command != null && Command.CanExecute(null))
+            {
+                Command.Execute(null);
+            }
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using PortalApp.ViewModels;
+
+namespace PortalApp.Views;
+
+public partial class StartupPage : ContentPage
+{
+    private readonly StartupPageViewModel viewModel;
+
+    public StartupPage(StartupPageViewModel viewModel)
+    {
+        InitializeComponent();
+        this.viewModel = viewModel;
+        BindingContext = this.viewModel;
+
+        BindingContextChanged += (s, e) =>
+        {
+            if (BindingContext is StartupPageViewModel vm)
+            {
+                vm.PropertyChanged += (s2, e2) =>
+                {
+                    if (e2.PropertyName == nameof(vm.Progress))
+                    {
+                        // Progress may change off the UI thread; animations must start on it.
+                        Microsoft.Maui.ApplicationModel.MainThread.BeginInvokeOnMainThread(async () =>
+                        {
+                            // Eases over 500 ms from the bar's current value instead of jumping to
+                            // the bound one.
+                            await LoadingBar.ProgressTo(vm.Progress, 500, Easing.CubicInOut);
+                        });
+                    }
+                };
+            }
+        };
+    }
+}

@@ -1,0 +1,5 @@
+namespace PortalApp.Views;
+
+public partial class WarehouseInspectionPage : ContentPage
+{
+}
