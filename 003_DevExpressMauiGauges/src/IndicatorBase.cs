@@ -6,7 +6,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime;
 using System.Runtime.CompilerServices;
 using SkiaSharp;
-using DevExpress.Data.Filtering;
 using DevExpress.Maui.Core;
 using DevExpress.Maui.Gauges;
 using DevExpress.Maui.Gauges.Internal;
@@ -100,6 +99,28 @@ namespace DevExpress.Maui.Gauges {
 			base.OnPropertyChanged(propertyName);
 			if (propertyName == "AllowAnimation") return;
 			if (Parent is RadialScale s) s.Invalidate(CanvasToInvalidate.Indicators, true);
+		}
+	}
+
+	/// <summary>
+	/// Adds a CustomDraw hook whose argument type is fixed by each marker kind.
+	/// </summary>
+	[DevExpress.Licensing.DXLicenseMAUI]
+	public abstract class IndicatorBase<T> : IndicatorBase where T : CustomDrawEventArgs, new() {
+
+		public event EventHandler<T> CustomDraw;
+		protected IndicatorBase() { }
+		protected abstract void OnRaiseCustomDraw(T args);
+		/// <summary>
+		/// Returns null when no handler is attached, so callers can skip custom-draw work.
+		/// Otherwise it returns the arguments after the indicator and then the handlers have filled them.
+		/// </summary>
+		internal T RaiseCustomDraw() {
+			if (CustomDraw == null) return null;
+			T e = new T();
+			OnRaiseCustomDraw(e);
+			CustomDraw(this, e);
+			return e;
 		}
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
-using DevExpress.Data.Utils;
 using DevExpress.Licensing;
 using DevExpress.Maui.Core.Internal;
 using DevExpress.Maui.Gauges.Internal;
@@ -151,7 +150,7 @@ namespace DevExpress.Maui.Gauges {
                 IndicatorsCanvas.InvalidateSurface();
         }
         internal void AbortAnimations() {
-            isInfiniteLoop = true;
+            isInfiniteLoop = false;
             // Resetting first lets the setter below accept DateTime.Now even if it is earlier than
             // the stored end time.
             animationsEndTime = DateTime.MinValue;
@@ -163,8 +162,7 @@ namespace DevExpress.Maui.Gauges {
         void OnAnimationTick(object? sender, EventArgs e) {
             InvalidateCanvas();
 
-            // Keeps ticking while isInfiniteLoop is set; in this class nothing clears it once it
-            // is set.
+            // Keeps ticking while isInfiniteLoop is set, until AbortAnimations clears it.
             if (DateTime.Now <= animationsEndTime || isInfiniteLoop)
                 return;
             ticker!.Stop();

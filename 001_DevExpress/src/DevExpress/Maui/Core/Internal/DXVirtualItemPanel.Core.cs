@@ -1,4 +1,3 @@
-using DevExpress.Data.Browsing.Design;
 using Microsoft.Maui;
 using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Storage;
