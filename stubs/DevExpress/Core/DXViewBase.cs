@@ -1,6 +1,7 @@
 // Stand-in for the suite's view base classes (DevExpress.Maui.Core): DXViewBase is a MAUI layout
-// whose visual children and measure/arrange its subclasses supply; DXContentPresenterBase shows a
-// Content (a view, a template's view, or text in a label); DXElementBase is a non-visual element.
+// whose visual children and measure/arrange its subclasses supply, through DXViewBaseCore, the type
+// its handler takes; DXContentPresenterBase shows a Content (a view, a template's view, or text in a
+// label); DXElementBase is a non-visual element.
 using System;
 using System.Collections.ObjectModel;
 using Microsoft.Maui;
@@ -9,7 +10,13 @@ using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Layouts;
 
 namespace DevExpress.Maui.Core {
-    public class DXViewBase : Layout {
+    /// <summary>
+    /// What the suite's views' handler sees of them.
+    /// </summary>
+    public abstract class DXViewBaseCore : Layout {
+    }
+
+    public class DXViewBase : DXViewBaseCore {
         public static readonly BindableProperty BorderColorProperty = BindableProperty.Create(nameof(BorderColor), typeof(Color), typeof(DXViewBase));
         public static readonly BindableProperty BorderThicknessProperty = BindableProperty.Create(nameof(BorderThickness), typeof(Thickness), typeof(DXViewBase));
         public static readonly BindableProperty CornerRadiusProperty = BindableProperty.Create(nameof(CornerRadius), typeof(CornerRadius), typeof(DXViewBase));

@@ -1,8 +1,9 @@
 // Stand-in for the suite's internal helpers (DevExpress.Maui.Core.Internal): bindable property
-// registration, property setting, brush change tracking, weak event handlers, screen size and
-// service lookup.
+// registration, property setting, brush change tracking, weak event handlers, screen size,
+// service lookup and the views' Android handler.
 using System;
 using System.ComponentModel;
+using Android.Views;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Devices;
@@ -103,9 +104,14 @@ namespace DevExpress.Maui.Core.Internal {
     }
 
     /// <summary>
-    /// The suite's views are layouts here, so their handler is the layout handler.
+    /// The Android handler of the suite's views: a plain view group, made in the app's context.
     /// </summary>
-    public class DXViewBaseHandler : LayoutHandler {
+    public class DXViewBaseHandler : DXViewHandlerBase<DXViewBaseCore> {
+        public DXViewBaseHandler() : base(ViewMapper) { }
+        protected global::Android.Content.Context Context => Microsoft.Maui.MauiApplication.Current;
+        protected override ViewGroup CreatePlatformView() => new ViewGroup(Context);
+        protected override void InitOnVirtualViewChanged(ViewGroup pView, DXViewBaseCore ov, DXViewBaseCore nv) { }
+        protected override void UnInit(ViewGroup pView) { }
     }
 }
 

@@ -63,7 +63,7 @@ namespace DevExpress.Maui.Core {
     }
 
     public class PlatformThemeManager {
-        public Android.App.Activity CurrentActivity { get; set; }
+        public global::Android.App.Activity CurrentActivity { get; set; }
         public void OnActivityCreated() { }
     }
 }
