@@ -1,0 +1,288 @@
+// The start of the app on this machine: it does the Android device's part. It gives Essentials their platform,
+// creates the app and opens its window, and is the screen (the current page as text) and the touch (typed commands).
+using System.Reflection;
+using Microsoft.Maui.Controls.Internals;
+using Microsoft.Maui.Graphics;
+
+namespace PortalApp.Host
+{
+    public sealed class AppHost : IPlatformApplication
+    {
+        // The one place the app is made, as Android's MainApplication.CreateMauiApp makes it.
+        static IServiceProvider CreateApp() => PortalApp.MauiProgram.CreateMauiApp().Services;
+
+        static readonly MainLoop loop = new();
+        readonly List<object> alerts = new(); // open alerts, action sheets and prompts, the last on top
+        string promptText;
+        MauiContext context;
+        bool inCommand;
+
+        public IServiceProvider Services { get; private set; }
+        public IApplication Application { get; private set; }
+        public Window Window { get; private set; }
+
+        // Starts the app with its data under dataDir (default: $PORTALAPP_DATA, else ./appdata); returns the first screen.
+        public string Start(string dataDir = null)
+        {
+            Device.Setup(dataDir ?? Environment.GetEnvironmentVariable("PORTALAPP_DATA") ?? "appdata", loop);
+            OnMain(() =>
+            {
+                Services = CreateApp();
+                context = new MauiContext(Services);
+                var subscription = DispatchProxy.Create(typeof(Page).Assembly.GetType("Microsoft.Maui.Controls.Platform.IAlertManagerSubscription"), typeof(AlertProxy));
+                ((AlertProxy)subscription).Host = this;
+                typeof(MauiContext).GetMethod("AddSpecific", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .MakeGenericMethod(subscription.GetType().GetInterfaces()[0]).Invoke(context, new[] { subscription });
+
+                Application = Services.GetRequiredService<IApplication>();
+                IPlatformApplication.Current = this;
+                ((Element)Application).Handler = new HostHandler(context);
+                Window = (Window)Application.CreateWindow(new ActivationState(context));
+                Window.Handler = new HostHandler(context);
+                var alertManager = typeof(Window).GetProperty("AlertManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Window);
+                alertManager.GetType().GetMethod("Subscribe", Type.EmptyTypes).Invoke(alertManager, null);
+                loop.Render = Render;
+                ((IWindow)Window).Created();
+                ((IWindow)Window).Activated();
+                return 0;
+            });
+            Settle();
+            return Show();
+        }
+
+        // As Android's renderers do: make the page of the ShellContent shown, and give each page shown a handler.
+        void Render()
+        {
+            if (Window.Page is Shell { CurrentItem.CurrentItem.CurrentItem: var content } && (content.ContentTemplate ?? content.Content) != null)
+                ((IShellContentController)content).GetOrCreateContent();
+            foreach (var root in Window.Navigation.ModalStack.Prepend(Window.Page))
+                for (Page page = root, outer = null; page != null && page != outer; outer = page, page = Screen.Inner(page))
+                    page.Handler ??= new HostHandler(context);
+        }
+
+        // The current page as text.
+        public string Show() => OnMain(() => new Screen(this).Print());
+
+        // Runs one command line (show, go ROUTE, tap NAME-or-TEXT, type NAME TEXT, pick NAME ITEM, quit) and returns the new screen.
+        public string Run(string line)
+        {
+            var parts = line.Trim().Split(' ', 2);
+            var arg = parts.Length > 1 ? parts[1].Trim() : "";
+            var task = Task.CompletedTask;
+            OnMain(() =>
+            {
+                inCommand = true;
+                try
+                {
+                    switch (parts[0])
+                    {
+                        case "" or "show": break;
+                        case "go": task = Shell.Current?.GoToAsync(arg) ?? throw new InvalidOperationException("the window shows no Shell"); break;
+                        case "tap": Tap(arg); break;
+                        case "type": TypeText(arg); break;
+                        case "pick": Pick(arg); break;
+                        case "quit": Quit(); break;
+                        default: throw new ArgumentException("commands: show, go ROUTE, tap NAME-or-TEXT, type NAME TEXT, pick NAME ITEM, quit");
+                    }
+                }
+                catch (Exception e) { task = Task.FromException(e); }
+                return 0;
+            });
+            Settle();
+            var screen = OnMain(() =>
+            {
+                inCommand = false;
+                return new Screen(this).Print();
+            });
+            return task.IsFaulted ? $"error: {task.Exception.GetBaseException().Message}\n{screen}" : screen;
+        }
+
+        // Android closes the app: the window stops and goes.
+        void Quit()
+        {
+            ((IWindow)Window).Deactivated();
+            ((IWindow)Window).Stopped();
+            ((IWindow)Window).Destroying();
+        }
+
+        void Tap(string target)
+        {
+            var screen = new Screen(this);
+            if (alerts.Count > 0)
+                Answer(alerts[^1], target);
+            else if (screen.Find(target) is { } element)
+                Activate(element);
+            else if (screen.FindMenuOrFlyout(target) is MenuItem menuItem)
+                ((IMenuItemController)menuItem).Activate();
+            else if (screen.FindMenuOrFlyout(target) is { } flyoutItem)
+                ((IShellController)Shell.Current).OnFlyoutItemSelected(flyoutItem);
+            else
+                throw new ArgumentException($"nothing to tap named or showing \"{target}\"");
+        }
+
+        // A button clicks; a check box or switch toggles; a view with a tap gesture (its own or its parent's) is tapped;
+        // else its Clicked event and Command run.
+        static void Activate(Element element)
+        {
+            if (Invoke(element, "SendClicked"))
+                return;
+            foreach (var name in new[] { "IsChecked", "IsToggled" })
+                if (Screen.Prop(element, name) is { CanWrite: true } toggle)
+                {
+                    toggle.SetValue(element, !(toggle.GetValue(element) as bool? ?? false));
+                    return;
+                }
+            for (var e = element; e != null; e = e.Parent)
+                if (e is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault() is { } tap)
+                {
+                    typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(tap, new object[] { view, null });
+                    return;
+                }
+            var raised = Raise(element, "Clicked");
+            if (Screen.Prop(element, "Command")?.GetValue(element) is System.Windows.Input.ICommand command)
+            {
+                var parameter = Screen.Prop(element, "CommandParameter")?.GetValue(element);
+                if (command.CanExecute(parameter))
+                    command.Execute(parameter);
+            }
+            else if (!raised)
+                throw new ArgumentException($"{element.GetType().Name} can't be tapped");
+        }
+
+        // Sets an element's text and completes it, as the keyboard's Enter does; with a prompt open, fills the prompt.
+        void TypeText(string arg)
+        {
+            var parts = arg.Split(' ', 2);
+            var text = parts.Length > 1 ? parts[1] : "";
+            if (alerts.Count > 0 && alerts[^1] is PromptArguments)
+            {
+                promptText = text;
+                return;
+            }
+            var element = new Screen(this).Find(parts[0]) ?? throw new ArgumentException($"no element \"{parts[0]}\"");
+            var property = Screen.Prop(element, "Text") ?? throw new ArgumentException($"{element.GetType().Name} takes no text");
+            property.SetValue(element, text);
+            if (!Invoke(element, "SendCompleted"))
+                Raise(element, "Completed");
+        }
+
+        // Selects an item by its text as the control shows it (a grid row also by its first column).
+        void Pick(string arg)
+        {
+            var parts = arg.Split(' ', 2);
+            var item = parts.Length > 1 ? parts[1] : "";
+            var element = new Screen(this).Find(parts[0]) ?? throw new ArgumentException($"no element \"{parts[0]}\"");
+            var selected = Screen.Prop(element, "SelectedItem") ?? throw new ArgumentException($"{element.GetType().Name} has no items to pick");
+            var match = Screen.Items(element).FirstOrDefault(i => Screen.Display(element, i) is { } shown && (shown == item || shown.StartsWith(item + " | ")) || i?.ToString() == item)
+                ?? throw new ArgumentException($"no item \"{item}\" in {parts[0]}");
+            selected.SetValue(element, match);
+        }
+
+        void Answer(object alert, string button)
+        {
+            switch (alert)
+            {
+                case AlertArguments a when button == a.Accept || button == a.Cancel:
+                    a.SetResult(button == a.Accept);
+                    break;
+                case ActionSheetArguments s when button == s.Cancel || button == s.Destruction || s.Buttons.Contains(button):
+                    s.SetResult(button);
+                    break;
+                case PromptArguments p when button == p.Accept || button == p.Cancel:
+                    p.SetResult(button == p.Accept ? promptText ?? p.InitialValue : null);
+                    break;
+                default:
+                    throw new ArgumentException($"the open alert has no button \"{button}\"");
+            }
+            alerts.Remove(alert);
+            promptText = null;
+        }
+
+        // The open alerts, action sheets and prompts as text.
+        internal IEnumerable<string> Alerts() => alerts.Select(alert => alert switch
+        {
+            AlertArguments a => $"ALERT \"{a.Title}\": {a.Message}  {Buttons(a.Accept, a.Cancel)}",
+            ActionSheetArguments s => $"ACTION SHEET \"{s.Title}\": {Buttons(s.Buttons.Append(s.Destruction).Append(s.Cancel).ToArray())}",
+            PromptArguments p => $"PROMPT \"{p.Title}\": {p.Message} text=\"{promptText ?? p.InitialValue}\"  {Buttons(p.Accept, p.Cancel)}",
+            _ => "",
+        });
+
+        static string Buttons(params string[] buttons) => string.Join(" ", buttons.Where(b => b != null).Select(b => $"[{b}]"));
+
+        void OnAlert(object arguments)
+        {
+            alerts.Add(arguments);
+            if (!inCommand)
+                Console.WriteLine(Alerts().Last());
+        }
+
+        static bool Invoke(object target, string method)
+        {
+            var m = target.GetType().GetMethod(method, Type.EmptyTypes);
+            m?.Invoke(target, null);
+            return m != null;
+        }
+
+        // Raises an event that the control's own class declares as a field-like event.
+        static bool Raise(object target, string name)
+        {
+            for (var t = target.GetType(); t != null; t = t.BaseType)
+                if (t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is { } field)
+                {
+                    (field.GetValue(target) as Delegate)?.DynamicInvoke(target, EventArgs.Empty);
+                    return true;
+                }
+            return false;
+        }
+
+        // Waits until the main thread is quiet, or 10 s pass.
+        static void Settle()
+        {
+            for (var waited = 0; !loop.IsIdle(300) && waited < 10000; waited += 50)
+                Thread.Sleep(50);
+        }
+
+        static T OnMain<T>(Func<T> work)
+        {
+            var done = new TaskCompletionSource<T>();
+            loop.Dispatch(() =>
+            {
+                try { done.SetResult(work()); }
+                catch (Exception e) { done.SetException(e); }
+            });
+            return done.Task.GetAwaiter().GetResult();
+        }
+
+        // The app's IAlertManagerSubscription: each alert, action sheet and prompt waits here for a tap of its button.
+        public class AlertProxy : DispatchProxy
+        {
+            internal AppHost Host;
+
+            protected override object Invoke(MethodInfo method, object[] args)
+            {
+                if (method.Name != "OnPageBusy")
+                    Host.OnAlert(args[1]);
+                return null;
+            }
+        }
+
+        // The platform's handler for the application and the window: it holds the MauiContext, so pages get made.
+        sealed class HostHandler(IMauiContext mauiContext) : IViewHandler
+        {
+            public IMauiContext MauiContext { get; private set; } = mauiContext;
+            public IElement VirtualView { get; private set; }
+            IView IViewHandler.VirtualView => VirtualView as IView;
+            public object PlatformView => null;
+            public object ContainerView => null;
+            public bool HasContainer { get; set; }
+            public void SetMauiContext(IMauiContext context) => MauiContext = context;
+            public void SetVirtualView(IElement view) => VirtualView = view;
+            public void UpdateValue(string property) { }
+            public void Invoke(string command, object args) { }
+            public void DisconnectHandler() => VirtualView = null;
+            public Size GetDesiredSize(double widthConstraint, double heightConstraint) => Size.Zero;
+            public void PlatformArrange(Rect frame) { }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Starts the app on this machine: prints the current page and runs the commands read on standard input.
+using PortalApp.Host;
+
+var host = new AppHost();
+Console.Write(host.Start());
+for (var line = Console.ReadLine(); line != null && line.Trim() != "quit"; line = Console.ReadLine())
+    Console.Write(host.Run(line));
+host.Run("quit");
