@@ -13,14 +13,10 @@ namespace DevExpress.Maui.DataGrid {
 	using DevExpress.Data;
 	using DevExpress.Data.Filtering;
 	using DevExpress.Data.Filtering.Exceptions;
-	using ConditionAppearanceRules = DevExpress.Maui.Core.ElementList<DevExpress.Maui.Core.Internal.ICellConditionRule>;
-	using DevExpress.Maui.Core.Helpers;
 	using System.Threading.Tasks;
 	using System.Collections.Concurrent;
-	using DevExpress.Maui.Core.FormattingConditions;
 
 	public partial class DataGridView : View, IDataGrid, IAppearanceOwner, IGridDataProvider, ICellDataProvider, IFilteringUIFormOwner {
-		public GridColumnCollection Columns { get; }
 		public IReadOnlyList<GridColumn> VisibleColumns { get; private set; }
 		public SummaryCollection TotalSummaries { get; }
 		public SummaryCollection GroupSummaries { get; }

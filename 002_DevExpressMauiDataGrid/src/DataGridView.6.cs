@@ -6,8 +6,6 @@ using DevExpress.Data.Helpers;
 using DevExpress.Data.Summary;
 using DevExpress.Maui.Core;
 using DevExpress.Maui.Core.Internal;
-using DevExpress.Maui.DataGrid.Hidden.Editors;
-using DevExpress.Maui.DataGrid.Interfaces;
 using DevExpress.Maui.DataGrid.Internal;
 using DevExpress.Maui.Mvvm;
 using Microsoft.Maui.Controls;

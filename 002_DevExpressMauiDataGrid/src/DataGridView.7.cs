@@ -5,9 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using DevExpress.Data;
-using DevExpress.Data.Bound;
 using DevExpress.Data.Filtering;
-using DevExpress.Data.Filtering.Internal;
 using DevExpress.Data.Helpers;
 using DevExpress.Data.Internal;
 using DevExpress.Maui.Core;
@@ -62,7 +60,9 @@ public partial class DataGridView : View, IDataGrid, IAppearanceOwner, IGridData
 		if(SwipeItems != null)
 			foreach(GridSwipeItem item in SwipeItems)
 				((IAppearanceOwner)item).OnAppearanceChanged(isThemeChanged);
+#if ANDROID
 		(Handler as DataGridViewHandler)?.UpdateNativeView();
+#endif
 	}
 
 	/// <summary>

@@ -11,12 +11,9 @@ using DevExpress.Maui.Core;
 using DevExpress.Data;
 using DevExpress.Data.Filtering;
 using DevExpress.Maui.Core.Internal;
-using DevExpress.Maui.Controls.Internal;
 using DevExpress.Maui.DataGrid.Internal;
 using DevExpress.Maui.Core.Themes;
 using System.Windows.Input;
-using DevExpress.Maui.Internal;
-using DevExpress.Utils.Filtering;
 using DevExpress.Data.Filtering.Helpers;
 using System.Runtime.CompilerServices;
 namespace DevExpress.Maui.DataGrid {
@@ -34,22 +31,14 @@ namespace DevExpress.Maui.DataGrid {
         public event EventHandler<CustomGroupRowExportEventArgs> CustomGroupRowExport;
         public event EventHandler<CustomTotalSummaryExportEventArgs> CustomTotalSummaryExport;
         public event EventHandler<CustomGroupSummaryExportEventArgs> CustomGroupSummaryExport;
-        public static readonly BindableProperty ExportColumnHeaderAppearanceProperty =
-            BindableProperty.Create("ExportColumnHeaderAppearance", typeof(ExportBrickAppearance), typeof(DataGridView), null);
-        public static readonly BindableProperty ExportTotalSummaryAppearanceProperty =
-            BindableProperty.Create("ExportTotalSummaryAppearance", typeof(ExportBrickAppearance), typeof(DataGridView), null);
-        public static readonly BindableProperty ExportGroupRowAppearanceProperty =
-            BindableProperty.Create("ExportGroupRowAppearance", typeof(ExportBrickAppearance), typeof(DataGridView), null);
-        public static readonly BindableProperty ExportCellAppearanceProperty =
-            BindableProperty.Create("ExportCellAppearance", typeof(ExportBrickAppearance), typeof(DataGridView), null);
-        public static readonly BindableProperty ExportGroupSummaryAppearanceProperty =
-            BindableProperty.Create("ExportGroupSummaryAppearance", typeof(ExportBrickAppearance), typeof(DataGridView), null);
-        public static readonly BindableProperty ExportGroupSummaryProperty =
-            BindableProperty.Create("ExportGroupSummary", typeof(bool), typeof(DataGridView), false);
-        public static readonly BindableProperty ExportTotalSummaryProperty =
-            BindableProperty.Create("ExportTotalSummary", typeof(bool), typeof(DataGridView), false);
-        public static readonly BindableProperty ExportColumnHeaderModeProperty =
-           BindableProperty.Create("ExportColumnHeaderMode", typeof(ExportColumnHeaderMode), typeof(DataGridView), ExportColumnHeaderMode.Top);
+        public static readonly BindableProperty ExportColumnHeaderAppearanceProperty;
+        public static readonly BindableProperty ExportTotalSummaryAppearanceProperty;
+        public static readonly BindableProperty ExportGroupRowAppearanceProperty;
+        public static readonly BindableProperty ExportCellAppearanceProperty;
+        public static readonly BindableProperty ExportGroupSummaryAppearanceProperty;
+        public static readonly BindableProperty ExportGroupSummaryProperty;
+        public static readonly BindableProperty ExportTotalSummaryProperty;
+        public static readonly BindableProperty ExportColumnHeaderModeProperty;
 
         public ExportBrickAppearance ExportColumnHeaderAppearance {
             get { return (ExportBrickAppearance)GetValue(ExportColumnHeaderAppearanceProperty); }
@@ -286,326 +275,170 @@ namespace DevExpress.Maui.DataGrid {
         public const double UnspecifiedHeight = -1;
         #region DPs
         /// <summary>
-        /// ItemsSource is typed as object, so SetValue accepts any value. OnDataChanged runs
-        /// whenever the value changes.
+        /// The fields below are assigned, with their defaults and change callbacks, by the static
+        /// constructor. ItemsSource is typed as object, so SetValue accepts any value.
         /// </summary>
-        public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(nameof(ItemsSource), typeof(object), typeof(DataGridView), null, propertyChanged: OnDataChanged);
-        public static readonly BindableProperty AllowLiveDataShapingProperty = BindableProperty.Create(nameof(AllowLiveDataShaping), typeof(bool), typeof(DataGridView), defaultValue: false);
-        public static readonly BindableProperty AutoGenerateColumnsModeProperty = BindableProperty.Create(nameof(AutoGenerateColumnsMode), typeof(AutoGenerateColumnsMode), typeof(DataGridView), defaultValue: AutoGenerateColumnsMode.UseBindingContextType, propertyChanged: UpdateColumns);
-        public static readonly BindableProperty AllowSortProperty = BindableProperty.Create(nameof(AllowSort), typeof(bool), typeof(DataGridView), true, propertyChanged: UpdateOptions);
-        public static readonly BindableProperty SortModeProperty = BindableProperty.Create(nameof(SortMode), typeof(GridSortMode), typeof(DataGridView), GridSortMode.DefaultColumn, propertyChanged: OnSortModeChanged);
-        public static readonly BindableProperty AllowGroupCollapseProperty = BindableProperty.Create(nameof(AllowGroupCollapse), typeof(bool), typeof(DataGridView), true, propertyChanged: UpdateOptions);
+        public static readonly BindableProperty ItemsSourceProperty;
+        public static readonly BindableProperty AllowLiveDataShapingProperty;
+        public static readonly BindableProperty AutoGenerateColumnsModeProperty;
+        public static readonly BindableProperty AllowSortProperty;
+        public static readonly BindableProperty SortModeProperty;
+        public static readonly BindableProperty AllowGroupCollapseProperty;
         /// <summary>
         /// AllowGroup, AllowDeleteRows and AllowResizeColumns are private bindable properties. They
-        /// can be used inside this class and through the registrar by name, but no public field
+        /// can be used inside this class, but no public field
         /// exposes them for outside code.
         /// </summary>
-        static readonly BindableProperty AllowGroupProperty = BindableProperty.Create(nameof(AllowGroup), typeof(bool), typeof(DataGridView), true, propertyChanged: UpdateOptions);
-        public static readonly BindableProperty IsReadOnlyProperty = BindableProperty.Create(nameof(IsReadOnly), typeof(bool), typeof(DataGridView), false, propertyChanged: OnIsReadOnlyChanged);
-        public static readonly BindableProperty EditorShowModeProperty = BindableProperty.Create(nameof(EditorShowMode), typeof(EditorShowMode), typeof(DataGridView), EditorShowMode.Default);
-        static readonly BindableProperty AllowDeleteRowsProperty = BindableProperty.Create(nameof(AllowDeleteRows), typeof(bool), typeof(DataGridView), true, propertyChanged: UpdateOptions);
-        static readonly BindableProperty AllowResizeColumnsProperty = BindableProperty.Create(nameof(AllowResizeColumns), typeof(bool), typeof(DataGridView), true);
-        public static readonly BindableProperty AutoExpandAllGroupsProperty =
-              BindableProperty.Create("AutoExpandAllGroups", typeof(bool), typeof(DataGridView), false);
-        public static readonly BindableProperty AdvancedColumnLayoutProperty =
-               BindableProperty.Create("AdvancedColumnLayout", typeof(AdvancedColumnLayout), typeof(DataGridView), AdvancedColumnLayout.Lazy);
-        public static readonly BindableProperty AutoBestFitColumnsProperty = BindableProperty.Create(nameof(AutoBestFitColumns), typeof(bool), typeof(DataGridView), false);
-        public static readonly BindableProperty BestFitItemsCountProperty = BindableProperty.Create(nameof(BestFitItemsCount), typeof(int), typeof(DataGridView));
-        public static readonly BindableProperty BestFitModeProperty = BindableProperty.Create(nameof(BestFitMode), typeof(BestFitMode), typeof(DataGridView));
-        public static readonly BindableProperty AllowInitiallySelectedRowProperty = BindableProperty.Create(nameof(AllowInitiallySelectedRow), typeof(bool), typeof(DataGridView), true);
-        public static readonly BindableProperty SelectionModeProperty = BindableProperty.Create(nameof(SelectionMode), typeof(SelectionMode), typeof(DataGridView), SelectionMode.SingleRow, propertyChanged: OnSelectionModeChanged);
+        static readonly BindableProperty AllowGroupProperty;
+        public static readonly BindableProperty IsReadOnlyProperty;
+        public static readonly BindableProperty EditorShowModeProperty;
+        static readonly BindableProperty AllowDeleteRowsProperty;
+        static readonly BindableProperty AllowResizeColumnsProperty;
+        public static readonly BindableProperty AutoExpandAllGroupsProperty;
+        public static readonly BindableProperty AdvancedColumnLayoutProperty;
+        public static readonly BindableProperty AutoBestFitColumnsProperty;
+        public static readonly BindableProperty BestFitItemsCountProperty;
+        public static readonly BindableProperty BestFitModeProperty;
+        public static readonly BindableProperty AllowInitiallySelectedRowProperty;
+        public static readonly BindableProperty SelectionModeProperty;
         /// <summary>
-        /// Every assignment passes through CoerceSelectedRowHandle first, and
+        /// Every assignment passes through the coercion first, and
         /// OnSelectedRowHandleChanged sees the coerced handle, not necessarily the one assigned. If
         /// coercion yields the current value, no change callback runs.
         /// </summary>
-        public static readonly BindableProperty SelectedRowHandleProperty = BindableProperty.Create(nameof(SelectedRowHandle), typeof(int), typeof(DataGridView), InvalidRowHandle, propertyChanged: OnSelectedRowHandleChanged, coerceValue: CoerceSelectedRowHandle);
-        public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(DataGridView), null, propertyChanged: OnSelectedItemChanged);
-        public static readonly BindableProperty SelectedItemsProperty = BindableProperty.Create(nameof(SelectedItems), typeof(IList), typeof(DataGridView), null, propertyChanged: OnSelectedItemsChanged);
-        public static readonly BindableProperty AllowCascadeUpdateProperty = BindableProperty.Create(nameof(AllowCascadeUpdate), typeof(bool), typeof(DataGridView), false);
-        public static readonly BindableProperty AllowCascadeTreeCreationProperty = BindableProperty.Create(nameof(AllowCascadeTreeCreation), typeof(bool), typeof(DataGridView), true);
-        public static readonly BindableProperty AllowVirtualHorizontalScrollingProperty = BindableProperty.Create(nameof(AllowVirtualHorizontalScrolling), typeof(bool), typeof(DataGridView), true);
-        public static readonly BindableProperty IsVerticalScrollBarVisibleProperty = BindableProperty.Create(nameof(IsVerticalScrollBarVisible), typeof(bool), typeof(DataGridView), true);
-        public static readonly BindableProperty IsHorizontalScrollBarVisibleProperty = BindableProperty.Create(nameof(IsHorizontalScrollBarVisible), typeof(bool), typeof(DataGridView), true);
-        public static readonly BindableProperty ReduceHeightToContentProperty = BindableProperty.Create(nameof(ReduceHeightToContent), typeof(bool), typeof(DataGridView), false);
+        public static readonly BindableProperty SelectedRowHandleProperty;
+        public static readonly BindableProperty SelectedItemProperty;
+        public static readonly BindableProperty SelectedItemsProperty;
+        public static readonly BindableProperty AllowCascadeUpdateProperty;
+        public static readonly BindableProperty AllowCascadeTreeCreationProperty;
+        public static readonly BindableProperty AllowVirtualHorizontalScrollingProperty;
+        public static readonly BindableProperty IsVerticalScrollBarVisibleProperty;
+        public static readonly BindableProperty IsHorizontalScrollBarVisibleProperty;
+        public static readonly BindableProperty ReduceHeightToContentProperty;
         /// <summary>
-        /// The default is read from AppTheme.Current once, when the type is initialized, and is
-        /// never read again. Switching themes later does not change the default for grids created
-        /// afterwards. RowHeight and GroupRowHeight share OnRowHeightChanged.
+        /// RowHeight and GroupRowHeight share OnRowHeightChanged.
         /// </summary>
-        public static readonly BindableProperty RowHeightProperty = BindableProperty.Create(nameof(RowHeight), typeof(double), typeof(DataGridView), AppTheme.Current.GridDefaultRowHeight, propertyChanged: OnRowHeightChanged);
-        public static readonly BindableProperty GroupRowHeightProperty = BindableProperty.Create(nameof(GroupRowHeight), typeof(double), typeof(DataGridView), AppTheme.Current.GridDefaultGroupRowHeight, propertyChanged: OnRowHeightChanged);
-        public static readonly BindableProperty FullSwipeModeProperty = BindableProperty.Create(nameof(FullSwipeMode), typeof(FullSwipeMode), typeof(DataGridView), FullSwipeMode.Default);
-        /// <summary>
-        /// The header height default is 50, written as a double literal to match the property type.
-        /// The same applies to 45d for AutoFilterRowHeight and 0.0 for the thickness defaults.
-        /// </summary>
-        public static readonly BindableProperty ColumnHeaderHeightProperty = BindableProperty.Create("ColumnHeaderHeight", typeof(double), typeof(DataGridView), 50.0);
-        public static readonly BindableProperty IsColumnHeaderVisibleProperty = BindableProperty.Create("IsColumnHeaderVisible", typeof(bool), typeof(DataGridView), true);
-        public static readonly BindableProperty ShowGroupedColumnsProperty = BindableProperty.Create("ShowGroupedColumns", typeof(bool), typeof(DataGridView), false);
+        public static readonly BindableProperty RowHeightProperty;
+        public static readonly BindableProperty GroupRowHeightProperty;
+        public static readonly BindableProperty FullSwipeModeProperty;
+        public static readonly BindableProperty ColumnHeaderHeightProperty;
+        public static readonly BindableProperty IsColumnHeaderVisibleProperty;
+        public static readonly BindableProperty ShowGroupedColumnsProperty;
 
         #endregion
         #region Events
         #region PullToRefresh & LoadMore
-        public static readonly BindableProperty IsPullToRefreshEnabledProperty = BindableProperty.Create(nameof(IsPullToRefreshEnabled), typeof(bool), typeof(DataGridView), defaultValue: false, propertyChanged: OnIsPullToRefreshEnabledChanged);
-        public static readonly BindableProperty IsLoadMoreEnabledProperty = BindableProperty.Create(nameof(IsLoadMoreEnabled), typeof(bool), typeof(DataGridView), defaultValue: false, propertyChanged: OnIsLoadMoreEnabledChanged);
-        public static readonly BindableProperty IsRefreshingProperty = BindableProperty.Create(nameof(IsRefreshing), typeof(bool), typeof(DataGridView), defaultValue: false, propertyChanged: OnIsRefreshingChanged);
+        public static readonly BindableProperty IsPullToRefreshEnabledProperty;
+        public static readonly BindableProperty IsLoadMoreEnabledProperty;
+        public static readonly BindableProperty IsRefreshingProperty;
 
-        public static readonly BindableProperty PullToRefreshCommandProperty = BindableProperty.Create(nameof(PullToRefreshCommand), typeof(ICommand), typeof(DataGridView), defaultValue: null);
-        public static readonly BindableProperty LoadMoreCommandProperty = BindableProperty.Create(nameof(LoadMoreCommand), typeof(ICommand), typeof(DataGridView), defaultValue: null);
+        public static readonly BindableProperty PullToRefreshCommandProperty;
+        public static readonly BindableProperty LoadMoreCommandProperty;
         #endregion PullToRefresh & LoadMore
         #region Taps
-        public static readonly BindableProperty RowTapCommandProperty = BindableProperty.Create(nameof(RowTapCommand), typeof(ICommand), typeof(DataGridView), defaultValue: null);
-        public static readonly BindableProperty RowTapConfirmedCommandProperty = BindableProperty.Create(nameof(RowTapConfirmedCommand), typeof(ICommand), typeof(DataGridView), defaultValue: null);
-        public static readonly BindableProperty RowDoubleTapCommandProperty = BindableProperty.Create(nameof(RowDoubleTapCommand), typeof(ICommand), typeof(DataGridView), defaultValue: null);
-        public static readonly BindableProperty RowLongPressCommandProperty = BindableProperty.Create(nameof(RowLongPressCommand), typeof(ICommand), typeof(DataGridView), defaultValue: null);
+        public static readonly BindableProperty RowTapCommandProperty;
+        public static readonly BindableProperty RowTapConfirmedCommandProperty;
+        public static readonly BindableProperty RowDoubleTapCommandProperty;
+        public static readonly BindableProperty RowLongPressCommandProperty;
         #endregion Taps
         #region EDITING
-        public static readonly BindableProperty EnableImmediatePostingProperty = BindableProperty.Create(nameof(EnableImmediatePosting), typeof(bool), typeof(DataGridView), defaultValue: false);
+        public static readonly BindableProperty EnableImmediatePostingProperty;
         /// <summary>
         /// The key stays private, so only this class can set IsEditing. Outside code can read or
         /// bind to IsEditingProperty but cannot assign it. EditColumn, EditRowHandle, EditItem and
         /// Editor follow the same pattern, and EditRowHandle starts at InvalidRowHandle.
         /// </summary>
-        static readonly BindablePropertyKey IsEditingPropertyKey = BindableProperty.CreateReadOnly(nameof(IsEditing), typeof(bool), typeof(DataGridView), defaultValue: false);
-        public static readonly BindableProperty IsEditingProperty = IsEditingPropertyKey.BindableProperty;
-        static readonly BindablePropertyKey EditColumnPropertyKey = BindableProperty.CreateReadOnly(nameof(EditColumn), typeof(GridColumn), typeof(DataGridView), null);
-        public static readonly BindableProperty EditColumnProperty = EditColumnPropertyKey.BindableProperty;
-        static readonly BindablePropertyKey EditRowHandlePropertyKey = BindableProperty.CreateReadOnly(nameof(EditRowHandle), typeof(int), typeof(DataGridView), InvalidRowHandle);
-        public static readonly BindableProperty EditRowHandleProperty = EditRowHandlePropertyKey.BindableProperty;
-        static readonly BindablePropertyKey EditItemPropertyKey = BindableProperty.CreateReadOnly(nameof(EditItem), typeof(object), typeof(DataGridView), null);
-        public static readonly BindableProperty EditItemProperty = EditItemPropertyKey.BindableProperty;
-        static readonly BindablePropertyKey EditorPropertyKey = BindableProperty.CreateReadOnly(nameof(Editor), typeof(View), typeof(DataGridView), null);
-        public static readonly BindableProperty EditorProperty = EditorPropertyKey.BindableProperty;
+        static readonly BindablePropertyKey IsEditingPropertyKey;
+        public static readonly BindableProperty IsEditingProperty;
+        static readonly BindablePropertyKey EditColumnPropertyKey;
+        public static readonly BindableProperty EditColumnProperty;
+        static readonly BindablePropertyKey EditRowHandlePropertyKey;
+        public static readonly BindableProperty EditRowHandleProperty;
+        static readonly BindablePropertyKey EditItemPropertyKey;
+        public static readonly BindableProperty EditItemProperty;
+        static readonly BindablePropertyKey EditorPropertyKey;
+        public static readonly BindableProperty EditorProperty;
         #endregion EDITING
         #endregion
         #region Style DPs
-        public static readonly BindableProperty GroupRowTemplateProperty = BindableProperty.Create(nameof(GroupRowTemplate), typeof(DataTemplate), typeof(DataGridView), null);
-        public static readonly BindableProperty ColumnHeaderContentTemplateProperty = BindableProperty.Create(nameof(ColumnHeaderContentTemplate), typeof(DataTemplate), typeof(DataGridView), null);
-        public static readonly BindableProperty TotalSummaryTemplateProperty = BindableProperty.Create(nameof(TotalSummaryTemplate), typeof(DataTemplate), typeof(DataGridView), null);
-        public static readonly BindableProperty GroupCaptionTemplateProperty = BindableProperty.Create(nameof(GroupCaptionTemplate), typeof(DataTemplate), typeof(DataGridView), null);
-        public static readonly BindableProperty SwipeItemTemplateProperty = BindableProperty.Create(nameof(SwipeItemTemplate), typeof(DataTemplate), typeof(DataGridView), null);
+        public static readonly BindableProperty GroupRowTemplateProperty;
+        public static readonly BindableProperty ColumnHeaderContentTemplateProperty;
+        public static readonly BindableProperty TotalSummaryTemplateProperty;
+        public static readonly BindableProperty GroupCaptionTemplateProperty;
+        public static readonly BindableProperty SwipeItemTemplateProperty;
 
-        public static readonly BindableProperty AllowDragDropRowsProperty = BindableProperty.Create(nameof(AllowDragDropRows), typeof(bool), typeof(DataGridView), defaultValue: false);
-        public static readonly BindableProperty AllowDragDropSortedRowsProperty = BindableProperty.Create(nameof(AllowDragDropSortedRows), typeof(bool), typeof(DataGridView), defaultValue: false);
-        public static readonly BindableProperty RowDragPreviewTemplateProperty = BindableProperty.Create(nameof(RowDragPreviewTemplate), typeof(DataTemplate), typeof(DataGridView), null);
-        internal static readonly BindableProperty RowDropPreviewTemplateProperty = BindableProperty.Create(nameof(RowDropPreviewTemplate), typeof(DataTemplate), typeof(DataGridView), null);
+        public static readonly BindableProperty AllowDragDropRowsProperty;
+        public static readonly BindableProperty AllowDragDropSortedRowsProperty;
+        public static readonly BindableProperty RowDragPreviewTemplateProperty;
+        internal static readonly BindableProperty RowDropPreviewTemplateProperty;
         /// <summary>
-        /// FilterString defaults to an empty string, not null. A value that ValidateFilterString
-        /// rejects makes SetValue throw an ArgumentException. An accepted value goes through
-        /// CoerceFilterString, and OnFilterStringChanged receives the coerced result.
+        /// FilterString defaults to an empty string, not null.
         /// </summary>
-        public static readonly BindableProperty FilterStringProperty =
-            BindableProperty.Create("FilterString", typeof(string), typeof(DataGridView), defaultValue: string.Empty, propertyChanged: OnFilterStringChanged, coerceValue: CoerceFilterString, validateValue: ValidateFilterString);
+        public static readonly BindableProperty FilterStringProperty;
         /// <summary>
-        /// FilterExpression is coerced the same way but has no validateValue callback; its default
-        /// is null.
+        /// FilterExpression defaults to null.
         /// </summary>
-        public static readonly BindableProperty FilterExpressionProperty =
-            BindableProperty.Create("FilterExpression", typeof(CriteriaOperator), typeof(DataGridView), defaultValue: null, propertyChanged: OnFilterExpressionChanged, coerceValue: CoerceFilterExpression);
-        internal static readonly BindableProperty FilteringUIShowModeProperty =
-            BindableProperty.Create("FilteringUIShowMode", typeof(FilteringUIShowMode), typeof(DataGridView), defaultValue: FilteringUIShowMode.Default);
+        public static readonly BindableProperty FilterExpressionProperty;
+        internal static readonly BindableProperty FilteringUIShowModeProperty;
+        public static readonly BindableProperty FilteringUITemplateProperty;
+        public static readonly BindableProperty AutoFilterRowHeightProperty;
+        public static readonly BindableProperty ShowAutoFilterRowProperty;
+        public static readonly BindableProperty ShowFilterIconProperty;
+        static readonly BindablePropertyKey ActualFilterStringPropertyKey;
+        public static readonly BindableProperty ActualFilterStringProperty;
+        public static readonly BindableProperty FilterIconColorProperty;
+        public static readonly BindableProperty FixedColumnSeparatorThicknessProperty;
         /// <summary>
-        /// The default is a single FilteringUIContentTemplate created once when the type is
-        /// initialized. Every grid that does not set its own template shares that one instance.
-        /// </summary>
-        public static readonly BindableProperty FilteringUITemplateProperty =
-            BindableProperty.Create("FilteringUITemplate", typeof(DataTemplate), typeof(DataGridView), defaultValue: new FilteringUIContentTemplate());
-        public static readonly BindableProperty AutoFilterRowHeightProperty =
-            BindableProperty.Create("AutoFilterRowHeight", typeof(double), typeof(DataGridView), defaultValue: 45d);
-        public static readonly BindableProperty ShowAutoFilterRowProperty =
-           BindableProperty.Create("ShowAutoFilterRow", typeof(bool), typeof(DataGridView), defaultValue: false);
-        public static readonly BindableProperty ShowFilterIconProperty =
-        BindableProperty.Create("ShowFilterIcon", typeof(bool), typeof(DataGridView), defaultValue: true);
-        static readonly BindablePropertyKey ActualFilterStringPropertyKey =
-            BindableProperty.CreateReadOnly("ActualFilterString", typeof(string), typeof(DataGridView), string.Empty);
-        public static readonly BindableProperty ActualFilterStringProperty = ActualFilterStringPropertyKey.BindableProperty;
-        public static readonly BindableProperty FilterIconColorProperty =
-            BindableProperty.Create("FilterIconColor", typeof(Color), typeof(DataGridView), defaultValue: null);
-        public static readonly BindableProperty FixedColumnSeparatorThicknessProperty =
-            BindableProperty.Create("FixedColumnSeparatorThickness", typeof(double), typeof(DataGridView), defaultValue: 0.0);
-        /// <summary>
-        /// This obsolete alias is the very same BindableProperty object as
-        /// FixedColumnSeparatorThicknessProperty. Setting either name sets one value, and bindings
-        /// to either see it.
+        /// This obsolete property copies each new value into FixedColumnSeparatorThickness.
         /// </summary>
         [EditorBrowsable(EditorBrowsableState.Never)]
         [Obsolete("Use FixedColumnSeparatorThicknessProperty instead. This member is obsolete since v23.1 and may stop working in upcoming releases.", false)]
-        public static readonly BindableProperty FixedColumnSeparatorWidthProperty = FixedColumnSeparatorThicknessProperty;
-        public static readonly BindableProperty BorderThicknessProperty =
-            BindableProperty.Create("BorderThickness", typeof(double), typeof(DataGridView), defaultValue: 0.0);
-        public static readonly BindableProperty BorderColorProperty =
-            BindableProperty.Create("BorderColor", typeof(Color), typeof(DataGridView), defaultValue: Colors.Transparent);
-        /// <summary>
-        /// Like the row heights, this default is taken from the theme once at type initialization.
-        /// </summary>
-        public static readonly BindableProperty VerticalLineThicknessProperty =
-           BindableProperty.Create("VerticalLineThickness", typeof(double), typeof(DataGridView), defaultValue: AppTheme.Current.GridDefaultVerticalLineThickness);
-        public static readonly BindableProperty IndicatorColorProperty =
-            BindableProperty.Create("IndicatorColor", typeof(Color), typeof(DataGridView), defaultValue: null);
-        public static readonly BindableProperty RowDragPreviewShadowColorProperty = BindableProperty.Create(nameof(RowDragPreviewShadowColor), typeof(Color), typeof(DataGridView));
+        public static readonly BindableProperty FixedColumnSeparatorWidthProperty;
+        public static readonly BindableProperty BorderThicknessProperty;
+        public static readonly BindableProperty BorderColorProperty;
+        public static readonly BindableProperty VerticalLineThicknessProperty;
+        public static readonly BindableProperty IndicatorColorProperty;
+        public static readonly BindableProperty RowDragPreviewShadowColorProperty;
 
-        public static readonly BindableProperty TotalSummaryHeightProperty = BindableProperty.Create(nameof(TotalSummaryHeight), typeof(double), typeof(DataGridView), 50.0);
-        public static readonly BindableProperty TotalSummaryVisibilityProperty = BindableProperty.Create(nameof(TotalSummaryVisibility), typeof(DataGridSummaryVisibility), typeof(DataGridView), DataGridSummaryVisibility.None);
+        public static readonly BindableProperty TotalSummaryHeightProperty;
+        public static readonly BindableProperty TotalSummaryVisibilityProperty;
 
-        public static readonly BindableProperty GroupSummaryTemplateProperty = BindableProperty.Create(nameof(GroupSummaryTemplate), typeof(DataTemplate), typeof(DataGridView), null);
+        public static readonly BindableProperty GroupSummaryTemplateProperty;
 
-        /// <summary>
-        /// As with FilteringUITemplate, one EditFormContentTemplate instance made at type
-        /// initialization is the shared default for all grids. The edit and new-item form templates
-        /// below have no default.
-        /// </summary>
-        public static readonly BindableProperty DetailFormTemplateProperty =
-            BindableProperty.Create("DetailFormTemplate", typeof(DataTemplate), typeof(DataGridView), defaultValue: new EditFormContentTemplate());
-        public static readonly BindableProperty DetailEditFormTemplateProperty =
-            BindableProperty.Create("DetailEditFormTemplate", typeof(DataTemplate), typeof(DataGridView));
-        public static readonly BindableProperty DetailNewItemFormTemplateProperty =
-            BindableProperty.Create("DetailNewItemFormTemplate", typeof(DataTemplate), typeof(DataGridView));
+        public static readonly BindableProperty DetailFormTemplateProperty;
+        public static readonly BindableProperty DetailEditFormTemplateProperty;
+        public static readonly BindableProperty DetailNewItemFormTemplateProperty;
         [EditorBrowsable(EditorBrowsableState.Never)]
         [Obsolete("This member is obsolete since v24.1 and may stop working in upcoming releases.", false)]
-        public static readonly BindableProperty RestoreCollectionsModeProperty = BindableProperty.Create(
-            "RestoreCollectionsMode", typeof(DataGridRestoreCollectionsMode), typeof(DataGridView), DataGridRestoreCollectionsMode.UseIndex);
+        public static readonly BindableProperty RestoreCollectionsModeProperty;
 
         /// <summary>
         /// This key is internal rather than private, so other types in the assembly can also set
         /// VisibleRowCount.
         /// </summary>
-        internal static readonly BindablePropertyKey VisibleRowCountPropertyKey =
-            BindableProperty.CreateReadOnly(nameof(VisibleRowCount), typeof(int), typeof(DataGridView), 0);
-        public static readonly BindableProperty VisibleRowCountProperty = VisibleRowCountPropertyKey.BindableProperty;
+        internal static readonly BindablePropertyKey VisibleRowCountPropertyKey;
+        public static readonly BindableProperty VisibleRowCountProperty;
 
-        static readonly BindablePropertyKey ExtentWidthPropertyKey =
-           BindableProperty.CreateReadOnly(nameof(ExtentWidth), typeof(double), typeof(DataGridView), 0.0);
-        public static readonly BindableProperty ExtentWidthProperty = ExtentWidthPropertyKey.BindableProperty;
+        static readonly BindablePropertyKey ExtentWidthPropertyKey;
+        public static readonly BindableProperty ExtentWidthProperty;
 
-        static readonly BindablePropertyKey ExtentHeightPropertyKey =
-            BindableProperty.CreateReadOnly(nameof(ExtentHeight), typeof(double), typeof(DataGridView), 0.0);
-        public static readonly BindableProperty ExtentHeightProperty = ExtentHeightPropertyKey.BindableProperty;
+        static readonly BindablePropertyKey ExtentHeightPropertyKey;
+        public static readonly BindableProperty ExtentHeightProperty;
 
         /// <summary>
-        /// TopRowVisibleIndex starts at -1. It can be changed only through its private key inside
-        /// this class, and OnTopRowVisibleIndexChanged runs on each such change.
+        /// TopRowVisibleIndex can be changed only through its private key inside this class.
         /// </summary>
-        static readonly BindablePropertyKey TopRowVisibleIndexPropertyKey =
-            BindableProperty.CreateReadOnly(nameof(TopRowVisibleIndex), typeof(int), typeof(DataGridView), -1, propertyChanged: OnTopRowVisibleIndexChanged);
-        public static readonly BindableProperty TopRowVisibleIndexProperty = TopRowVisibleIndexPropertyKey.BindableProperty;
+        static readonly BindablePropertyKey TopRowVisibleIndexPropertyKey;
+        public static readonly BindableProperty TopRowVisibleIndexProperty;
 
-        /// <summary>
-        /// Read-only properties are registered here by their key, the rest by their public
-        /// BindableProperty.
-        /// </summary>
-        static readonly BPRegistrar<DataGridView> registrar = new BPRegistrar<DataGridView>()
-            //events
-            .Register(nameof(IsPullToRefreshEnabled), IsPullToRefreshEnabledProperty)
-            .Register(nameof(IsLoadMoreEnabled), IsLoadMoreEnabledProperty)
-            .Register(nameof(IsRefreshing), IsRefreshingProperty)
-            .Register(nameof(PullToRefreshCommand), PullToRefreshCommandProperty)
-            .Register(nameof(LoadMoreCommand), LoadMoreCommandProperty)
-
-            .Register(nameof(RowTapCommand), RowTapCommandProperty)
-            .Register(nameof(RowTapConfirmedCommand), RowTapConfirmedCommandProperty)
-            .Register(nameof(RowDoubleTapCommand), RowDoubleTapCommandProperty)
-            .Register(nameof(RowLongPressCommand), RowLongPressCommandProperty)
-            //props
-            .Register(nameof(ItemsSource), ItemsSourceProperty)
-            .Register(nameof(AllowLiveDataShaping), AllowLiveDataShapingProperty)
-            .Register(nameof(AutoGenerateColumnsMode), AutoGenerateColumnsModeProperty)
-            .Register(nameof(AllowSort), AllowSortProperty)
-            .Register(nameof(SortMode), SortModeProperty)
-            .Register(nameof(AllowGroupCollapse), AllowGroupCollapseProperty)
-            .Register(nameof(IsReadOnly), IsReadOnlyProperty)
-            .Register(nameof(EditorShowMode), EditorShowModeProperty)
-            .Register(nameof(AutoExpandAllGroups), AutoExpandAllGroupsProperty)
-            .Register(nameof(AdvancedColumnLayout), AdvancedColumnLayoutProperty)
-            .Register(nameof(AutoBestFitColumns), AutoBestFitColumnsProperty)
-            .Register(nameof(BestFitItemsCount), BestFitItemsCountProperty)
-            .Register(nameof(BestFitMode), BestFitModeProperty)
-            .Register("AllowGroup", AllowGroupProperty)
-            .Register("AllowDeleteRows", AllowDeleteRowsProperty)
-            .Register("AllowResizeColumns", AllowResizeColumnsProperty)
-            .Register(nameof(AllowInitiallySelectedRow), AllowInitiallySelectedRowProperty)
-            .Register(nameof(SelectionMode), SelectionModeProperty)
-            .Register(nameof(SelectedRowHandle), SelectedRowHandleProperty)
-            .Register(nameof(SelectedItem), SelectedItemProperty)
-            .Register(nameof(SelectedItems), SelectedItemsProperty)
-            .Register(nameof(AllowCascadeUpdate), AllowCascadeUpdateProperty)
-            .Register(nameof(AllowCascadeTreeCreation), AllowCascadeTreeCreationProperty)
-            .Register(nameof(AllowVirtualHorizontalScrolling), AllowVirtualHorizontalScrollingProperty)
-            .Register(nameof(IsVerticalScrollBarVisible), IsVerticalScrollBarVisibleProperty)
-            .Register(nameof(IsHorizontalScrollBarVisible), IsHorizontalScrollBarVisibleProperty)            
-            .Register(nameof(ReduceHeightToContent), ReduceHeightToContentProperty)            
-            .Register(nameof(RowHeight), RowHeightProperty)
-            .Register(nameof(GroupRowHeight), GroupRowHeightProperty)
-            .Register(nameof(FullSwipeMode), FullSwipeModeProperty)
-            .Register(nameof(IsEditing), IsEditingPropertyKey)
-            .Register(nameof(EditColumn), EditColumnPropertyKey)
-            .Register(nameof(EditRowHandle), EditRowHandlePropertyKey)
-            .Register(nameof(EditItem), EditItemPropertyKey)
-            .Register(nameof(Editor), EditorPropertyKey)
-            .Register(nameof(EnableImmediatePosting), EnableImmediatePostingProperty)
-            //style
-            .Register(nameof(ColumnHeaderHeightProperty), ColumnHeaderHeightProperty)
-            .Register(nameof(IsColumnHeaderVisible), IsColumnHeaderVisibleProperty)
-            .Register(nameof(ShowGroupedColumnsProperty), ShowGroupedColumnsProperty)
-            .Register(nameof(GroupRowTemplate), GroupRowTemplateProperty)
-            .Register(nameof(ColumnHeaderContentTemplate), ColumnHeaderContentTemplateProperty)
-            .Register(nameof(TotalSummaryTemplate), TotalSummaryTemplateProperty)
-            .Register(nameof(GroupCaptionTemplate), GroupCaptionTemplateProperty)
-            .Register(nameof(SwipeItemTemplate), SwipeItemTemplateProperty)
-            //drag drop
-            .Register(nameof(AllowDragDropRows), AllowDragDropRowsProperty)
-            .Register(nameof(AllowDragDropSortedRows), AllowDragDropSortedRowsProperty)
-            .Register(nameof(RowDragPreviewTemplate), RowDragPreviewTemplateProperty)
-            .Register(nameof(RowDropPreviewTemplateProperty), RowDropPreviewTemplateProperty)
-            //filtering
-            .Register(nameof(FilterString), FilterStringProperty)
-            .Register(nameof(FilterExpression), FilterExpressionProperty)
-            .Register(nameof(FilteringUIShowMode), FilteringUIShowModeProperty)
-            .Register(nameof(FilteringUITemplate), FilteringUITemplateProperty)
-            .Register(nameof(AutoFilterRowHeight), AutoFilterRowHeightProperty)
-            .Register(nameof(ShowAutoFilterRow), ShowAutoFilterRowProperty)
-            .Register(nameof(ShowFilterIcon), ShowFilterIconProperty)
-            .Register(nameof(ActualFilterString), ActualFilterStringProperty)
-            //appearance
-            .Register(nameof(FilterIconColor), FilterIconColorProperty)
-            .Register(nameof(FixedColumnSeparatorThickness), FixedColumnSeparatorThicknessProperty)
-            .Register(nameof(BorderThickness), BorderThicknessProperty)
-            .Register(nameof(BorderThickness), BorderThicknessProperty)
-            .Register(nameof(BorderColor), BorderColorProperty)
-            .Register(nameof(SwipeItemAppearance), SwipeItemAppearanceProperty)
-            .Register(nameof(ColumnHeaderAppearance), ColumnHeaderAppearanceProperty)
-            .Register(nameof(CellAppearance), CellAppearanceProperty)
-            .Register(nameof(GroupRowAppearance), GroupRowAppearanceProperty)
-            .Register(nameof(TotalSummaryAppearance), TotalSummaryAppearanceProperty)
-            .Register(nameof(VerticalLineThickness), VerticalLineThicknessProperty)
-            .Register(nameof(IndicatorColor), IndicatorColorProperty)
-            .Register(nameof(RowDragPreviewShadowColor), RowDragPreviewShadowColorProperty)
-            .Register(nameof(TotalSummaryHeight), TotalSummaryHeightProperty)
-            .Register(nameof(TotalSummaryVisibility), TotalSummaryVisibilityProperty)
-            //summary
-            .Register(nameof(GroupSummaryTemplate), GroupSummaryTemplateProperty)
-            //edit form
-            .Register(nameof(DetailFormTemplate), DetailFormTemplateProperty)
-            .Register(nameof(DetailEditFormTemplate), DetailEditFormTemplateProperty)
-            .Register(nameof(DetailNewItemFormTemplate), DetailNewItemFormTemplateProperty)
-            //other
-            .Register(nameof(RestoreCollectionsMode), RestoreCollectionsModeProperty)
-            .Register(nameof(VisibleRowCount), VisibleRowCountProperty)
-            .Register(nameof(ExtentWidth), ExtentWidthProperty)
-            .Register(nameof(ExtentHeight), ExtentHeightProperty)
-            .Register(nameof(TopRowVisibleIndex), TopRowVisibleIndexProperty);
+        static readonly BPRegistrar<DataGridView> registrar;
         #endregion
 
-        public static readonly BindableProperty SwipeItemAppearanceProperty =
-           BindableProperty.Create("SwipeItemAppearance", typeof(DataGridSwipeAppearance), typeof(DataGridView), null);
-        public static readonly BindableProperty ColumnHeaderAppearanceProperty =
-           BindableProperty.Create("ColumnHeaderAppearance", typeof(DataGridViewAppearance), typeof(DataGridView), null);
-        public static readonly BindableProperty CellAppearanceProperty =
-           BindableProperty.Create("CellAppearance", typeof(DataGridViewAppearance), typeof(DataGridView), null);
-        public static readonly BindableProperty GroupRowAppearanceProperty =
-           BindableProperty.Create("GroupRowAppearance", typeof(DataGridViewAppearance), typeof(DataGridView), null);
-        public static readonly BindableProperty TotalSummaryAppearanceProperty =
-            BindableProperty.Create("TotalSummaryAppearance", typeof(DataGridViewAppearance), typeof(DataGridView), null);
+        public static readonly BindableProperty SwipeItemAppearanceProperty;
+        public static readonly BindableProperty ColumnHeaderAppearanceProperty;
+        public static readonly BindableProperty CellAppearanceProperty;
+        public static readonly BindableProperty GroupRowAppearanceProperty;
+        public static readonly BindableProperty TotalSummaryAppearanceProperty;
         EventHandler<CustomCellAppearanceEventArgs> customCellAppearance;
         CustomFilterEventArgs customFilterEventArgs;
         CustomSummaryEventArgs customSummaryEventArgs;

@@ -21,6 +21,7 @@ namespace DevExpress.Maui.DataGrid
     public enum EditorShowMode
     {
         Never,
+        Default = Never,
         Tap,
         TapSelectedRow,
         DoubleTap,
@@ -28,6 +29,7 @@ namespace DevExpress.Maui.DataGrid
     public enum AutoGenerateColumnsMode
     {
         Auto,
+        Default = Auto,
         Add,
         Replace,
         None
@@ -61,11 +63,13 @@ namespace DevExpress.Maui.DataGrid
     }
     public enum BestFitMode {
     Cells,
+    Data = Cells,
     Header,
     All,
     }
     public enum DataGridElement {
         ColumnHeader,
+        Header = ColumnHeader,
         Row,
         GroupRow,
         TotalSummary
@@ -101,6 +105,7 @@ namespace DevExpress.Maui.DataGrid
     internal enum BestFitMeasureMode
     {
         Fast,
+        Content = Fast,
         Full,
     }
     /// <summary>

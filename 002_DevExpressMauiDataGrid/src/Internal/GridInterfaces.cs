@@ -1,7 +1,6 @@
 using DevExpress.Maui.DataGrid.Internal;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Layouts;
-using Microsoft.Maui.Controls.Handlers.Compatibility;
 using DevExpress.Data.Filtering;
 using DevExpress.Maui.Core.Internal;
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using Microsoft.Maui.Controls.Handlers.Compatibility;
 using DevExpress.Data;
 using DevExpress.Maui.Core.Internal;
 using DevExpress.Maui.DataGrid;

@@ -1,8 +1,5 @@
 // Stand-in for the core's summary kinds (DevExpress.Maui.Core), which the data grid's summaries and the
 // app's summary handlers name.
-using System.Runtime.CompilerServices;
-
-[assembly: InternalsVisibleTo("DevExpress.Maui.DataGrid")]
 
 namespace DevExpress.Maui.Core {
     public enum DataSummaryType { None, Sum, Min, Max, Count, Average, Custom }
