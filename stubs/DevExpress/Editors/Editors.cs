@@ -7,6 +7,7 @@ using Microsoft.Maui.Hosting;
 [assembly: XmlnsDefinition("http://schemas.devexpress.com/maui", "DevExpress.Maui.Editors")]
 
 namespace DevExpress.Maui {
+    /// <summary>Nothing to register here; the call loads this assembly, so XAML loaded at run time finds its types under the xmlns URLs.</summary>
     public static class MauiAppBuilderExtensions_Editors {
         public static MauiAppBuilder UseDevExpressEditors(this MauiAppBuilder builder) => builder;
     }
