@@ -6,6 +6,12 @@ namespace PortalApp
 {
     public static class AppConfig
     {
+        /// <summary>
+        /// Where the tablets' UDP handshake goes: the network's broadcast address; tablets started
+        /// on one machine point it at loopback.
+        /// </summary>
+        public static string BroadcastAddress { get; set; } = System.Net.IPAddress.Broadcast.ToString();
+
         public static Dictionary<String, String> ConnectionStrings { get; } = new Dictionary<string, string>
         {
             { "DefaultConnection", "Server=sql.portal.example;Database=DefaultConnection;User ID=portal_user;Password=YOUR_PASSWORD;Trusted_Connection=False;Encrypt=False;" },

@@ -4,8 +4,22 @@ using Microsoft.Maui.Controls;
 
 namespace PortalApp.Behaviors
 {
+    /// <summary>
+    /// Attaches to any VisualElement and fires a bound ICommand when the named event occurs.
+    /// 
+    /// Usage in XAML:
+    ///   <ContentPage.Behaviors>
+    ///       <behaviors:EventToCommandBehavior EventName="Appearing" Command="{Binding InitializeCommand}" />
+    ///   </ContentPage.Behaviors>
+    /// </summary>
     public class EventToCommandBehavior : Behavior<VisualElement>
     {
+        private Delegate? _handler;
+
+        /// <summary>
+        /// EventName is read only when the behavior attaches, so changing it afterwards neither moves
+        /// nor removes the subscription.
+        /// </summary>
         public static readonly BindableProperty EventNameProperty =
             BindableProperty.Create(nameof(EventName), typeof(string), typeof(EventToCommandBehavior));
 
@@ -46,8 +60,18 @@ namespace PortalApp.Behaviors
             // The (object?, object?) signature lets one method bind to whatever handler type the
             // event declares.
             var method = GetType().GetMethod(nameof(OnEventRaised), BindingFlags.NonPublic | BindingFlags.Instance)!;
-            var handler = Delegate.CreateDelegate(eventInfo.EventHandlerType!, this, method);
-            eventInfo.AddEventHandler(bindable, handler);
+            _handler = Delegate.CreateDelegate(eventInfo.EventHandlerType!, this, method);
+            eventInfo.AddEventHandler(bindable, _handler);
+        }
+
+        protected override void OnDetachingFrom(VisualElement bindable)
+        {
+            base.OnDetachingFrom(bindable);
+            bindable.BindingContextChanged -= OnBindableBindingContextChanged;
+
+            // The handler added on attach is removed from the same event.
+            if (_handler != null)
+                bindable.GetType().GetEvent(EventName!)?.RemoveEventHandler(bindable, _handler);
         }
 
         private void OnBindableBindingContextChanged(object? sender, EventArgs e)
@@ -60,10 +84,23 @@ namespace PortalApp.Behaviors
 
         private void OnEventRaised(object? sender, object? e)
         {
-            // Command always receives null; sender and event arguments are dropped.
-            if (Command != null && Command.CanExecute(null))
+            try
             {
-                Command.Execute(null);
+                // Command always receives null; sender and event arguments are dropped.
+                if (Command != null && Command.CanExecute(null))
+                {
+                    Command.Execute(null);
+                }
+            }
+            catch (TargetInvocationException ex)
+            {
+                // Exceptions are written to debug output and swallowed, so a failing command never
+                // crashes the page.
+                System.Diagnostics.Debug.WriteLine($"EventToCommandBehavior: Target exception - {ex.InnerException?.Message ?? ex.Message}");
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Debug.WriteLine($"EventToCommandBehavior: Error executing {EventName} command: {ex.Message}");
             }
         }
     }

@@ -20,11 +20,11 @@ namespace PortalApp.Interfaces
         Task<List<T>> GetLocalTableAsync<T>(Func<T, bool> filter = null) where T : class, new();
 
         /// <summary>
-        /// The clientUpdate flag marks whether the change came from this device or from sync.
+        /// The shouldAddToQueue flag marks whether the change came from this device or from sync.
         /// </summary>
-        Task<int> UpdateLocalAsync<T>(IEnumerable<T> items, bool clientUpdate = true) where T : class, new();
+        Task<int> UpdateLocalAsync<T>(IEnumerable<T> items, bool shouldAddToQueue = true) where T : class, new();
 
-        Task<int> UpdateLocalAsync<T>(T items, bool clientUpdate = true) where T : class, new();
+        Task<int> UpdateLocalAsync<T>(T items, bool shouldAddToQueue = true) where T : class, new();
 
         Task<int> InsertLocalAsync<T>(IEnumerable<T> items) where T : class, new();
 

@@ -8,7 +8,7 @@ namespace PortalApp.Models
     /// to add each line's description.
     /// </summary>
     [Table("BUOverStockOrderCheckoffs")]
-    public class BUOverStockOrderCheckoff
+    public class BUOverStockOrderCheckoff : SyncObject
     {
         [PrimaryKey, AutoIncrement]
         [Column("Id")]
@@ -16,6 +16,9 @@ namespace PortalApp.Models
 
         [Column("SyncId")]
         public string SyncId { get; set; }
+
+        [Column("OrderDate")]
+        public DateTime OrderDate { get; set; }
 
         [Column("PoNumber")]
         public string PoNumber { get; set; }

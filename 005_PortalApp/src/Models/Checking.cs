@@ -37,6 +37,7 @@ namespace PortalApp.Models
         public int TireQty { get; set; }
         public string InvoiceNumber { get; set; }
         public DateTime DateLeft { get; set; }
+        public bool IsDeleted { get; set; }
 
         /// <summary>
         /// SQLite uses this string as the key. It wraps the Guid in base.SyncId, so the stored text
@@ -231,8 +232,8 @@ namespace PortalApp.Models
         }
     }
 
-    [Table("UniSelectLeftBehind")]
-    public class UniSelectLeftBehind : SyncObject
+    [Table("NapaLeftBehind")]
+    public class NapaLeftBehind : SyncObject
     {
         public int ShipId { get; set; }
         public int NumBeds { get; set; }
@@ -243,7 +244,7 @@ namespace PortalApp.Models
         [Ignore]
         public TimeSpan ArrivalTime => DateLeft.TimeOfDay;
 
-        public UniSelectLeftBehind()
+        public NapaLeftBehind()
         {
             // Same midnight-today default as TWLeftBehind.
             if (DateLeft == DateTime.MinValue)
@@ -306,6 +307,8 @@ namespace PortalApp.Models
     public class WarehouseInspectionView
     {
         public int Id { get; set; }
+        public int ZoneId { get; set; }
+        public string Description { get; set; }
         public string ZoneName { get; set; }
         public string DescriptionText { get; set; }
         public bool InspectionOkay { get; set; }

@@ -1,5 +1,4 @@
 using System;
-using PortalApp.PortalData;
 
 namespace PortalApp.Models;
 

@@ -15,7 +15,7 @@ namespace PortalApp.Services
         /// Reports progress over about 2 seconds, moving from current to current + contribution.
         /// For example, 0.2 with 0.3 ends at 0.5, which is returned.
         /// </summary>
-        public async Task<double> InitializeAsync(IProgress<(double progress, string title, string status)> progress, double current, double contribution)
+        public async Task<double> InitializeAsync(IProgress<(double percentComplete, string message, string color)> progress, double current, double contribution)
         {
             double elapsed = 0;
             double startProgress = current;

@@ -45,7 +45,7 @@ namespace PortalApp.Services
         }
 
         #region Initialization
-        public async Task<double> InitializeAsync(IProgress<(double value, string message, string detailMessage)>? progress, double current, double contribution)
+        public async Task<double> InitializeAsync(IProgress<(double percentComplete, string message, string color)>? progress, double current, double contribution)
         {
             // A repeat call reports nothing and returns the caller's value unchanged, so overall
             // progress still adds up.
@@ -83,25 +83,25 @@ namespace PortalApp.Services
             // The filter runs in memory after the whole table is loaded.
             return filter != null ? result.Where(filter).ToList() : result;
         }
-        public async Task<int> UpdateLocalAsync<T>(IEnumerable<T> items, bool clientUpdate = true) where T : class, new()
+        public async Task<int> UpdateLocalAsync<T>(IEnumerable<T> items, bool shouldAddToQueue = true) where T : class, new()
         {
             foreach (var item in items)
             {
                 // Only SyncObject items are stamped, as "Client" by default or "Server"; other
                 // types are written as given.
                 if (item is SyncObject syncObj)
-                    syncObj.SyncSource = clientUpdate ? "Client" : "Server";
+                    syncObj.SyncSource = shouldAddToQueue ? "Client" : "Server";
             }
             return await _localDb.UpdateAsync(items);
         }
-        public async Task<int> UpdateLocalAsync<T>(T item, bool clientUpdate = true) where T : class, new() =>
-            await UpdateLocalAsync(new List<T> { item }, clientUpdate);
+        public async Task<int> UpdateLocalAsync<T>(T item, bool shouldAddToQueue = true) where T : class, new() =>
+            await UpdateLocalAsync(Rows(item), shouldAddToQueue);
 
         public async Task<int> InsertLocalAsync<T>(IEnumerable<T> items) where T : class, new() =>
             await _localDb.InsertAsync(items);
 
         public async Task<int> InsertLocalAsync<T>(T item) where T : class, new() =>
-            await _localDb.InsertAsync(item);
+            item is System.Collections.IEnumerable rows ? await _localDb.InsertAsync(rows.Cast<object>()) : await _localDb.InsertAsync(item);
 
         public async Task<int> RemoveLocalAsync<T>(IEnumerable<T> items) where T : class, new()
         {
@@ -116,7 +116,14 @@ namespace PortalApp.Services
         }
 
         public async Task<int> RemoveLocalAsync<T>(T item) where T : class, new() =>
-            await _localDb.RemoveAsync(item);
+            item is System.Collections.IEnumerable rows ? await RemoveLocalAsync(rows.Cast<object>()) : await _localDb.RemoveAsync(item);
+
+        /// <summary>
+        /// A List&lt;X&gt; argument binds to the one-item overloads (T = List&lt;X&gt;), so they hand
+        /// its rows on as a collection; each row is written as its own runtime type.
+        /// </summary>
+        private static IEnumerable<object> Rows<T>(T item) =>
+            item is System.Collections.IEnumerable rows ? rows.Cast<object>() : new object[] { item };
 
         public async Task ClearLocalTableAsync<T>() where T : class, new() => await _localDb.ClearTableAsync<T>();
 

@@ -67,9 +67,9 @@ public partial class DataSyncService : IDataSyncService, IDisposable
 								update.SyncId = stock.SyncId;
 						}
 
-						// syncData: false keeps server-originated updates from being treated as
+						// shouldAddToQueue: false keeps server-originated updates from being treated as
 						// local changes.
-						totalItemsProcessed += await _dataService.UpdateLocalAsync(updates, syncData: false);
+						totalItemsProcessed += await _dataService.UpdateLocalAsync(updates, shouldAddToQueue: false);
 					}
 
 					if(deletes.Any())
@@ -143,7 +143,7 @@ public partial class DataSyncService : IDataSyncService, IDisposable
 								update.SyncId = stock.SyncId;
 						}
 
-						totalItemsProcessed += await _dataService.UpdateLocalAsync(updates, syncData: false);
+						totalItemsProcessed += await _dataService.UpdateLocalAsync(updates, shouldAddToQueue: false);
 					}
 
 					//Update local ChangeId
@@ -199,7 +199,7 @@ public partial class DataSyncService : IDataSyncService, IDisposable
 								update.SyncId = stock.SyncId;
 						}
 
-						totalItemsProcessed += await _dataService.UpdateLocalAsync(updates, syncData: false);
+						totalItemsProcessed += await _dataService.UpdateLocalAsync(updates, shouldAddToQueue: false);
 					}
 
 					if (deletes.Any())
@@ -271,7 +271,7 @@ public partial class DataSyncService : IDataSyncService, IDisposable
 								update.SyncId = stock.SyncId;
 						}
 
-						totalItemsProcessed += await _dataService.UpdateLocalAsync(updates, syncData: false);
+						totalItemsProcessed += await _dataService.UpdateLocalAsync(updates, shouldAddToQueue: false);
 					}
 
 					if(deletes.Any())
@@ -340,7 +340,7 @@ public partial class DataSyncService : IDataSyncService, IDisposable
 								update.SyncId = stock.SyncId;
 						}
 
-						totalItemsProcessed += await _dataService.UpdateLocalAsync(updates, syncData: false);
+						totalItemsProcessed += await _dataService.UpdateLocalAsync(updates, shouldAddToQueue: false);
 					}
 
 					if (deletes.Any())
@@ -400,7 +400,7 @@ public partial class DataSyncService : IDataSyncService, IDisposable
 							update.SyncId = stock.SyncId;
 					}
 
-					totalItemsProcessed += await _dataService.UpdateLocalAsync(updates, syncData: false);
+					totalItemsProcessed += await _dataService.UpdateLocalAsync(updates, shouldAddToQueue: false);
 				}
 
 				//Update local ChangeId

@@ -473,7 +473,7 @@ public partial class DataSyncService : IDataSyncService, IDisposable
     /// The contribution is added only when this call starts the service. For example, current 0.4
     /// with contribution 0.1 returns 0.5, but returns 0.4 if the service was already started.
     /// </summary>
-    public async Task<double> StartSyncServices(IProgress<(double percent, string item, string status)> progress, double current, double contribution)
+    public async Task<double> StartSyncServices(IProgress<(double percentComplete, string message, string color)> progress, double current, double contribution)
     {
         if (!_started)
         {

@@ -63,7 +63,7 @@ namespace PortalApp.Services
         private async Task SoldemexLeftBehind_SyncToServer(List<SyncQueue> items)
         {
             var syncIds = items.Select(i => i.SyncId).Distinct().ToList();
-            var dirty = await _dataService.GetLocalTableAsync<SoldemexLeftBehind>(o => syncIds.Contains(o.SyncId.ToString()) && o.IsDirty);
+            var dirty = await _dataService.GetLocalTableAsync<NapaLeftBehind>(o => syncIds.Contains(o.SyncId.ToString()) && o.IsDirty);
             if (dirty.Any())
             {
                 try

@@ -69,7 +69,7 @@ namespace PortalApp.Services
                 { "StockLeftBehind", StockLeftBehind_SyncToServer },
                 { "TiresLeftBehind", TiresLeftBehind_SyncToServer },
                 { "TwLeftBehind", TwLeftBehind_SyncToServer },
-                { "SoldemexLeftBehind", SoldemexLeftBehind_SyncToServer },
+                { "NapaLeftBehind", SoldemexLeftBehind_SyncToServer },
                 { "ExpressProductivity", ExpressProductivity_SyncToServer },
                 { "DailyMailPouches", MailPouch_SyncToServer },
                 { "ForkliftInspections", ForkliftInspection_SyncToServer },
@@ -138,7 +138,7 @@ namespace PortalApp.Services
             await InitializeWarehouseInspectionTables();
             await InitializeShippingPlackards();
             await InitializeZdataLineCodes();
-            await InitializeSoldemexStores();
+            await InitializeNapaStores();
 
             var customerVersion = Preferences.Get("TireCustomerVersion", 0);
             // Raising tireCustomerVersion forces a full reload on the next start. The preference

@@ -67,8 +67,8 @@ public class SocketService : ISocketService, IDisposable
         _ = Task.Run(() => StartTcpListener(_cts.Token));
         _ = Task.Run(() => StartPruneTask(_cts.Token));
 
-        PortalApp.AppLifecycle.Stopped += () => Stop();
-        PortalApp.AppLifecycle.Resumed += () =>
+        AppLifecycle.Stopped += () => Stop();
+        AppLifecycle.Resumed += () =>
         {
             // Если сокеты были закрыты при остановке, пересоздаем их
             _cts = new CancellationTokenSource();
@@ -137,7 +137,7 @@ public class SocketService : ISocketService, IDisposable
     private async Task BroadcastHandshake(byte[] data)
     {
         await _udpBroadcastClient.SendAsync(data, data.Length,
-            new System.Net.IPEndPoint(System.Net.IPAddress.Broadcast, UDP_PORT));
+            new System.Net.IPEndPoint(System.Net.IPAddress.Parse(AppConfig.BroadcastAddress), UDP_PORT));
     }
 
     private async Task StartUdpListener(CancellationToken ct)
@@ -237,6 +237,13 @@ public class SocketService : ISocketService, IDisposable
                 {
                     case TcpMessageType.Ping:
                         await SendTcpPong(ip);
+                        break;
+                    default:
+                        // Other messages go on to whoever listens; an overstock request or update
+                        // has the overstock screens reload.
+                        if (message.Type is TcpMessageType.OverstockRequest or TcpMessageType.OverstockUpdate)
+                            _dataService.NotifyOverstockUpdated();
+                        TcpMessageReceived?.Invoke(this, new TcpMessageEventArgs(message));
                         break;
                 }
             }

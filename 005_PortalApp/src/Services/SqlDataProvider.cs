@@ -48,11 +48,11 @@ public static class SqlDataProvider
 
     public static async Task<List<T>> GetListFromQueryStringAsync<T>(
         string query,
-        string connection,
+        string databaseName = "Payroll",
         params SqlParameter[] parameters)
         where T : class, new()
     {
-        var dt = await GetDataTableFromQueryStringAsync(query, connection, parameters);
+        var dt = await GetDataTableFromQueryStringAsync(query, databaseName, parameters);
         return dt.ToList<T>();
     }
 
@@ -130,8 +130,8 @@ public static class SqlDataProvider
     }
 
     public static async Task<List<T>> RunUpdateProcedureAsync_Prod<T>(
-    string spName,
-    params SqlParameter[] parameters)
+    string storedProcedure,
+    params SqlParameter[] param)
     where T : class, new()
     {
         await _dbSemaphore.WaitAsync();
@@ -143,11 +143,11 @@ public static class SqlDataProvider
             {
                 await conndb.OpenAsync();
 
-                using (SqlCommand cmd = new SqlCommand(spName, conndb))
+                using (SqlCommand cmd = new SqlCommand(storedProcedure, conndb))
                 {
                     cmd.CommandType = CommandType.StoredProcedure;
                     cmd.CommandTimeout = 60;
-                    if (parameters != null) cmd.Parameters.AddRange(parameters);
+                    if (param != null) cmd.Parameters.AddRange(param);
 
                     using (SqlDataAdapter adapter = new SqlDataAdapter(cmd))
                     {

@@ -70,7 +70,7 @@ namespace PortalApp.Services
             { typeof(TiresLeftBehind), (false, true, false) },
             { typeof(ShippingPlackard), (false, true, false) },
             { typeof(TWLeftBehind), (false, true, false) },
-            { typeof(SoldemexLeftBehind), (false, true, false) },
+            { typeof(NapaLeftBehind), (false, true, false) },
             { typeof(ExpressProductivity), (false, true, false) },
             { typeof(MailPouch), (true, true, true) },
             { typeof(WhsTransferFrom), (false, false, false) },
@@ -89,7 +89,7 @@ namespace PortalApp.Services
             { typeof(PortalStore), (false, false, false) },
             { typeof(SyncState), (false, false, false) },
             { typeof(SyncQueue), (false, false, false) },
-            { typeof(SoldemexStore), (false, false, false) },
+            { typeof(NapaStore), (false, false, false) },
             { typeof(FirstAidItemRequest), (false, false, false) },
             { typeof(SafetyItemCheckoff), (false, true, false) },
             { typeof(CompletedSafetyInspection), (false, true, false) },
@@ -99,7 +99,7 @@ namespace PortalApp.Services
             { typeof(VehicleInspection), (true, true, false) }
         };
 
-        public async Task<double> InitializeAsync(IProgress<(double progress, string mainMessage, string subMessage)> progress, double current, double contribution)
+        public async Task<double> InitializeAsync(IProgress<(double percentComplete, string message, string color)> progress, double current, double contribution)
         {
             try
             {
@@ -184,7 +184,7 @@ namespace PortalApp.Services
             await _db.DropTableAsync<CompletedSafetyInspection>();
             await _db.DropTableAsync<ForkliftInspection>();
             await _db.DropTableAsync<WarehouseForkliftIssue>();
-            await _db.DropTableAsync<SoldemexStore>();
+            await _db.DropTableAsync<NapaStore>();
             await _db.DropTableAsync<WarehouseLiftNumber>();
             await _db.DropTableAsync<WarehouseTablet>();
 
@@ -314,7 +314,7 @@ namespace PortalApp.Services
         {
             // Wrapping the single item routes it through the same empty check and lock as the
             // batch overload.
-            return await UpdateAsync(new List<T>() { item });
+            return await UpdateAsync((IEnumerable<T>)new List<T>() { item });
         }
 
         /// <summary>

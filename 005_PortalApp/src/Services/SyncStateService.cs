@@ -28,7 +28,7 @@ namespace PortalApp.Services
             this._state = new ConcurrentDictionary<string, SyncState>();
         }
 
-        public async Task<double> InitializeAsync(IProgress<(double progress, string mainMessage, string subMessage)> progress, double current, double contribution)
+        public async Task<double> InitializeAsync(IProgress<(double, string, string color)> progress, double current, double contribution)
         {
             progress?.Report((current, "Initializing Sync States", "Caching Sync State"));
             
