@@ -71,6 +71,20 @@ namespace PortalApp.ReportViews
         }
         #endregion
 
+        public StockOrderMetricsView(DateTime date)
+        {
+            InitializeComponent();
+            SelectedDate = date;
+            // The charts open on the month that ends on the selected date, one point a day.
+            ViewTypeList = Enum.GetValues<DateTimeMeasureUnit>().ToList();
+            AggregateTypeList = Enum.GetValues<AggregationType>().ToList();
+            StartDate = date.AddMonths(-1);
+            EndDate = date;
+            SelectedViewType = DateTimeMeasureUnit.Day;
+            GetMetrics();
+            BindingContext = this;
+        }
+
         private async void GetMetrics()
         {
             // SUBSTRING starting at 0 with length 3 returns only the first two characters, so

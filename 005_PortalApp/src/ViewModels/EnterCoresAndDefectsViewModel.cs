@@ -14,12 +14,11 @@ using System.Net.Mail;
 using System.IO;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
-using DevExpress.Data.Extensions;
+using Cell = DocumentFormat.OpenXml.Spreadsheet.Cell;
 using Font = DocumentFormat.OpenXml.Spreadsheet.Font;
 using Fonts = DocumentFormat.OpenXml.Spreadsheet.Fonts;
 using Fill = DocumentFormat.OpenXml.Spreadsheet.Fill;
 using Fills = DocumentFormat.OpenXml.Spreadsheet.Fills;
-using PortalApp.Enums;
 
 namespace PortalApp.ViewModels
 {

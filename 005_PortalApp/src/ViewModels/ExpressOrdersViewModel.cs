@@ -8,7 +8,6 @@ using CommunityToolkit.Maui.Alerts;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.Maui.Storage;
-using PortalApp.Data;
 using PortalApp.Interfaces;
 using PortalApp.Models;
 using Debug = System.Diagnostics.Debug;
@@ -226,7 +225,7 @@ public partial class ExpressOrdersViewModel : ObservableObject, IViewModel
 
     public async void RequestOverstock(Guid stockSyncId)
     {
-        var stock = StockCheckoffs.FirstOrDefault(s => s.SyncId == stockSyncId);
+        var stock = StockCheckoffs.FirstOrDefault(s => s.SyncId == stockSyncId.ToString());
             
         if (stock != null)
         {

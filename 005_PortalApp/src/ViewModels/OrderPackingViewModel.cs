@@ -16,6 +16,7 @@ using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Office2010.Excel;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
+using Cell = DocumentFormat.OpenXml.Spreadsheet.Cell;
 using static SQLite.SQLite3;
 using static System.Net.Mime.MediaTypeNames;
 using System.Net;

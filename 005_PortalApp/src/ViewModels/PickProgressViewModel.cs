@@ -1,7 +1,6 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.Data.SqlClient;
-using PortalApp.Data;
 using PortalApp.Interfaces;
 using PortalApp.Models;
 using PortalApp.Services;
@@ -12,7 +11,6 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using System.Threading;
 using System.Linq;
-using Authentication;
 using DevExpress.Data.Filtering;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.ApplicationModel;

@@ -15,18 +15,12 @@ using Microsoft.Data.SqlClient;
 using Microsoft.Maui.Controls;
 
 
-using PortalApp.Adapters;
 using PortalApp.Interfaces;
 using PortalApp.Services;
-using PortalApp.Messages;
 using Plugin.Maui.Audio;
-using CommunityToolkit.Maui.Storage;
-using CommunityToolkit.Maui.Views;
 using Microsoft.Maui.Graphics;
 using System.Xml.Serialization;
 using PortalApp.Models;
-using CommunityToolkit.Maui.Extensions;
-using PortalApp.AdditionalCode;
 using static Android.InputMethodServices.Keyboard;
 using Java.Util;
 using DevExpress.Maui.Core;

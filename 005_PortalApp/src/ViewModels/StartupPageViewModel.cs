@@ -54,7 +54,7 @@ namespace PortalApp.ViewModels
         {
             await Task.Yield();
 
-            Preferences.Remove(nameof(User));
+            Preferences.Remove("User");
 
             await CheckVersion();
 
@@ -69,7 +69,7 @@ namespace PortalApp.ViewModels
         // -----------------------------------------------------------------------
         // Version Check + Update Flow
         // -----------------------------------------------------------------------
-        private async Task CheckVersion()
+        internal async Task CheckVersion()
         {
             try
             {

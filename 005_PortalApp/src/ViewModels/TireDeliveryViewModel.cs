@@ -1,5 +1,4 @@
 using CommunityToolkit.Maui.Core;
-using CommunityToolkit.Maui.Storage;
 using CommunityToolkit.Maui.Views;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
@@ -7,7 +6,6 @@ using DevExpress.Data.Helpers;
 using DevExpress.Maui.Core.Internal;
 using Microsoft.Maui.Graphics;
 using PortalApp.Interfaces;
-using PortalApp.Managers;
 using PortalApp.Models;
 using PortalApp.Services;
 using SQLite;

@@ -13,7 +13,7 @@ public partial class ViewPackingCheckoffsViewModel : ObservableObject, IViewMode
 {
     private readonly IDataService _dataservice;
 
-    public List<string> StatusList { get; set; }
+    public List<string> StatusList { get; set; } = ["Incomplete", "Claimed", "Packed", "Complete"];
 
     private string User => Preferences.Get("User", string.Empty);
 

@@ -8,6 +8,7 @@ using PortalApp.Services;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.Runtime.CompilerServices;
+using PageItem = PortalApp.ViewModels.ViewPartTransfersViewModel.PageItem;
 
 namespace PortalApp.ViewModels;
 

@@ -4,7 +4,6 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using DevExpress.Maui.Core;
 using Microsoft.Data.SqlClient;
 using Microsoft.Extensions.DependencyInjection;
-using PortalApp.Authentication;
 using PortalApp.Helpers;
 using PortalApp.Interfaces;
 using PortalApp.Services;
@@ -27,6 +26,13 @@ namespace PortalApp.Views
         private readonly IAudioManager _audioManager;
         private PeriodicTimer _returnReminderTimer;
         private CancellationTokenSource _returnReminderCts;
+
+        // These lists are static and read-only, so they are built once and shared by every
+        // AppShell instance. An id may appear in more than one of them.
+        private static IReadOnlyList<string> Admins = ["USRADM001"];
+        private static IReadOnlyList<string> TeamLeads = ["USRAAA002", "USRBBB001", "USRCCC003", "USRDDD001", "USREEE001", "USRFFF001", "USRGGG001", "USRHHH001"];
+        private static IReadOnlyList<string> OverstockUsers = ["USRAAA002", "USRBBB001", "USRDDD001", "USRFFF001", "USRJJJ001", "USRKKK001", "USRLLL001"];
+        private static IReadOnlyList<string> OrderPages = ["TowerOrdersPage", "BulkOrdersPage", "BUOverOrdersPage", "BulkOrderPackingPage", "ExpressOrdersPage"];
 
         // --- User Checks 
 

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Timers;
 using System.Text.Json;
 using Microsoft.Maui.Controls.Shapes;
-using CommunityToolkit.Maui.Behaviors;
 using DevExpress.Maui.Controls;
 using Microsoft.Maui.Dispatching;
 using Microsoft.Maui.Storage;

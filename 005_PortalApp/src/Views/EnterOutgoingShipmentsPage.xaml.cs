@@ -3,8 +3,6 @@ using DevExpress.Maui.Core;
 using DevExpress.Maui.Editors;
 using DevExpress.Maui.CollectionView;
 using DevExpress.Maui.Scheduler;
-using PortalApp.Classes;
-using PortalApp.Enums;
 using PortalApp.Helpers;
 using PortalApp.Interfaces;
 using PortalApp.Models;

@@ -1,7 +1,6 @@
 using PortalApp.Interfaces;
 using PortalApp.Models;
 using PortalApp.ViewModels;
-using CommunityToolkit.Maui.Views;
 using DevExpress.Maui.DataGrid;
 using System.Linq;
 using System.Text.Json;

@@ -6,7 +6,6 @@ using System.Text.Json;
 
 namespace PortalApp.Views;
 
-[XamlFilePath("Views\\ForkliftInspectionPage.xaml")]
 public partial class ForkliftInspectionPage : ContentPage
 {
 	private readonly ForkliftInspectionViewModel viewModel;

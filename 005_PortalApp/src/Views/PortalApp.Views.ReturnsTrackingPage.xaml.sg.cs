@@ -13,6 +13,8 @@ namespace PortalApp.Views {
     public partial class ReturnsTrackingPage : global::Microsoft.Maui.Controls.ContentPage {
 
         private sealed partial class km {
+            internal ReturnsTrackingPage root;
+
             /// <summary>
             /// LoadDataTemplate
             /// </summary>
@@ -30,9 +32,7 @@ namespace PortalApp.Views {
                 // The row's BindingContext is its item, so the commands are read from the grid's
                 // BindingContext. The lookup fails with an exception when the grid is not found,
                 // so a renamed grid breaks every row.
-                object coreGrid = FindInScopes("EmployeeCoreGrid",
-                    templateScope, _scope190, _scope187, _scope176, _scope170,
-                    _scope161, _scope128, _scope18, _scope16, _scope0);
+                object coreGrid = FindInScopes("EmployeeCoreGrid", templateScope, NameScope.GetNameScope(root));
 
                 DXButton completeButton = new DXButton();
                 completeButton.Content = "Complete";

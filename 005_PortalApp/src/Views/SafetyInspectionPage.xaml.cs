@@ -3,7 +3,6 @@ using CommunityToolkit.Mvvm.Messaging;
 using System.Threading.Tasks;
 using System.Text.Json;
 using PortalApp.Interfaces;
-using PortalApp.DataTransferObjects;
 using PortalApp.Models;
 namespace PortalApp.Views;
 
@@ -17,6 +16,12 @@ public partial class SafetyInspectionPage : ContentPage
     double yOffset = 0;
     List<ScrollView> Maps;
     int currentMapIndex = 0;
+
+    /// <summary>
+    /// Only horizontal swipes are modeled, and default(SwipeDirection) is Left, so an unset field
+    /// reads as Left.
+    /// </summary>
+    private enum SwipeDirection { Left, Right }
     
     public SafetyInspectionPage(SafetyInspectionViewModel viewModel, IDataService dataService)
 	{

@@ -1,6 +1,5 @@
 using DevExpress.Maui.Core;
 using DevExpress.Maui.DataGrid;
-using PortalApp.Data;
 using PortalApp.Interfaces;
 using PortalApp.Models;
 using PortalApp.Services;

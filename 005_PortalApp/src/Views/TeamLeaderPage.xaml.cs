@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.SqlTypes;
 using System.Linq;
-using PortalApp.Data;
 using System.Text.Json;
 
 namespace PortalApp.Views;

@@ -1,8 +1,6 @@
 using DevExpress.Maui.Controls;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Storage;
-using PortalApp.AuthenticationClasses;
-using PortalApp.DTO;
 using PortalApp.Interfaces;
 using PortalApp.Models;
 using PortalApp.ViewModels;

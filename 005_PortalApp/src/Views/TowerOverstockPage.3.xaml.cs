@@ -4,7 +4,6 @@ using CommunityToolkit.Mvvm.DependencyInjection;
 using Microsoft.Maui.Controls;
 using DevExpress.Maui.Popup;
 using DevExpress.Maui.Core;
-using PortalApp.Data;
 using Microsoft.Extensions.DependencyInjection;
 using PortalApp.Models;
 
@@ -35,10 +34,4 @@ public partial class TowerOverstockPage : ContentPage
 
         return wrap;
     });
-
-    public TowerOverstockPage()
-    {
-        InitializeComponent();
-        Title = $"{Settings.TowerName} - Overstock";
-    }
 }

@@ -1,6 +1,6 @@
 using Microsoft.Maui.Controls;
 using System;
-using PortalApp.Repositories;
+using PortalApp.Interfaces;
 using PortalApp.ViewModels;
 using PortalApp.Models;
 
@@ -8,9 +8,13 @@ namespace PortalApp.Views
 {
     public partial class TowerOverstockPage : ContentPage
     {
-        public TowerOverstockPage()
+        private readonly IDataService dataService;
+
+        public TowerOverstockPage(TowerOverstockViewModel viewModel, IDataService dataService)
         {
             InitializeComponent();
+            BindingContext = viewModel;
+            this.dataService = dataService;
             // The XAML also binds Appearing to InitializeCommand; this handler only logs the combo
             // box values and never changes state.
             this.Appearing += TowerOverstockPage_Appearing;
@@ -21,7 +25,7 @@ namespace PortalApp.Views
             try
             {
                 // Nothing is logged until a TowerOverstockPageViewModel is the BindingContext.
-                if (BindingContext is TowerOverstockPageViewModel vm)
+                if (BindingContext is TowerOverstockViewModel vm)
                 {
                     System.Diagnostics.Debug.WriteLine($"Tower Overstock Page - After Binding: LineCode={LineCodeSelector?.SelectedValue}, Location={TowerLocationSelector?.SelectedValue}, Direction={LocationSelector?.SelectedValue}");
                 }
@@ -31,6 +35,30 @@ namespace PortalApp.Views
                 // Errors are logged and swallowed so a logging failure cannot break page display.
                 System.Diagnostics.Debug.WriteLine($"Error examining page state: {ex.Message}");
             }
+        }
+
+        // Rows under edit are shaded so the row the edit form works on stands out.
+        private void DataGridView_CustomCellAppearance(object sender, DevExpress.Maui.DataGrid.CustomCellAppearanceEventArgs e)
+        {
+            if (e.Item is TowerOverstock row && BindingContext is TowerOverstockViewModel vm && vm.EditFormIsOpen && row.Id == vm.EditId)
+                e.BackgroundColor = (Color)Application.Current!.Resources["PickedColor"]!;
+        }
+
+        private void ToolbarItem_Clicked(object sender, EventArgs e)
+        {
+            OptionsPopup.IsOpen = true;
+        }
+
+        private async void Logout(object sender, EventArgs e)
+        {
+            if (await Application.Current.MainPage.DisplayAlert("Confirm Logout", "are you sure you want to log out?", "Yes", "No"))
+                Application.Current.MainPage = new AppShell(dataService);
+        }
+
+        private async void ExitApp(object sender, EventArgs e)
+        {
+            if (await Application.Current.MainPage.DisplayAlert("Exit", "Do you really want to exit the app?", "Yes", "No"))
+                Application.Current.Quit();
         }
     }
 } 

@@ -5,7 +5,6 @@ using DevExpress.Maui.CollectionView;
 using PortalApp.Models;
 using PortalApp.Services;
 using PortalApp.Helpers;
-using PortalApp.DataGridHelpers;
 using PortalApp.ViewModels;
 using PortalApp.Behaviors;
 
@@ -13,11 +12,6 @@ namespace PortalApp.Views;
 
 public partial class TowerReturnsPage : ContentPage
 {
-    public TowerReturnsPage()
-    {
-        InitializeComponent();
-    }
-
     private DataTemplate CreateUnprocessedActionsTemplate()
     {
         // The factory runs once per realized row, so each row gets its own buttons and bindings.

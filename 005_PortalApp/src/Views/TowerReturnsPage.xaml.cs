@@ -17,9 +17,10 @@ public partial class TowerReturnsPage : ContentPage
     private DataGridView ReturnsGrid;
     private DataGridView UnprocessedGrid;
 
-    public TowerReturnsPage()
+    public TowerReturnsPage(TowerReturnsViewModel viewModel)
     {
         InitializeComponent();
+        BindingContext = viewModel;
     }
 
     /// <summary>
@@ -208,8 +209,8 @@ public partial class TowerReturnsPage : ContentPage
         {
             Width = new GridLength(465)
         };
-        returnsActionColumn.HeaderContentTemplate = new DataTemplate(new ReturnsHeaderTemplate { root = this }.LoadDataTemplate);
-        returnsActionColumn.DisplayTemplate = new DataTemplate(new ReturnsCellTemplate { root = this }.LoadDataTemplate);
+        returnsActionColumn.HeaderContentTemplate = CreateNumberHeaderTemplate();
+        returnsActionColumn.DisplayTemplate = new DataTemplate(LoadReturnActionsTemplate);
         ReturnsGrid.Columns.Add(returnsActionColumn);
         claimedReturnsStack.Children.Add(ReturnsGrid);
 
@@ -251,8 +252,8 @@ public partial class TowerReturnsPage : ContentPage
         });
         var unprocessedActionColumn = new TemplateColumn();
         unprocessedActionColumn.SetBinding(GridColumn.WidthProperty, "ManageColumnWidth");
-        unprocessedActionColumn.HeaderContentTemplate = new DataTemplate(new UnprocessedHeaderTemplate { root = this }.LoadDataTemplate);
-        unprocessedActionColumn.DisplayTemplate = new DataTemplate(new UnprocessedCellTemplate { root = this }.LoadDataTemplate);
+        unprocessedActionColumn.HeaderContentTemplate = CreateNumberHeaderTemplate();
+        unprocessedActionColumn.DisplayTemplate = CreateUnprocessedActionsTemplate();
         UnprocessedGrid.Columns.Add(unprocessedActionColumn);
         UnprocessedGrid.TotalSummaries.Add(new GridColumnSummary
         {
@@ -308,14 +309,14 @@ public partial class TowerReturnsPage : ContentPage
         OptionsPopup.IsOpen = false;
         try
         {
-            var vm = BindingContext as PortalApp.ViewModels.ViewModelBase;
+            var vm = BindingContext as TowerReturnsViewModel;
             // Timers are stopped before leaving the page. Any exception is swallowed so that
             // navigation to the login page still runs.
             vm?.UnloadTimersCommand?.Execute(null);
         }
         catch { }
         // Navigate to the login page
-        await Shell.Current.GoToAsync("//LoginPage");
+        await Shell.Current.GoToAsync("//login");
     }
 
     private async void ExitApp(object? sender, EventArgs e)
@@ -339,10 +340,11 @@ public partial class TowerReturnsPage : ContentPage
         {
             try
             {
-                var vm = BindingContext as PortalApp.ViewModels.ViewModelBase;
+                var vm = BindingContext as TowerReturnsViewModel;
                 // Runs only on "Yes". Cancel leaves the app unchanged, and exceptions from Logoff
                 // are swallowed.
-                vm?.Logoff();
+                vm?.UnloadTimersCommand.Execute(null);
+                Application.Current.Quit();
             }
             catch { }
         }

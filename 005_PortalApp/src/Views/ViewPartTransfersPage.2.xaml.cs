@@ -18,18 +18,6 @@ public partial class ViewPartTransfersPage : ContentPage
     private ComboBoxEdit ToSelector;
     private DataGridView TransfersGrid;
 
-    public ViewPartTransfersPage(ViewPartTransfersViewModel viewModel)
-    {
-        // InitializeComponent must run first, because it creates ScannerTextEdit, which the next
-        // lines subscribe to.
-        InitializeComponent();
-        BindingContext = viewModel;
-
-        // Focus is requested once the native control exists, so the invoice field is ready for the
-        // first scan.
-        ScannerTextEdit.HandlerChanged += (s, e) => ScannerTextEdit.Focus();
-    }
-
     private void InitializeComponent()
     {
         var pageNumberConverter = new PageNumberToInveseBoolConverter();
@@ -301,7 +289,7 @@ public partial class ViewPartTransfersPage : ContentPage
             VerticalOptions = LayoutOptions.Start,
             ReduceSizeToContent = true,
             HeightRequest = 40,
-            ItemTemplate = new DataTemplate(LoadPageNumberTemplate)
+            ItemTemplate = new DataTemplate(new PageButtonTemplate().LoadDataTemplate)
         };
         pageNumbersView.SetBinding(DXCollectionView.ItemsSourceProperty, "PageNumbers");
         pageButtonsLayout.Children.Add(pageNumbersView);
@@ -579,43 +567,5 @@ public partial class ViewPartTransfersPage : ContentPage
             VerticalOptions = LayoutOptions.Start,
             Content = mainLayout
         };
-    }
-
-    private void ToolbarItem_Clicked(object? sender, EventArgs e)
-            => OptionsPopup.IsOpen = true;
-
-    private void ScannerTextEdit_Unfocused(object? sender, FocusEventArgs e)
-    {
-        var vm = BindingContext as ViewPartTransfersViewModel;
-        if (string.IsNullOrWhiteSpace(vm.ScannedText)) { return; }
-
-        // Runs only when the command allows it, after a non-blank scan.
-        if (vm.OpenContextMenuCommand.CanExecute(null))
-        {
-            vm.OpenContextMenuCommand.Execute(null);
-        }
-
-        // Focus returns to the scanner so the next scan lands in the invoice field.
-        ScannerTextEdit.Focus();
-    }
-
-    private void ScannerTextEdit_TextChanged(object? sender, EventArgs e)
-    {
-        // Focus changes must run on the UI thread, so off-thread calls are marshalled there.
-        if (MainThread.IsMainThread)
-        {
-            ChangeFocus(sender);
-        }
-        else
-        {
-            MainThread.BeginInvokeOnMainThread(() => 
-            { 
-                ChangeFocus(sender); 
-            });
-        }
-    }
-
-    private void ChangeFocus(object sender)
-    {
     }
 }

@@ -14,6 +14,10 @@ public partial class ViewPartTransfersPage : ContentPage
         this.viewModel = viewModel;
         BindingContext = this.viewModel;
         this.dataService = dataService;
+
+        // Focus is requested once the native control exists, so the invoice field is ready for the
+        // first scan.
+        ScannerTextEdit.HandlerChanged += (s, e) => ScannerTextEdit.Focus();
     }
 
     protected override void OnAppearing()

@@ -4,6 +4,7 @@ using DevExpress.Maui.DataGrid;
 using DevExpress.Maui.Editors;
 using PortalApp.Behaviors;
 using PortalApp.Converters;
+using PortalApp.ViewModels;
 
 namespace PortalApp.Views;
 
@@ -12,9 +13,13 @@ public partial class WarehouseInspectionPage : ContentPage
     private DXPopup OptionsPopup = null!;
     private DXStackLayout ContentRoot = null!;
 
-    public WarehouseInspectionPage()
+    private WarehouseInspectionViewModel ViewModel { get; }
+
+    public WarehouseInspectionPage(WarehouseInspectionViewModel viewModel)
     {
+        ViewModel = viewModel;
         InitializeComponent();
+        BindingContext = viewModel;
     }
 
     private void InitializeComponent()
@@ -213,7 +218,7 @@ public partial class WarehouseInspectionPage : ContentPage
         var indicatorList = new CollectionView
         {
             ItemsLayout = LinearItemsLayout.Horizontal,
-            ItemTemplate = new DataTemplate(LoadDataTemplate)
+            ItemTemplate = SectionIndicatorTemplate
         };
         indicatorList.SetBinding(ItemsView.ItemsSourceProperty, "SectionIndicators");
 
@@ -450,7 +455,7 @@ public partial class WarehouseInspectionPage : ContentPage
         {
             // Clears the stored user name before returning to the main page.
             Preferences.Remove("userName");
-            await Shell.Current.GoToAsync(nameof(MainPage));
+            await Shell.Current.GoToAsync("//login");
         }
     }
 
@@ -490,13 +495,13 @@ public partial class WarehouseInspectionPage : ContentPage
                     case "IssueHazardClass":
                         break;
                     case "InspectionOkay":
-                        bool result = ViewModel.ToggleInspectionOkay(rowIndex);
+                        _ = ViewModel.HandleRowTap((PortalApp.Models.WarehouseInspectionView)e.Item, e.Column.FieldName);
                         break;
                     case "InspectionIssue":
-                        ViewModel.EditInspection(rowIndex, 2);
+                        _ = ViewModel.HandleRowTap((PortalApp.Models.WarehouseInspectionView)e.Item, e.Column.FieldName);
                         break;
                     case "InspectionComment":
-                        ViewModel.EditInspection(rowIndex, 3);
+                        _ = ViewModel.HandleRowTap((PortalApp.Models.WarehouseInspectionView)e.Item, e.Column.FieldName);
                         break;
                 }
             }

@@ -1,4 +1,3 @@
-using CommunityToolkit.Maui.Views;
 using PortalApp.Interfaces;
 using PortalApp.Models;
 using PortalApp.Services;

@@ -1,5 +1,0 @@
-namespace PortalApp.Views;
-
-public partial class WarehouseInspectionPage : ContentPage
-{
-}
