@@ -1,0 +1,48 @@
+using PortalApp.Helpers;
+using PortalApp.Interfaces;
+using PortalApp.ViewModels;
+
+namespace PortalApp.Views;
+
+public partial class CompleteTireDeliveriesPage : ContentPage
+{
+    private readonly IDataService dataService;
+
+    public CompleteTireDeliveriesPage(CompletedTireDeliveriesViewModel viewModel, IDataService dataService)
+    {
+        InitializeComponent();
+        BindingContext = viewModel;
+        this.dataService = dataService;
+    }
+
+    protected override void OnAppearing()
+    {
+        base.OnAppearing();
+        ToolbarItems[1].Text = Preferences.Get("User", string.Empty);
+        PageManager.FormatPageNavigation(this);
+    }
+
+    // The server check runs only while the page is shown.
+    protected override void OnDisappearing()
+    {
+        base.OnDisappearing();
+        ((CompletedTireDeliveriesViewModel)BindingContext).StopServerCheck();
+    }
+
+    private void ToolbarItem_Clicked(object sender, EventArgs e)
+    {
+        OptionsPopup.IsOpen = true;
+    }
+
+    private async void Logout(object sender, EventArgs e)
+    {
+        if (await Application.Current.MainPage.DisplayAlert("Confirm Logout", "are you sure you want to log out?", "Yes", "No"))
+            Application.Current.MainPage = new AppShell(dataService);
+    }
+
+    private async void ExitApp(object sender, EventArgs e)
+    {
+        if (await Application.Current.MainPage.DisplayAlert("Exit", "Do you really want to exit the app?", "Yes", "No"))
+            Application.Current.Quit();
+    }
+}

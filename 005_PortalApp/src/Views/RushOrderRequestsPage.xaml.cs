@@ -1,0 +1,55 @@
+using PortalApp.Helpers;
+using PortalApp.Interfaces;
+using PortalApp.ViewModels;
+
+namespace PortalApp.Views;
+
+public partial class RushOrderRequestsPage : ContentPage
+{
+    private readonly IDataService dataService;
+
+    public RushOrderRequestsPage(RushOrderRequestsViewModel viewModel, IDataService dataService)
+    {
+        InitializeComponent();
+        BindingContext = viewModel;
+        this.dataService = dataService;
+    }
+
+    protected override void OnAppearing()
+    {
+        base.OnAppearing();
+        ToolbarItems[1].Text = Preferences.Get("User", string.Empty);
+        PageManager.FormatPageNavigation(this);
+    }
+
+    // Tapping the Complete cell completes or reopens the request.
+    private void RequestGrid_Tap(object sender, DevExpress.Maui.DataGrid.DataGridGestureEventArgs e)
+    {
+        if (e.Item is PortalApp.Models.TowerOrderRequestView req && e.FieldName == "Complete")
+            ((RushOrderRequestsViewModel)BindingContext).HandleTap(req);
+    }
+
+    // A long press asks for overstock of the requested part.
+    private void RequestGrid_LongPress(object sender, DevExpress.Maui.DataGrid.DataGridGestureEventArgs e)
+    {
+        if (e.Item is PortalApp.Models.TowerOrderRequestView req)
+            ((RushOrderRequestsViewModel)BindingContext).RequestOverstock(req.SyncId);
+    }
+
+    private void ToolbarItem_Clicked(object sender, EventArgs e)
+    {
+        OptionsPopup.IsOpen = true;
+    }
+
+    private async void Logout(object sender, EventArgs e)
+    {
+        if (await Application.Current.MainPage.DisplayAlert("Confirm Logout", "are you sure you want to log out?", "Yes", "No"))
+            Application.Current.MainPage = new AppShell(dataService);
+    }
+
+    private async void ExitApp(object sender, EventArgs e)
+    {
+        if (await Application.Current.MainPage.DisplayAlert("Exit", "Do you really want to exit the app?", "Yes", "No"))
+            Application.Current.Quit();
+    }
+}

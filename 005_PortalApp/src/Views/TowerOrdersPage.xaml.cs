@@ -1,0 +1,48 @@
+using PortalApp.Helpers;
+using PortalApp.Interfaces;
+using PortalApp.ViewModels;
+
+namespace PortalApp.Views;
+
+public partial class TowerOrdersPage : ContentPage
+{
+    private readonly IDataService dataService;
+
+    public TowerOrdersPage(TowerOrdersViewModel viewModel, IDataService dataService)
+    {
+        InitializeComponent();
+        BindingContext = viewModel;
+        this.dataService = dataService;
+    }
+
+    protected override void OnAppearing()
+    {
+        base.OnAppearing();
+        ToolbarItems[1].Text = Preferences.Get("User", string.Empty);
+        PageManager.FormatPageNavigation(this);
+    }
+
+    // Tapping the Picked cell picks or unpicks the line.
+    private void OrderGrid_Tap(object sender, DevExpress.Maui.DataGrid.DataGridGestureEventArgs e)
+    {
+        if (e.Item is PortalApp.Models.StockOrderCheckoffView item && e.FieldName == "PickConfirmed")
+            ((TowerOrdersViewModel)BindingContext).HandleRowTap(item);
+    }
+
+    private void ToolbarItem_Clicked(object sender, EventArgs e)
+    {
+        OptionsPopup.IsOpen = true;
+    }
+
+    private async void Logout(object sender, EventArgs e)
+    {
+        if (await Application.Current.MainPage.DisplayAlert("Confirm Logout", "are you sure you want to log out?", "Yes", "No"))
+            Application.Current.MainPage = new AppShell(dataService);
+    }
+
+    private async void ExitApp(object sender, EventArgs e)
+    {
+        if (await Application.Current.MainPage.DisplayAlert("Exit", "Do you really want to exit the app?", "Yes", "No"))
+            Application.Current.Quit();
+    }
+}
