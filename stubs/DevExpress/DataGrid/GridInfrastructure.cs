@@ -285,6 +285,11 @@ namespace DevExpress.Maui.DataGrid {
     public class DataGridViewCommands {
         public DataGridViewCommands(DataGridView grid) { }
     }
+    /// <summary>A row's item and handle.</summary>
+    public class RowData {
+        public object Item { get; set; }
+        public int RowHandle { get; set; }
+    }
 }
 
 namespace DevExpress.Maui.DataGrid.Internal {
@@ -368,9 +373,5 @@ namespace DevExpress.Maui.DataGrid.Internal {
         public SwipeItemData(GridSwipeItem swipeItem, object item) { SwipeItem = swipeItem; Item = item; }
         public GridSwipeItem SwipeItem { get; }
         public object Item { get; }
-    }
-    public class RowData {
-        public object Item { get; set; }
-        public int RowHandle { get; set; }
     }
 }

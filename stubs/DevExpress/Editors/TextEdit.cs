@@ -1,6 +1,7 @@
 // Stand-in for the control suite's text editors (TextEditBase, TextEdit, PasswordEdit): the
-// two-way Text with its change event, caret, keyboard and input mask that callers set.
+// two-way Text with its change event, long press, caret, keyboard and input mask that callers set.
 using System;
+using System.ComponentModel;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 
@@ -15,6 +16,7 @@ public abstract partial class TextEditBase : EditBase {
     public Keyboard Keyboard { get => (Keyboard)GetValue(KeyboardProperty); set => SetValue(KeyboardProperty, value); }
     public int CursorPosition { get => (int)GetValue(CursorPositionProperty); set => SetValue(CursorPositionProperty, value); }
     public event EventHandler TextChanged;
+    public event EventHandler<HandledEventArgs> LongPress;
 }
 
 public partial class TextEdit : TextEditBase {
