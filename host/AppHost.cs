@@ -112,6 +112,8 @@ namespace PortalApp.Host
                 Answer(alerts[^1], target);
             else if (screen.Find(target) is { } element)
                 Activate(element);
+            else if (screen.FindRow(target) is ({ } list, var item))
+                TapRow(list, item);
             else if (screen.FindMenuOrFlyout(target) is MenuItem menuItem)
                 ((IMenuItemController)menuItem).Activate();
             else if (screen.FindMenuOrFlyout(target) is { } flyoutItem)
@@ -150,6 +152,26 @@ namespace PortalApp.Host
                 throw new ArgumentException($"{element.GetType().Name} can't be tapped");
         }
 
+        // A list's row is tapped as the platform taps its view: the row's template, made for the item, takes the tap
+        // if it has a tap gesture; else the row is selected.
+        static void TapRow(Element list, object item)
+        {
+            var template = Screen.Prop(list, "ItemTemplate")?.GetValue(list) as DataTemplate;
+            if (template is DataTemplateSelector selector)
+                template = selector.SelectTemplate(item, list);
+            if (template?.CreateContent() is View view)
+            {
+                view.BindingContext = item;
+                view.Parent = list;
+                if (view.GetVisualTreeDescendants().OfType<View>().FirstOrDefault(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any()) is { } tapped)
+                {
+                    Activate(tapped);
+                    return;
+                }
+            }
+            (Screen.Prop(list, "SelectedItem") ?? Screen.Prop(list, "CurrentItem")).SetValue(list, item);
+        }
+
         // Sets an element's text and completes it, as the keyboard's Enter does; with a prompt open, fills the prompt.
         void TypeText(string arg)
         {
@@ -173,8 +195,8 @@ namespace PortalApp.Host
             var parts = arg.Split(' ', 2);
             var item = parts.Length > 1 ? parts[1] : "";
             var element = new Screen(this).Find(parts[0]) ?? throw new ArgumentException($"no element \"{parts[0]}\"");
-            var selected = Screen.Prop(element, "SelectedItem") ?? throw new ArgumentException($"{element.GetType().Name} has no items to pick");
-            var match = Screen.Items(element).FirstOrDefault(i => Screen.Display(element, i) is { } shown && (shown == item || shown.StartsWith(item + " | ")) || i?.ToString() == item)
+            var selected = Screen.Prop(element, "SelectedItem") ?? Screen.Prop(element, "CurrentItem") ?? throw new ArgumentException($"{element.GetType().Name} has no items to pick");
+            var match = Screen.Items(element).FirstOrDefault(i => Screen.Shows(element, i, item))
                 ?? throw new ArgumentException($"no item \"{item}\" in {parts[0]}");
             selected.SetValue(element, match);
         }

@@ -23,9 +23,11 @@ namespace PortalApp.Host
             Hook(typeof(DeviceDisplay), "SetCurrent", device);
             Hook(typeof(DeviceInfo), "SetCurrent", device);
             Hook(typeof(Connectivity), "SetCurrent", device);
+            Hook(typeof(Microsoft.Maui.ApplicationModel.AppInfo), "SetCurrent", device);
             Hook(typeof(Microsoft.Maui.ApplicationModel.MainThread), "SetCustomImplementation",
                 new Func<bool>(() => !loop.IsDispatchRequired), new Action<Action>(a => loop.Dispatch(a)));
             DispatcherProvider.SetCurrent(loop);
+            DependencyService.Register<Microsoft.Maui.Controls.Internals.IFontNamedSizeService, FontSizes>();
         }
 
         static void Hook(Type type, string method, params object[] args) =>
@@ -98,9 +100,20 @@ namespace PortalApp.Host
             Task.FromResult(File.Exists(Path.Combine(AppContext.BaseDirectory, filename)));
     }
 
-    // A landscape Android tablet on the warehouse's network.
-    sealed class HostDevice : IDeviceDisplay, IDeviceInfo, IConnectivity
+    // A landscape Android tablet on the warehouse's network, with the app installed as its assembly's version.
+    sealed class HostDevice : IDeviceDisplay, IDeviceInfo, IConnectivity, Microsoft.Maui.ApplicationModel.IAppInfo
     {
+        static readonly AssemblyName App = typeof(PortalApp.MauiProgram).Assembly.GetName();
+        public string PackageName => App.Name;
+        string Microsoft.Maui.ApplicationModel.IAppInfo.Name => App.Name;
+        string Microsoft.Maui.ApplicationModel.IAppInfo.VersionString => App.Version.ToString(3);
+        Version Microsoft.Maui.ApplicationModel.IAppInfo.Version => App.Version;
+        public string BuildString => App.Version.Revision.ToString(CultureInfo.InvariantCulture);
+        public void ShowSettingsUI() { }
+        public AppTheme RequestedTheme => AppTheme.Light;
+        public Microsoft.Maui.ApplicationModel.AppPackagingModel PackagingModel => Microsoft.Maui.ApplicationModel.AppPackagingModel.Packaged;
+        public Microsoft.Maui.ApplicationModel.LayoutDirection RequestedLayoutDirection => Microsoft.Maui.ApplicationModel.LayoutDirection.LeftToRight;
+
         public bool KeepScreenOn { get; set; }
         public DisplayInfo MainDisplayInfo { get; } = new(1920, 1200, 1, DisplayOrientation.Landscape, DisplayRotation.Rotation0, 60);
         public event EventHandler<DisplayInfoChangedEventArgs> MainDisplayInfoChanged;
@@ -117,6 +130,22 @@ namespace PortalApp.Host
         public NetworkAccess NetworkAccess => NetworkAccess.Internet;
         public IEnumerable<ConnectionProfile> ConnectionProfiles { get; } = new[] { ConnectionProfile.WiFi };
         public event EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged;
+    }
+
+    // Android's sizes for the named font sizes (Small, Large ...) that the XAML sets.
+    sealed class FontSizes : Microsoft.Maui.Controls.Internals.IFontNamedSizeService
+    {
+        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => size switch
+        {
+            NamedSize.Micro => 10,
+            NamedSize.Medium => 17,
+            NamedSize.Large => 22,
+            NamedSize.Body or NamedSize.Subtitle => 16,
+            NamedSize.Title => 24,
+            NamedSize.Header => 96,
+            NamedSize.Caption => 12,
+            _ => 14,
+        };
     }
 
     // The main thread: one thread that runs posted work in turn, as Android's main looper does.

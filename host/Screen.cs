@@ -79,19 +79,37 @@ namespace PortalApp.Host
             var shown = Visible(Page).Concat(Visible(FlyoutView)).ToList();
             return (Page == null ? null : NameScope.GetNameScope(Page)?.FindByName(target) as Element)
                 ?? shown.FirstOrDefault(e => e.StyleId == target)
-                ?? shown.Where(e => TextOf(e) == target).OrderBy(e => Prop(e, "Command") == null).FirstOrDefault();
+                ?? shown.Where(e => TextOf(e) == target).OrderBy(e => Prop(e, "Command") == null).FirstOrDefault()
+                ?? shown.FirstOrDefault(e => Label(e) == target);
         }
+
+        // A visible list and its row showing that text.
+        public (Element, object) FindRow(string target) =>
+            Visible(Page).Where(e => Items(e) != null).SelectMany(e => Items(e).Where(i => Shows(e, i, target)).Select(i => (e, i))).FirstOrDefault();
+
+        // A row shows the text as its whole display, its first column, or one of its values.
+        internal static bool Shows(Element e, object item, string text) =>
+            Display(e, item) is { } shown && (shown == text || shown.StartsWith(text + " | ")) || item?.ToString() == text
+            || item != null && item.GetType().GetProperties().Any(p => p.PropertyType == typeof(string) && p.GetIndexParameters().Length == 0 && p.GetValue(item) as string == text);
 
         // A toolbar item or a Shell flyout item showing that text.
         public Element FindMenuOrFlyout(string target) =>
             Page?.ToolbarItems.FirstOrDefault(t => t.Text == target) ?? FlyoutItems().FirstOrDefault(e => Title(e) == target);
 
-        // The flyout, when the Shell's is enabled: its own view, else its items.
-        static View FlyoutView => Shell.Current is { FlyoutBehavior: not FlyoutBehavior.Disabled } shell ? ((IShellController)shell).FlyoutContent : null;
+        // The flyout, when enabled for the page shown (its own setting, else its parents', else the Shell's): its own view, else its items.
+        static View FlyoutView => FlyoutEnabled(Shell.Current) ? ((IShellController)Shell.Current).FlyoutContent : null;
+
+        static bool FlyoutEnabled(Shell shell)
+        {
+            for (Element e = shell?.CurrentPage; e != null && e != shell; e = e.Parent)
+                if (e.IsSet(Shell.FlyoutBehaviorProperty))
+                    return Shell.GetFlyoutBehavior(e) != FlyoutBehavior.Disabled;
+            return shell is { FlyoutBehavior: not FlyoutBehavior.Disabled };
+        }
 
         static IEnumerable<Element> FlyoutItems() =>
-            Shell.Current is { FlyoutBehavior: not FlyoutBehavior.Disabled } shell && FlyoutView == null
-                ? ((IShellController)shell).GenerateFlyoutGrouping().SelectMany(g => g)
+            FlyoutEnabled(Shell.Current) && FlyoutView == null
+                ? ((IShellController)Shell.Current).GenerateFlyoutGrouping().SelectMany(g => g)
                 : Enumerable.Empty<Element>();
 
         static string Title(Element e) => e is BaseShellItem item ? item.Title : (e as MenuItem)?.Text;
@@ -113,6 +131,9 @@ namespace PortalApp.Host
             new[] { "Text", "FormattedText", "Content", "Label" }.Select(name => Prop(e, name)?.GetValue(e))
                 .FirstOrDefault(v => v is string or FormattedString)?.ToString();
 
+        // An editor's label, shown beside its box.
+        static string Label(Element e) => Prop(e, "LabelText")?.GetValue(e) as string is { Length: > 0 } label ? label : null;
+
         // Its text in quotes, then its value or state, else its placeholder.
         static string Value(Element e)
         {
@@ -121,6 +142,8 @@ namespace PortalApp.Host
                 parts.Add($"\"{text}\"");
             if (StateNames.Select(name => (name, value: Prop(e, name)?.GetValue(e))).FirstOrDefault(p => p.value != null) is { name: { } name } state)
                 parts.Add($"{name}={Display(e, state.value)}");
+            if (Label(e) is { } label)
+                parts.Insert(0, $"[{label}]");
             if (parts.Count == 0 && (Prop(e, "Placeholder") ?? Prop(e, "PlaceholderText"))?.GetValue(e) is string placeholder)
                 parts.Add($"Placeholder=\"{placeholder}\"");
             return parts.Count > 0 ? string.Join(" ", parts) : null;

@@ -150,6 +150,7 @@ namespace PortalApp.Models
     {
         public int Id { get; set; }
         public string Employee { get; set; }
+        public string FirstName { get; set; }
         public DateTime StartDate { get; set; }
         public int? Monday { get; set; }
         public int? Tuesday { get; set; }

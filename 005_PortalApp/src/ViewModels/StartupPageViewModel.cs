@@ -217,7 +217,15 @@ namespace PortalApp.ViewModels
             // Initialize services
             Progress = await dataService.InitializeAsync(progressReporter, Progress, 0.25);
             Progress = await syncStateService.InitializeAsync(progressReporter, Progress, 0.25);
-            Progress = await syncService.InitializeAsync(progressReporter, Progress, 0.25);
+            try
+            {
+                Progress = await syncService.InitializeAsync(progressReporter, Progress, 0.25);
+            }
+            catch (Exception ex)
+            {
+                // The server could not be reached: the tablet goes on with its local data.
+                StatusText = ex.Message;
+            }
             Progress = await syncService.StartSyncServices(progressReporter, Progress, 0.25);
 
             SectionText = "";

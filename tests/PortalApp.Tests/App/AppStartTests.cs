@@ -1,0 +1,93 @@
+using Microsoft.Maui.Storage;
+
+namespace PortalApp.Tests.App;
+
+[Collection("app")]
+public class AppStartTests(AppStart start)
+{
+    readonly PortalApp.Host.AppHost app = start.App;
+
+    [Fact]
+    public void TheStartShowsTheStartupPageWhoseInitialisationOpensTheLogin()
+    {
+        Assert.StartsWith("== StartupPage", start.FirstScreen);
+        Assert.Contains("ProgressBar #LoadingBar", start.FirstScreen);
+        Assert.Contains("== LoginPage", start.LoginScreen);
+        Assert.Contains("UserName=Add User", start.LoginScreen);
+    }
+
+    [Fact]
+    public void ABadgeTheLocalDatabaseHoldsSignsInToTheDashboard()
+    {
+        var screen = start.SignIn(AppStart.Badge, AppStart.Password);
+
+        Assert.StartsWith("== DashboardPage", screen);
+        Assert.Contains("Button #TowersDepartmentButton", screen);
+        Assert.Contains($"[{AppStart.Badge}]", screen);
+    }
+
+    [Fact]
+    public void ABadgeTheLocalDatabaseDoesNotHoldIsRefused()
+    {
+        var screen = start.SignIn("EMP999", AppStart.Password);
+
+        Assert.StartsWith("== LoginPage", screen);
+        Assert.Contains("ALERT \"Login Error\": User could not be found.", screen);
+        app.Run("tap Okay");
+    }
+
+    [Fact]
+    public void AWrongPasswordIsRefused()
+    {
+        var screen = start.SignIn(AppStart.Badge, "wrong");
+
+        Assert.StartsWith("== LoginPage", screen);
+        Assert.Contains("ALERT \"Login Error\": Password does not match", screen);
+        app.Run("tap Okay");
+    }
+
+    [Fact]
+    public void TheFlyoutOpensAPageOfEachDepartment()
+    {
+        Preferences.Set("NavPreference", "Side Nav");
+        start.SignIn(AppStart.Badge, AppStart.Password);
+
+        foreach (var (button, page) in new[] {
+            ("Rush Requests", "RushOrderRequestsPage"), ("Request Overstock", "RequestOverstockPage"),
+            ("Outgoing Tires", "EnterOutgoingTireShipmentsPage"), ("Mail Pouches", "MailPouchCheckoffPage"),
+            ("Outgoing Shipments", "EnterOutgoingShipmentsPage"), ("Skid Putaways", "EnterSkidPutawaysPage"),
+            ("View Tire Tranfers", "ViewTireTransfersPage"), ("Towers Department", "TowersDepartmentPage") })
+        {
+            app.Run("go //dashboard");
+            Assert.StartsWith($"== {page} ", app.Run($"tap {button}"));
+        }
+    }
+
+    [Fact]
+    public void OrderPickingOpensOnlyFromNineOClock()
+    {
+        Preferences.Set("NavPreference", "Side Nav");
+        start.SignIn(AppStart.Badge, AppStart.Password);
+        var printed = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(printed);
+        string screen;
+        try
+        {
+            screen = app.Run("tap Enter Orders");
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+
+        // The rule reads the clock: before 9:00 the page is refused with a toast.
+        if (DateTime.Now.TimeOfDay < new TimeSpan(9, 0, 0))
+        {
+            Assert.StartsWith("== DashboardPage", screen);
+            Assert.Contains("Stock orders are only available after 9:00 am", printed.ToString());
+        }
+        else
+            Assert.StartsWith("== TowerOrdersPage", screen);
+    }
+}
