@@ -8,8 +8,13 @@ namespace PortalApp.Host
 {
     public sealed class AppHost : IPlatformApplication
     {
-        // The one place the app is made, as Android's MainApplication.CreateMauiApp makes it.
-        static IServiceProvider CreateApp() => PortalApp.MauiProgram.CreateMauiApp().Services;
+        // The one place the app is made: as Android does, through MainApplication.CreateMauiApp.
+        static IServiceProvider CreateApp()
+        {
+            var application = new PortalApp.MainApplication(IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer);
+            application.OnCreate();
+            return application.Services;
+        }
 
         static readonly MainLoop loop = new();
         readonly List<object> alerts = new(); // open alerts, action sheets and prompts, the last on top
@@ -20,6 +25,7 @@ namespace PortalApp.Host
         public IServiceProvider Services { get; private set; }
         public IApplication Application { get; private set; }
         public Window Window { get; private set; }
+        public PortalApp.MainActivity Activity { get; private set; }
 
         // Starts the app with its data under dataDir (default: $PORTALAPP_DATA, else ./appdata); returns the first screen.
         public string Start(string dataDir = null)
@@ -36,7 +42,7 @@ namespace PortalApp.Host
 
                 Application = Services.GetRequiredService<IApplication>();
                 IPlatformApplication.Current = this;
-                ((Element)Application).Handler = new HostHandler(context);
+                ((Element)Application).Handler = new HostHandler(context) { Terminate = () => Activity.Finish() };
                 Window = (Window)Application.CreateWindow(new ActivationState(context));
                 Window.Handler = new HostHandler(context);
                 var alertManager = typeof(Window).GetProperty("AlertManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Window);
@@ -44,6 +50,8 @@ namespace PortalApp.Host
                 loop.Render = Render;
                 ((IWindow)Window).Created();
                 ((IWindow)Window).Activated();
+                Activity = new PortalApp.MainActivity();
+                new Android.App.Instrumentation().CallActivityOnCreate(Activity, null);
                 return 0;
             });
             Settle();
@@ -301,7 +309,13 @@ namespace PortalApp.Host
             public void SetMauiContext(IMauiContext context) => MauiContext = context;
             public void SetVirtualView(IElement view) => VirtualView = view;
             public void UpdateValue(string property) { }
-            public void Invoke(string command, object args) { }
+            public Action Terminate { get; init; }
+            // Application.Quit asks the application's handler to terminate: on Android the activity finishes.
+            public void Invoke(string command, object args)
+            {
+                if (command == "Terminate")
+                    Terminate?.Invoke();
+            }
             public void DisconnectHandler() => VirtualView = null;
             public Size GetDesiredSize(double widthConstraint, double heightConstraint) => Size.Zero;
             public void PlatformArrange(Rect frame) { }

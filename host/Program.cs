@@ -4,5 +4,9 @@ using PortalApp.Host;
 var host = new AppHost();
 Console.Write(host.Start());
 for (var line = Console.ReadLine(); line != null && line.Trim() != "quit"; line = Console.ReadLine())
+{
     Console.Write(host.Run(line));
+    if (host.Activity.IsFinishing)
+        break;
+}
 host.Run("quit");
