@@ -287,9 +287,7 @@ namespace DevExpress.Maui.DataGrid {
             // any DataGridView instance is created, so the handler is known by the time the first
             // grid is handed to MAUI. The Try form lets the registration be attempted more than
             // once without failing.
-#if ANDROID
             DevExpressHandlers.TryAddHandler<DataGridView, DataGridViewHandler>();
-#endif
 
             // Appearance objects go through the registrar, not BindingUtils.
             // OnItemAppearanceChanged receives both the old and new object, so it can act on the

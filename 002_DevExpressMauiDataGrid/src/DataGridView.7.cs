@@ -60,9 +60,7 @@ public partial class DataGridView : View, IDataGrid, IAppearanceOwner, IGridData
 		if(SwipeItems != null)
 			foreach(GridSwipeItem item in SwipeItems)
 				((IAppearanceOwner)item).OnAppearanceChanged(isThemeChanged);
-#if ANDROID
 		(Handler as DataGridViewHandler)?.UpdateNativeView();
-#endif
 	}
 
 	/// <summary>

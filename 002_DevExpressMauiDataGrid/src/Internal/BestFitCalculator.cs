@@ -17,9 +17,7 @@ namespace DevExpress.Maui.DataGrid.Internal {
         ComplexTextFakeDisplayView complexTextView;
         MultilineTextFakeDisplayView multilineTextView;
         CheckBoxFakeDisplayView checkBoxView;
-#if ANDROID
         ImageFakeDisplayView imageView;
-#endif
         TemplateFakeDisplayView templateView;
         HeaderTextFakeDisplayView HeaderTextFakeDisplayView => headerTextView ??= new HeaderTextFakeDisplayView();
         HeaderTemplateFakeDisplayView HeaderTemplateFakeDisplayView => headerTemplateView ??= new HeaderTemplateFakeDisplayView();
@@ -27,9 +25,7 @@ namespace DevExpress.Maui.DataGrid.Internal {
         ComplexTextFakeDisplayView ComplexTextFakeDisplayView => complexTextView ??= new ComplexTextFakeDisplayView();
         MultilineTextFakeDisplayView MultilineTextFakeDisplayView => multilineTextView ??= new MultilineTextFakeDisplayView();
         CheckBoxFakeDisplayView CheckBoxFakeDisplayView => checkBoxView ??= new CheckBoxFakeDisplayView();
-#if ANDROID
         ImageFakeDisplayView ImageFakeDisplayView => imageView ??= new ImageFakeDisplayView();
-#endif
         TemplateFakeDisplayView TemplateFakeDisplayView => templateView ??= new TemplateFakeDisplayView();
         DataGridView Grid { get; }
         Font Font { get; set; } = Font.Default;
@@ -77,15 +73,9 @@ namespace DevExpress.Maui.DataGrid.Internal {
                 double headerWidth = MeasureColumnHeader(column);
                 if(column.ActualBestFitMode != BestFitMode.Header) {
                     column.BestFitWidth = headerWidth;
-#if ANDROID
                     if(column is ImageColumn imageColumn)
                         bestWidth = await MeasureImageColumnAsync(imageColumn, heightConstraint);
                     else if(column is TemplateColumn tempColumn)
-#else
-                    // Images are measured on their native views, which only Android has; here their header sets the width.
-                    if(column is ImageColumn) { }
-                    else if(column is TemplateColumn tempColumn)
-#endif
                         bestWidth = tempColumn.DisplayTemplate == null ? MeasureTextColumn(tempColumn, heightConstraint) : MeasureColumn(tempColumn, heightConstraint);
                     else if(column is TextColumnBase textColumn)
                         bestWidth = MeasureTextColumn(textColumn, heightConstraint);
@@ -102,9 +92,7 @@ namespace DevExpress.Maui.DataGrid.Internal {
                 MultilineTextColumn => MultilineTextFakeDisplayView,
                 PickerColumn or AutoCompleteColumn or NumberColumn or DateColumn or TimeColumn => TextFakeDisplayView,
                 CheckBoxColumn => CheckBoxFakeDisplayView,
-#if ANDROID
                 ImageColumn => ImageFakeDisplayView,
-#endif
                 TemplateColumn when ((TemplateColumn)column).DisplayTemplate != null => TemplateFakeDisplayView,
                 TemplateColumn => TextFakeDisplayView,
                 _ => null
@@ -155,7 +143,6 @@ namespace DevExpress.Maui.DataGrid.Internal {
             textView.Clear();
             return result;
         }
-#if ANDROID
         async Task<double> MeasureImageColumnAsync(ImageColumn column, double heightConstraint) {
             int visibleRowsCount = 0;
             double bestWidth = 0;
@@ -188,7 +175,6 @@ namespace DevExpress.Maui.DataGrid.Internal {
             imageView.Clear();
             return bestWidth;
         }
-#endif
         double MeasureColumn(GridColumn column, double heightConstraint) {
             int visibleRowsCount = 0;
             double bestWidth = 0;

@@ -31,12 +31,12 @@ namespace DevExpress.Maui.DataGrid.Internal
 
         protected override GridControl CreatePlatformView()
         {
-            gridControl = new GridControl(Context);
+            gridControl = new GridControl(this.Context);
             var controller = new GridViewController(gridControl);
             // The controller is attached to the view before settings are applied.
             VirtualView.SetGridView(controller);
 
-            ModelFactory.UpdateSettings(VirtualView, gridControl, Context);
+            ModelFactory.UpdateSettings(VirtualView, gridControl, this.Context);
             // Set only after the first settings pass, so UpdateNativeView does nothing before the
             // native control exists.
             isViewCreated = true;
@@ -46,7 +46,7 @@ namespace DevExpress.Maui.DataGrid.Internal
         internal void UpdateNativeView()
         {
             if(isViewCreated)
-                ModelFactory.UpdateSettings(VirtualView, gridControl, Context);
+                ModelFactory.UpdateSettings(VirtualView, gridControl, this.Context);
         }
 
         /// <summary>

@@ -1,4 +1,4 @@
-// Stand-in for Android.Graphics' Color, Rect and Typeface (Mono.Android): plain values with no renderer.
+// Stand-in for Android.Graphics' Color, Rect, Typeface and Bitmap (Mono.Android): plain values with no renderer.
 using System;
 using Android.Runtime;
 
@@ -27,5 +27,12 @@ namespace Android.Graphics
     public class Typeface : Java.Lang.Object
     {
         protected Typeface(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+
+    public sealed class Bitmap : Java.Lang.Object
+    {
+        Bitmap(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        public int Width { get; }
     }
 }

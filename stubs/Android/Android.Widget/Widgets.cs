@@ -20,7 +20,7 @@ namespace Android.Widget
 
         public bool AdjustViewBounds { get; private set; }
 
-        public void SetImageDrawable(Drawable drawable) => Drawable = drawable;
+        public void SetImageDrawable(Drawable? drawable) => Drawable = drawable;
 
         public void SetAdjustViewBounds(bool adjustViewBounds) => AdjustViewBounds = adjustViewBounds;
     }

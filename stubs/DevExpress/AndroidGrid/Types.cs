@@ -1,11 +1,17 @@
 // Stand-in for the control suite's Android grid classes (Java classes of its native grid) that the
-// binding in 004 names: plain peers with nothing of the native grid behind them.
+// binding in 004 and the grid's handler in 002 name: plain peers with nothing of the native grid behind them.
 using System;
+using Android.Content;
 using Android.Runtime;
 using Android.Views;
 
 namespace DevExpress.Android.Grid
 {
+    public class GridControl : ViewGroup
+    {
+        public GridControl(Context context) : base(context) { }
+    }
+
     [Register("com/devexpress/dxgrid/DXGridViewScrolledEventArgs", DoNotGenerateAcw = true)]
     public class DXGridViewScrolledEventArgs : Java.Lang.Object { }
 }

@@ -7,3 +7,4 @@ using Microsoft.Maui.Controls;
 [assembly: XmlnsDefinition("http://schemas.devexpress.com/maui/core", "DevExpress.Maui.Core")]
 [assembly: XmlnsDefinition("http://schemas.devexpress.com/maui/2021/xaml", "DevExpress.Maui.Core")]
 [assembly: InternalsVisibleTo("DevExpress.Maui.Gauges")]
+[assembly: InternalsVisibleTo("DevExpress.Maui.DataGrid")]

@@ -12,7 +12,8 @@ public class Part {
 }
 
 static class GridPlatform {
-    static GridPlatform() => DispatcherProvider.SetCurrent(new Provider());
+    // One dispatcher for the whole test run: the gauges' (it dispatches at once, as this one did).
+    static GridPlatform() => Gauges.GaugePlatform.Init();
 
     public static DataGridView Grid(params Part[] parts) {
         var grid = new DataGridView();
@@ -37,12 +38,4 @@ static class GridPlatform {
         grid.ElementTap(-1, grid.VisibleColumns.ToList().FindIndex(c => c.FieldName == fieldName), DataGridElement.Header);
     public static void TapRow(DataGridView grid, int visibleIndex, string fieldName = "Name") =>
         grid.ElementTap(visibleIndex, grid.VisibleColumns.ToList().FindIndex(c => c.FieldName == fieldName), DataGridElement.Row);
-
-    sealed class Provider : IDispatcherProvider, IDispatcher {
-        public IDispatcher GetForCurrentThread() => this;
-        public bool IsDispatchRequired => false;
-        public bool Dispatch(Action action) { action(); return true; }
-        public bool DispatchDelayed(TimeSpan delay, Action action) => Dispatch(action);
-        public IDispatcherTimer CreateTimer() => throw new NotSupportedException();
-    }
 }
