@@ -31,6 +31,8 @@ namespace PortalApp.Host
         public string Start(string dataDir = null)
         {
             Device.Setup(dataDir ?? Environment.GetEnvironmentVariable("PORTALAPP_DATA") ?? "appdata", loop);
+            // The tablets' broadcast stays on this machine: loopback, unless PORTALAPP_BROADCAST names another address here.
+            PortalApp.AppConfig.BroadcastAddress = Environment.GetEnvironmentVariable("PORTALAPP_BROADCAST") ?? "127.0.0.1";
             OnMain(() =>
             {
                 Services = CreateApp();
