@@ -12,6 +12,12 @@ namespace PortalApp
         /// </summary>
         public static string BroadcastAddress { get; set; } = System.Net.IPAddress.Broadcast.ToString();
 
+        /// <summary>
+        /// The address this tablet's UDP handshake goes out from and its TCP listener takes: null on
+        /// the tablets (any address); each start on one machine takes its own loopback address.
+        /// </summary>
+        public static string LocalAddress { get; set; }
+
         public static Dictionary<String, String> ConnectionStrings { get; } = new Dictionary<string, string>
         {
             { "DefaultConnection", "Server=sql.portal.example;Database=DefaultConnection;User ID=portal_user;Password=YOUR_PASSWORD;Trusted_Connection=False;Encrypt=False;" },

@@ -24,7 +24,7 @@ public class SocketService : ISocketService, IDisposable
 
     bool _isRunning;
     public event EventHandler<TcpMessageEventArgs> TcpMessageReceived;
-    private static SocketClient me = new SocketClient()
+    private SocketClient me = new SocketClient()
     {
         IPAddress = PortalApp.Helpers.DeviceManager.IpAddress,
         DeviceName = PortalApp.Helpers.DeviceManager.DeviceName,
@@ -37,10 +37,20 @@ public class SocketService : ISocketService, IDisposable
     private readonly object _lock = new object();
     public SocketService(IDataService dataService)
     {
-        _udpBroadcastClient = new UdpClient { EnableBroadcast = true };
-        _udpListener = new UdpClient(UDP_PORT);
-        _tcpListener = new TcpListener(System.Net.IPAddress.Any, TCP_PORT);
+        OpenSockets();
         _dataService = dataService;
+    }
+
+    // The handshake goes out from AppConfig.LocalAddress and TCP listens there (any address when it
+    // is null); the UDP port is shared, so several starts on one machine all hear the handshakes.
+    void OpenSockets()
+    {
+        var local = AppConfig.LocalAddress is null ? System.Net.IPAddress.Any : System.Net.IPAddress.Parse(AppConfig.LocalAddress);
+        _udpBroadcastClient = new UdpClient(new System.Net.IPEndPoint(local, 0)) { EnableBroadcast = true };
+        _udpListener = new UdpClient();
+        _udpListener.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+        _udpListener.Client.Bind(new System.Net.IPEndPoint(System.Net.IPAddress.Any, UDP_PORT));
+        _tcpListener = new TcpListener(local, TCP_PORT);
     }
 
     public void InitializeAsync()
@@ -72,9 +82,7 @@ public class SocketService : ISocketService, IDisposable
         {
             // Если сокеты были закрыты при остановке, пересоздаем их
             _cts = new CancellationTokenSource();
-            _udpBroadcastClient = new UdpClient { EnableBroadcast = true };
-            _udpListener = new UdpClient(UDP_PORT);
-            _tcpListener = new TcpListener(System.Net.IPAddress.Any, TCP_PORT);
+            OpenSockets();
 
             // Запускаем все процессы заново
             _ = Task.Run(() => StartHeartbeat(_cts.Token));
