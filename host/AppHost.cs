@@ -31,8 +31,10 @@ namespace PortalApp.Host
         public string Start(string dataDir = null)
         {
             Device.Setup(dataDir ?? Environment.GetEnvironmentVariable("PORTALAPP_DATA") ?? "appdata", loop);
-            // The tablets' broadcast stays on this machine: loopback, unless PORTALAPP_BROADCAST names another address here.
-            PortalApp.AppConfig.BroadcastAddress = Environment.GetEnvironmentVariable("PORTALAPP_BROADCAST") ?? "127.0.0.1";
+            // The tablets' exchange stays on this machine: each start takes its own loopback address
+            // (PORTALAPP_ADDRESS) and broadcasts to all of loopback, unless PORTALAPP_BROADCAST names another address here.
+            PortalApp.AppConfig.LocalAddress = Environment.GetEnvironmentVariable("PORTALAPP_ADDRESS") ?? "127.0.0.1";
+            PortalApp.AppConfig.BroadcastAddress = Environment.GetEnvironmentVariable("PORTALAPP_BROADCAST") ?? "127.255.255.255";
             OnMain(() =>
             {
                 Services = CreateApp();
@@ -166,6 +168,13 @@ namespace PortalApp.Host
         // if it has a tap gesture; else the row is selected.
         static void TapRow(Element list, object item)
         {
+            if (list is DevExpress.Maui.DataGrid.DataGridView grid)
+            {
+                // As the native grid does: the row's tap goes through the grid (selection, Tap, RowTapCommand).
+                var index = Enumerable.Range(0, grid.VisibleRowCount).First(i => Equals(grid.GetRowItem(grid.GetRowHandleByVisibleIndex(i)), item));
+                grid.ElementTap(index, 0, DevExpress.Maui.DataGrid.DataGridElement.Row);
+                return;
+            }
             var template = Screen.Prop(list, "ItemTemplate")?.GetValue(list) as DataTemplate;
             if (template is DataTemplateSelector selector)
                 template = selector.SelectTemplate(item, list);
