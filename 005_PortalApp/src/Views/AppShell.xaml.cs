@@ -392,6 +392,7 @@ namespace PortalApp.Views
             OnPropertyChanged(nameof(IsTowerOverstock));
             OnPropertyChanged(nameof(IsBUOverUser));
             OnPropertyChanged(nameof(IsBulkOrderPacker));
+            OnPropertyChanged(nameof(IsBulkOverstockUser));
             OnPropertyChanged(nameof(IsExpressUser));
             OnPropertyChanged(nameof(IsReturnsReceiver));
             OnPropertyChanged(nameof(IsReturnsTransfer));
