@@ -113,7 +113,7 @@ namespace DevExpress.Maui.Gauges {
 		protected abstract void OnRaiseCustomDraw(T args);
 		/// <summary>
 		/// Returns null when no handler is attached, so callers can skip custom-draw work.
-		/// Otherwise it returns the arguments after the indicator and then the handlers have filled them.
+		/// Otherwise it returns the arguments after the handlers have filled them.
 		/// </summary>
 		internal T RaiseCustomDraw() {
 			if (CustomDraw == null) return null;

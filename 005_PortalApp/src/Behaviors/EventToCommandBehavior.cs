@@ -84,23 +84,10 @@ namespace PortalApp.Behaviors
 
         private void OnEventRaised(object? sender, object? e)
         {
-            try
+            // Command always receives null; sender and event arguments are dropped.
+            if (Command != null && Command.CanExecute(null))
             {
-                // Command always receives null; sender and event arguments are dropped.
-                if (Command != null && Command.CanExecute(null))
-                {
-                    Command.Execute(null);
-                }
-            }
-            catch (TargetInvocationException ex)
-            {
-                // Exceptions are written to debug output and swallowed, so a failing command never
-                // crashes the page.
-                System.Diagnostics.Debug.WriteLine($"EventToCommandBehavior: Target exception - {ex.InnerException?.Message ?? ex.Message}");
-            }
-            catch (Exception ex)
-            {
-                System.Diagnostics.Debug.WriteLine($"EventToCommandBehavior: Error executing {EventName} command: {ex.Message}");
+                Command.Execute(null);
             }
         }
     }

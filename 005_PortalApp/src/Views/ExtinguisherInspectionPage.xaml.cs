@@ -16,12 +16,6 @@ public partial class ExtinguisherInspectionPage : ContentPage
     private List<ScrollView> Maps;
     private int currentMapIndex = 0;
 
-    /// <summary>
-    /// Only horizontal swipes are modeled, and default(SwipeDirection) is Left, so an unset field
-    /// reads as Left.
-    /// </summary>
-    private enum SwipeDirection { Left, Right }
-
     private double currentScale = 1;
     private double startScale = 1;
 
