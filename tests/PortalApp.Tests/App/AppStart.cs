@@ -16,20 +16,34 @@ public sealed class AppStart
 {
     public const string Badge = "EMP001", Password = "secret";
     public readonly AppHost App = new();
-    public readonly string FirstScreen, LoginScreen;
+    public readonly string FirstScreen, LoginScreen, DataDir;
 
     public AppStart()
     {
         TestPlatform.Init();
-        var dataDir = Directory.CreateTempSubdirectory("portalapp-app").FullName;
+        SetClock(14);
+        var dataDir = DataDir = Directory.CreateTempSubdirectory("portalapp-app").FullName;
+        Directory.CreateDirectory(Path.Combine(dataDir, "files"));
         // The local database as a sync from Payroll leaves it: the user's hash in ASP.NET Identity's V2 format.
-        using (var db = new SQLite.SQLiteConnection(Path.Combine(Directory.CreateDirectory(Path.Combine(dataDir, "files")).FullName, "PortalApp.db3")))
+        using (var db = Db())
         {
             db.CreateTable<AppUser>();
             db.Insert(new AppUser { Id = "1", UserName = Badge, PasswordHash = new PasswordHasher().HashPassword(Password), Roles = "IT, Towers, Bulk, Tires, Express, Shipping, Returns, Transfers" });
         }
         FirstScreen = App.Start(dataDir);
         LoginScreen = WaitFor("UserName=Add User");
+    }
+
+    // The app's local database, for seeding rows as a sync leaves them and reading back what a job saved.
+    public SQLite.SQLiteConnection Db() => new(Path.Combine(DataDir, "files", "PortalApp.db3"));
+
+    // Puts the app's local clock at that hour today (plus the minutes of now), as the tablet's time zone does.
+    public static void SetClock(int hour)
+    {
+        var offset = hour - DateTime.UtcNow.Hour;
+        offset += offset < -12 ? 24 : offset > 14 ? -24 : 0;
+        Environment.SetEnvironmentVariable("TZ", offset >= 0 ? $"Etc/GMT-{offset}" : $"Etc/GMT+{-offset}");
+        TimeZoneInfo.ClearCachedData();
     }
 
     public string WaitFor(string text)

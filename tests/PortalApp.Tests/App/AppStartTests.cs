@@ -71,23 +71,20 @@ public class AppStartTests(AppStart start)
         var printed = new StringWriter();
         var console = Console.Out;
         Console.SetOut(printed);
-        string screen;
+        string early;
         try
         {
-            screen = app.Run("tap Enter Orders");
+            AppStart.SetClock(8);
+            early = app.Run("tap Enter Orders");
         }
         finally
         {
+            AppStart.SetClock(14);
             Console.SetOut(console);
         }
 
-        // The rule reads the clock: before 9:00 the page is refused with a toast.
-        if (DateTime.Now.TimeOfDay < new TimeSpan(9, 0, 0))
-        {
-            Assert.StartsWith("== DashboardPage", screen);
-            Assert.Contains("Stock orders are only available after 9:00 am", printed.ToString());
-        }
-        else
-            Assert.StartsWith("== TowerOrdersPage", screen);
+        Assert.StartsWith("== DashboardPage", early);
+        Assert.Contains("Stock orders are only available after 9:00 am", printed.ToString());
+        Assert.StartsWith("== TowerOrdersPage", app.Run("tap Enter Orders"));
     }
 }
