@@ -78,6 +78,41 @@ namespace PortalApp.Models
         public string Department { get; set; }
         public decimal MeterHourStart { get; set; }
         public decimal? MeterHourEnd { get; set; }
+        /// <summary>Each checklist item: "OK", or "R" for repair; empty until checked.</summary>
+        public string Gouges { get; set; }
+        public string BondFailure { get; set; }
+        public string Tread { get; set; }
+        public string BatteryConnector { get; set; }
+        public string BatteryInstalled { get; set; }
+        public string BatteryGates { get; set; }
+        public string Cylinder { get; set; }
+        public string CylinderSecure { get; set; }
+        public string CylinderLeaks { get; set; }
+        public string Chains { get; set; }
+        public string Forks { get; set; }
+        public string LoadRest { get; set; }
+        public string Movement { get; set; }
+        public string Deadman { get; set; }
+        public string Guards { get; set; }
+        public string DecalsWarning { get; set; }
+        public string Dents { get; set; }
+        public string Seatbelt { get; set; }
+        public string Horn { get; set; }
+        public string Steering { get; set; }
+        public string Speed { get; set; }
+        public string Plugging { get; set; }
+        public string Neutral { get; set; }
+        public string LiftFunction { get; set; }
+        public string LiftLevers { get; set; }
+        public string HourMeter { get; set; }
+        public string Brakes { get; set; }
+        public string Circuit { get; set; }
+        public string HandlePedal { get; set; }
+        public string EBrake { get; set; }
+        public string EmergencyShutdown { get; set; }
+        public string WarningLights { get; set; }
+        public string Extinguisher { get; set; }
+        public string Comments { get; set; }
         public bool Signed { get; set; }
     }
 
@@ -122,7 +157,7 @@ namespace PortalApp.Models
         [PrimaryKey]
         public int Id { get; set; }
         public int ZoneId { get; set; }
-        public string DescriptionText { get; set; }
+        public string Description { get; set; }
     }
 
     /// <summary>
