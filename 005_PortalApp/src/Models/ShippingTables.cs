@@ -143,7 +143,9 @@ namespace PortalApp.Models
     }
 
     /// <summary>
-    /// One express picker's counts for a week that starts on StartDate (a Monday).
+    /// One express picker's counts for a week that starts on StartDate (a Monday). The page's query
+    /// adds a blank row of 29 values, in groups of 4, 6 x 3 and 7: TotalDesk completes the sixth
+    /// group and the four audit columns stand before the sync columns (their names are inferred).
     /// </summary>
     [Table("ExpressProductivity")]
     public class ExpressProductivity : SyncObject
@@ -169,6 +171,11 @@ namespace PortalApp.Models
         public double? WednesdayDesk { get; set; }
         public double? ThursdayDesk { get; set; }
         public double? FridayDesk { get; set; }
+        public double? TotalDesk { get; set; }
+        public string CreatedBy { get; set; }
+        public DateTime? DateCreated { get; set; }
+        public string ModifiedBy { get; set; }
+        public DateTime? DateModified { get; set; }
     }
 
     /// <summary>
