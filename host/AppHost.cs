@@ -1,6 +1,8 @@
 // The start of the app on this machine: it does the Android device's part. It gives Essentials their platform,
 // creates the app and opens its window, and is the screen (the current page as text) and the touch (typed commands).
+using System.Globalization;
 using System.Reflection;
+using DevExpress.Maui.DataGrid;
 using Microsoft.Maui.Controls.Internals;
 using Microsoft.Maui.Graphics;
 
@@ -75,7 +77,10 @@ namespace PortalApp.Host
         // The current page as text.
         public string Show() => OnMain(() => new Screen(this).Print());
 
-        // Runs one command line (show, go ROUTE, tap NAME-or-TEXT, type NAME TEXT, pick NAME ITEM, quit) and returns the new screen.
+        const string Usage = "commands: show, go ROUTE, tap NAME-or-TEXT, tap ROW@COLUMN, longpress ROW, type NAME TEXT, pick NAME ITEM, "
+            + "swipe [NAME-or-TEXT] left|right|up|down, back, quit";
+
+        // Runs one command line (see Usage) and returns the new screen.
         public string Run(string line)
         {
             var parts = line.Trim().Split(' ', 2);
@@ -93,8 +98,11 @@ namespace PortalApp.Host
                         case "tap": Tap(arg); break;
                         case "type": TypeText(arg); break;
                         case "pick": Pick(arg); break;
+                        case "longpress": LongPress(arg); break;
+                        case "swipe": Swipe(arg); break;
+                        case "back": Activity.OnBackPressed(); break;
                         case "quit": Quit(); break;
-                        default: throw new ArgumentException("commands: show, go ROUTE, tap NAME-or-TEXT, type NAME TEXT, pick NAME ITEM, quit");
+                        default: throw new ArgumentException(Usage);
                     }
                 }
                 catch (Exception e) { task = Task.FromException(e); }
@@ -126,6 +134,10 @@ namespace PortalApp.Host
                 Activate(element);
             else if (screen.FindRow(target) is ({ } list, var item))
                 TapRow(list, item);
+            else if (screen.FindCell(target) is ({ } grid, var row, var column))
+                TapCell(grid, row, column);
+            else if (screen.FindInHeader(target) is { } header)
+                Activate(header);
             else if (screen.FindMenuOrFlyout(target) is MenuItem menuItem)
                 ((IMenuItemController)menuItem).Activate();
             else if (screen.FindMenuOrFlyout(target) is { } flyoutItem)
@@ -168,11 +180,10 @@ namespace PortalApp.Host
         // if it has a tap gesture; else the row is selected.
         static void TapRow(Element list, object item)
         {
-            if (list is DevExpress.Maui.DataGrid.DataGridView grid)
+            if (list is DataGridView grid)
             {
                 // As the native grid does: the row's tap goes through the grid (selection, Tap, RowTapCommand).
-                var index = Enumerable.Range(0, grid.VisibleRowCount).First(i => Equals(grid.GetRowItem(grid.GetRowHandleByVisibleIndex(i)), item));
-                grid.ElementTap(index, 0, DevExpress.Maui.DataGrid.DataGridElement.Row);
+                grid.ElementTap(RowIndex(grid, item), 0, DataGridElement.Row);
                 return;
             }
             var template = Screen.Prop(list, "ItemTemplate")?.GetValue(list) as DataTemplate;
@@ -191,32 +202,94 @@ namespace PortalApp.Host
             (Screen.Prop(list, "SelectedItem") ?? Screen.Prop(list, "CurrentItem")).SetValue(list, item);
         }
 
+        static int RowIndex(DataGridView grid, object item) =>
+            Enumerable.Range(0, grid.VisibleRowCount).First(i => Equals(grid.GetRowItem(grid.GetRowHandleByVisibleIndex(i)), item));
+
+        // A column's index by its field name or caption, or -1.
+        static int ColumnIndex(DataGridView grid, string column) =>
+            grid.VisibleColumns.Select((c, i) => c.FieldName == column || c.ActualCaption == column ? i : -1).FirstOrDefault(i => i >= 0, -1);
+
+        // A tap in a row's cell: through the grid with that column's index, as the native grid taps; or on the element
+        // showing that text in the row's template cell, made for the row as the grid makes it.
+        static void TapCell(DataGridView grid, object item, string column)
+        {
+            if (ColumnIndex(grid, column) is var index and >= 0)
+                grid.ElementTap(RowIndex(grid, item), index, DataGridElement.Row);
+            else
+                Activate(grid.VisibleColumns.Select(c => Screen.Template(grid, c, item)).Select(view => view == null ? null : Screen.FindIn(view, column))
+                    .FirstOrDefault(e => e != null) ?? throw new ArgumentException($"no column or cell showing \"{column}\""));
+        }
+
+        // A long press on a grid's row (ROW, or ROW@COLUMN for a cell), through the grid as the native grid raises it.
+        void LongPress(string target)
+        {
+            var screen = new Screen(this);
+            var (grid, item, column) = screen.FindRow(target) is (DataGridView g, var i) ? (g, i, null) : screen.FindCell(target);
+            if (grid == null)
+                throw new ArgumentException($"no grid row showing \"{target}\"");
+            var index = column == null ? 0 : ColumnIndex(grid, column);
+            grid.ElementLongPress(RowIndex(grid, item), index >= 0 ? index : throw new ArgumentException($"no column \"{column}\""), DataGridElement.Row);
+        }
+
+        // A swipe on an element (else across the page): the first swipe recognizer of that direction on it or its
+        // nearest parent (on the page, its first visible view having one) takes it, as the device's touch does.
+        void Swipe(string arg)
+        {
+            var at = arg.LastIndexOf(' ');
+            var direction = Enum.Parse<SwipeDirection>(arg[(at + 1)..], true);
+            var screen = new Screen(this);
+            var views = at < 0 ? Screen.Visible(screen.Page)
+                : Ancestors(screen.Find(arg[..at].Trim()) ?? throw new ArgumentException($"no element \"{arg[..at].Trim()}\""));
+            foreach (var view in views.OfType<View>())
+                if (view.GestureRecognizers.OfType<SwipeGestureRecognizer>().FirstOrDefault(s => s.Direction.HasFlag(direction)) is { } swipe)
+                {
+                    swipe.SendSwiped(view, direction);
+                    return;
+                }
+            throw new ArgumentException($"nothing there takes a swipe {direction}");
+        }
+
+        static IEnumerable<Element> Ancestors(Element element)
+        {
+            for (var e = element; e != null; e = e.Parent)
+                yield return e;
+        }
+
         // Sets an element's text and completes it, as the keyboard's Enter does; with a prompt open, fills the prompt.
         void TypeText(string arg)
         {
-            var parts = arg.Split(' ', 2);
-            var text = parts.Length > 1 ? parts[1] : "";
             if (alerts.Count > 0 && alerts[^1] is PromptArguments)
             {
-                promptText = text;
+                var parts = arg.Split(' ', 2);
+                promptText = parts.Length > 1 ? parts[1] : "";
                 return;
             }
-            var element = new Screen(this).Find(parts[0]) ?? throw new ArgumentException($"no element \"{parts[0]}\"");
-            var property = Screen.Prop(element, "Text") ?? throw new ArgumentException($"{element.GetType().Name} takes no text");
-            property.SetValue(element, text);
+            var (element, text) = new Screen(this).FindLead(arg);
+            // A text box takes the text; a date, time or number editor its value from it (2026-12-14, 14:30, 12).
+            var property = new[] { "Text", "Date", "Time", "Value" }.Select(name => Screen.Prop(element, name)).FirstOrDefault(p => p is { CanWrite: true })
+                ?? throw new ArgumentException($"{element.GetType().Name} takes no text");
+            property.SetValue(element, Parse(text, property.PropertyType));
             if (!Invoke(element, "SendCompleted"))
                 Raise(element, "Completed");
+        }
+
+        static object Parse(string text, Type type)
+        {
+            type = Nullable.GetUnderlyingType(type) ?? type;
+            return type == typeof(string) ? text
+                : text == "" ? null
+                : type == typeof(DateTime) ? DateTime.Parse(text, CultureInfo.InvariantCulture)
+                : type == typeof(TimeSpan) ? TimeSpan.Parse(text, CultureInfo.InvariantCulture)
+                : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
 
         // Selects an item by its text as the control shows it (a grid row also by its first column).
         void Pick(string arg)
         {
-            var parts = arg.Split(' ', 2);
-            var item = parts.Length > 1 ? parts[1] : "";
-            var element = new Screen(this).Find(parts[0]) ?? throw new ArgumentException($"no element \"{parts[0]}\"");
+            var (element, item) = new Screen(this).FindLead(arg);
             var selected = Screen.Prop(element, "SelectedItem") ?? Screen.Prop(element, "CurrentItem") ?? throw new ArgumentException($"{element.GetType().Name} has no items to pick");
             var match = Screen.Items(element).FirstOrDefault(i => Screen.Shows(element, i, item))
-                ?? throw new ArgumentException($"no item \"{item}\" in {parts[0]}");
+                ?? throw new ArgumentException($"no item \"{item}\" in {arg[..^item.Length].Trim()}");
             selected.SetValue(element, match);
         }
 

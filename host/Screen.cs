@@ -3,6 +3,7 @@
 using System.Collections;
 using System.Reflection;
 using System.Text;
+using DevExpress.Maui.DataGrid;
 using Microsoft.Maui.Controls.Internals;
 
 namespace PortalApp.Host
@@ -39,7 +40,7 @@ namespace PortalApp.Host
             text.AppendLine($"== {Page?.GetType().Name} \"{Page?.Title}\"{(shell?.CurrentState != null ? " at " + shell.CurrentState.Location : "")}");
             Print(text, Page);
             if (Page?.ToolbarItems.Count > 0)
-                text.AppendLine($"toolbar: [{string.Join("] [", Page.ToolbarItems.Select(t => t.Text))}]");
+                text.AppendLine($"toolbar: [{string.Join("] [", Page.ToolbarItems.Select(t => string.IsNullOrEmpty(t.Text) ? Image(t) : t.Text))}]");
             if (FlyoutView != null)
                 Print(text.AppendLine("flyout:"), FlyoutView);
             else if (FlyoutItems().Any())
@@ -64,7 +65,7 @@ namespace PortalApp.Host
                 if (items == null)
                     continue;
                 if (Columns(e) is { } columns)
-                    text.AppendLine("  | " + string.Join(" | ", columns));
+                    text.AppendLine("  | " + string.Join(" | ", columns.Select(c => Header(e, c))));
                 var selected = Prop(e, "SelectedItem")?.GetValue(e);
                 foreach (var item in items.Take(MaxRows))
                     text.AppendLine($"  {(Equals(item, selected) ? "*" : "-")} {Display(e, item)}");
@@ -73,15 +74,57 @@ namespace PortalApp.Host
             }
         }
 
-        // An element by x:Name, else a visible element showing that text (one that takes a command first), on the page or in the flyout.
+        // An element by x:Name, else a visible element showing that text (one that takes a command first), label,
+        // placeholder or image file, on the page or in the flyout.
         public Element Find(string target)
         {
             var shown = Visible(Page).Concat(Visible(FlyoutView)).ToList();
             return (Page == null ? null : NameScope.GetNameScope(Page)?.FindByName(target) as Element)
                 ?? shown.FirstOrDefault(e => e.StyleId == target)
                 ?? shown.Where(e => TextOf(e) == target).OrderBy(e => Prop(e, "Command") == null).FirstOrDefault()
-                ?? shown.FirstOrDefault(e => Label(e) == target);
+                ?? shown.FirstOrDefault(e => Label(e) == target || Placeholder(e) == target)
+                ?? shown.Where(e => ShowsImage(e, target)).OrderBy(e => Prop(e, "Command") == null).FirstOrDefault();
         }
+
+        // The element a command line starts with, and the rest of the line: its first word as Find takes it, else the
+        // longest label or placeholder that the line starts with ("Skid Number 12").
+        public (Element, string) FindLead(string line)
+        {
+            var parts = line.Split(' ', 2);
+            if (Find(parts[0]) is { } element)
+                return (element, parts.Length > 1 ? parts[1] : "");
+            var (match, name) = Visible(Page).Concat(Visible(FlyoutView)).Select(e => (e, name: Label(e) ?? Placeholder(e)))
+                .Where(p => p.name != null && (line == p.name || line.StartsWith(p.name + " "))).MaxBy(p => p.name.Length);
+            return match != null ? (match, line[Math.Min(line.Length, name.Length + 1)..]) : throw new ArgumentException($"no element \"{parts[0]}\"");
+        }
+
+        // A grid's row and column that "ROW@COLUMN" names (the column by field name or caption, or by a text its template cell shows).
+        public (DataGridView, object, string) FindCell(string target) =>
+            target.LastIndexOf('@') is var at and > 0 && FindRow(target[..at]) is (DataGridView grid, var item) ? (grid, item, target[(at + 1)..]) : default;
+
+        // A view showing that text in a visible grid's column header template, made for it.
+        public Element FindInHeader(string target) =>
+            Visible(Page).OfType<DataGridView>().SelectMany(g => g.VisibleColumns.Select(c => Template(g, c, null)))
+                .Select(view => FindIn(view, target)).FirstOrDefault(e => e != null);
+
+        // An element under root named or showing that text or image.
+        internal static Element FindIn(Element root, string target) =>
+            Visible(root).FirstOrDefault(e => e.StyleId == target || TextOf(e) == target || ShowsImage(e, target));
+
+        // A grid column's template view as the grid makes it: a cell's for the row's item (its CellData bound), else the header's (the column bound).
+        internal static View Template(DataGridView grid, GridColumn column, object item)
+        {
+            var template = item == null ? column.ActualHeaderContentTemplate : (column as TemplateColumn)?.DisplayTemplate;
+            object context = item == null ? column : grid.UpdateOrCreateCellDataRowHandle(RowHandle(grid, item), column.FieldName, null);
+            if ((template is DataTemplateSelector selector ? selector.SelectTemplate(context, grid) : template)?.CreateContent() is not View view)
+                return null;
+            view.BindingContext = context;
+            view.Parent = grid;
+            return view;
+        }
+
+        internal static int RowHandle(DataGridView grid, object item) =>
+            Enumerable.Range(0, grid.VisibleRowCount).Select(grid.GetRowHandleByVisibleIndex).First(h => Equals(grid.GetRowItem(h), item));
 
         // A visible list and its row showing that text.
         public (Element, object) FindRow(string target) =>
@@ -94,7 +137,7 @@ namespace PortalApp.Host
 
         // A toolbar item or a Shell flyout item showing that text.
         public Element FindMenuOrFlyout(string target) =>
-            Page?.ToolbarItems.FirstOrDefault(t => t.Text == target) ?? FlyoutItems().FirstOrDefault(e => Title(e) == target);
+            Page?.ToolbarItems.FirstOrDefault(t => t.Text == target || ShowsImage(t, target)) ?? FlyoutItems().FirstOrDefault(e => Title(e) == target);
 
         // The flyout, when enabled for the page shown (its own setting, else its parents', else the Shell's): its own view, else its items.
         static View FlyoutView => FlyoutEnabled(Shell.Current) ? ((IShellController)Shell.Current).FlyoutContent : null;
@@ -115,7 +158,7 @@ namespace PortalApp.Host
         static string Title(Element e) => e is BaseShellItem item ? item.Title : (e as MenuItem)?.Text;
 
         // The visible elements under root, in order; a closed popup (Content with IsOpen false) is not visible; a list's items print as rows instead.
-        static IEnumerable<Element> Visible(Element root)
+        internal static IEnumerable<Element> Visible(Element root)
         {
             if (root == null || root is VisualElement { IsVisible: false } || Prop(root, "IsOpen")?.GetValue(root) is false && Prop(root, "Content") != null)
                 yield break;
@@ -131,8 +174,16 @@ namespace PortalApp.Host
             new[] { "Text", "FormattedText", "Content", "Label" }.Select(name => Prop(e, name)?.GetValue(e))
                 .FirstOrDefault(v => v is string or FormattedString)?.ToString();
 
-        // An editor's label, shown beside its box.
+        // An editor's label, shown beside its box, and its placeholder, shown in the empty box.
         static string Label(Element e) => Prop(e, "LabelText")?.GetValue(e) as string is { Length: > 0 } label ? label : null;
+
+        static string Placeholder(Element e) => (Prop(e, "Placeholder") ?? Prop(e, "PlaceholderText"))?.GetValue(e) as string is { Length: > 0 } text ? text : null;
+
+        // The file of the image an image button, image or icon shows.
+        static string Image(Element e) =>
+            new[] { "Source", "ImageSource", "IconImageSource" }.Select(name => Prop(e, name)?.GetValue(e)).OfType<FileImageSource>().FirstOrDefault()?.File;
+
+        internal static bool ShowsImage(Element e, string file) => Image(e) is { } image && (image == file || Path.GetFileNameWithoutExtension(image) == file);
 
         // Its text in quotes, then its value or state, else its placeholder.
         static string Value(Element e)
@@ -144,19 +195,35 @@ namespace PortalApp.Host
                 parts.Add($"{name}={Display(e, state.value)}");
             if (Label(e) is { } label)
                 parts.Insert(0, $"[{label}]");
-            if (parts.Count == 0 && (Prop(e, "Placeholder") ?? Prop(e, "PlaceholderText"))?.GetValue(e) is string placeholder)
+            if (parts.Count == 0 && Placeholder(e) is { } placeholder)
                 parts.Add($"Placeholder=\"{placeholder}\"");
+            if (parts.Count == 0 && Image(e) is { } image)
+                parts.Add($"Image=\"{image}\"");
             return parts.Count > 0 ? string.Join(" ", parts) : null;
         }
 
         internal static IEnumerable<object> Items(Element e) => (Prop(e, "ItemsSource")?.GetValue(e) as IEnumerable)?.Cast<object>();
 
-        static IEnumerable<string> Columns(Element e)
+        // The columns shown: each with a field name, and a grid's template columns, headed by their header template's texts.
+        static List<object> Columns(Element e)
         {
-            var names = (Prop(e, "Columns")?.GetValue(e) as IEnumerable)?.Cast<object>()
-                .Select(c => Prop(c, "FieldName")?.GetValue(c) as string).Where(n => !string.IsNullOrEmpty(n)).ToList();
-            return names?.Count > 0 ? names : null;
+            var columns = (e is DataGridView grid ? grid.VisibleColumns : Prop(e, "Columns")?.GetValue(e) as IEnumerable)?.Cast<object>()
+                .Where(c => !string.IsNullOrEmpty(FieldName(c)) || c is TemplateColumn).ToList();
+            return columns?.Count > 0 ? columns : null;
         }
+
+        static string FieldName(object column) => Prop(column, "FieldName")?.GetValue(column) as string;
+
+        static string Header(Element e, object column) => FieldName(column) ?? Texts(Template((DataGridView)e, (GridColumn)column, null));
+
+        // A cell: its field's value, or the texts its template shows.
+        static object Cell(Element e, object column, object item) =>
+            FieldName(column) is { Length: > 0 } field ? Prop(item, field)?.GetValue(item) : Texts(Template((DataGridView)e, (GridColumn)column, item));
+
+        // The texts and images a template's view shows, each in brackets (a button's text once, not again as its label's).
+        static string Texts(View view) =>
+            view == null ? "" : string.Join(" ", Visible(view).Select(v => (v, text: TextOf(v) ?? Image(v)))
+                .Where(p => !string.IsNullOrEmpty(p.text) && (p.v.Parent == null || TextOf(p.v.Parent) != p.text)).Select(p => $"[{p.text}]"));
 
         // An item as its control shows it: the grid's columns, the display member, else its text.
         internal static string Display(Element e, object item)
@@ -164,7 +231,7 @@ namespace PortalApp.Host
             if (item == null || item is string)
                 return item as string ?? "";
             if (Columns(e) is { } columns)
-                return string.Join(" | ", columns.Select(c => Prop(item, c)?.GetValue(item)));
+                return string.Join(" | ", columns.Select(c => Cell(e, c, item)));
             var member = Prop(e, "DisplayMember")?.GetValue(e) as string ?? ((e as Picker)?.ItemDisplayBinding as Binding)?.Path;
             if (!string.IsNullOrEmpty(member) && Prop(item, member) is { } property)
                 return property.GetValue(item)?.ToString();
