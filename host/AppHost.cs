@@ -224,7 +224,7 @@ namespace PortalApp.Host
         void LongPress(string target)
         {
             var screen = new Screen(this);
-            var (grid, item, column) = screen.FindRow(target) is (DataGridView g, var i) ? (g, i, null) : screen.FindCell(target);
+            var (grid, item, column) = screen.FindGridRow(target) is ({ } g, var i) ? (g, i, null) : screen.FindCell(target);
             if (grid == null)
                 throw new ArgumentException($"no grid row showing \"{target}\"");
             var index = column == null ? 0 : ColumnIndex(grid, column);

@@ -78,7 +78,7 @@ namespace PortalApp.Host
         // placeholder or image file, on the page or in the flyout.
         public Element Find(string target)
         {
-            var shown = Visible(Page).Concat(Visible(FlyoutView)).ToList();
+            var shown = Shown();
             return (Page == null ? null : NameScope.GetNameScope(Page)?.FindByName(target) as Element)
                 ?? shown.FirstOrDefault(e => e.StyleId == target)
                 ?? shown.Where(e => TextOf(e) == target).OrderBy(e => Prop(e, "Command") == null).FirstOrDefault()
@@ -93,14 +93,22 @@ namespace PortalApp.Host
             var parts = line.Split(' ', 2);
             if (Find(parts[0]) is { } element)
                 return (element, parts.Length > 1 ? parts[1] : "");
-            var (match, name) = Visible(Page).Concat(Visible(FlyoutView)).Select(e => (e, name: Label(e) ?? Placeholder(e)))
+            var (match, name) = Shown().Select(e => (e, name: Label(e) ?? Placeholder(e)))
                 .Where(p => p.name != null && (line == p.name || line.StartsWith(p.name + " "))).MaxBy(p => p.name.Length);
             return match != null ? (match, line[Math.Min(line.Length, name.Length + 1)..]) : throw new ArgumentException($"no element \"{parts[0]}\"");
         }
 
+        // The visible elements on the page and in the flyout, an open popup's first: it lies over the page.
+        List<Element> Shown()
+        {
+            var shown = Visible(Page).Concat(Visible(FlyoutView)).ToList();
+            var popups = shown.Where(e => Prop(e, "IsOpen")?.GetValue(e) is true).SelectMany(Visible).ToList();
+            return popups.Concat(shown.Except(popups)).ToList();
+        }
+
         // A grid's row and column that "ROW@COLUMN" names (the column by field name or caption, or by a text its template cell shows).
         public (DataGridView, object, string) FindCell(string target) =>
-            target.LastIndexOf('@') is var at and > 0 && FindRow(target[..at]) is (DataGridView grid, var item) ? (grid, item, target[(at + 1)..]) : default;
+            target.LastIndexOf('@') is var at and > 0 && FindGridRow(target[..at]) is ({ } grid, var item) ? (grid, item, target[(at + 1)..]) : default;
 
         // A view showing that text in a visible grid's column header template, made for it.
         public Element FindInHeader(string target) =>
@@ -127,8 +135,14 @@ namespace PortalApp.Host
             Enumerable.Range(0, grid.VisibleRowCount).Select(grid.GetRowHandleByVisibleIndex).First(h => Equals(grid.GetRowItem(h), item));
 
         // A visible list and its row showing that text.
-        public (Element, object) FindRow(string target) =>
-            Visible(Page).Where(e => Items(e) != null).SelectMany(e => Items(e).Where(i => Shows(e, i, target)).Select(i => (e, i))).FirstOrDefault();
+        public (Element, object) FindRow(string target) => FindRow(Visible(Page).Where(e => Items(e) != null), target);
+
+        // A visible grid and its row showing that text.
+        public (DataGridView, object) FindGridRow(string target) =>
+            FindRow(Visible(Page).OfType<DataGridView>(), target) is (DataGridView grid, var item) ? (grid, item) : default;
+
+        static (Element, object) FindRow(IEnumerable<Element> lists, string target) =>
+            lists.SelectMany(e => Items(e).Where(i => Shows(e, i, target)).Select(i => (e, i))).FirstOrDefault();
 
         // A row shows the text as its whole display, its first column, or one of its values.
         internal static bool Shows(Element e, object item, string text) =>
