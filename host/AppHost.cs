@@ -183,7 +183,7 @@ namespace PortalApp.Host
             if (list is DataGridView grid)
             {
                 // As the native grid does: the row's tap goes through the grid (selection, Tap, RowTapCommand).
-                grid.ElementTap(RowIndex(grid, item), 0, DataGridElement.Row);
+                grid.ElementTap(Screen.RowIndex(grid, item), 0, DataGridElement.Row);
                 return;
             }
             var template = Screen.Prop(list, "ItemTemplate")?.GetValue(list) as DataTemplate;
@@ -202,9 +202,6 @@ namespace PortalApp.Host
             (Screen.Prop(list, "SelectedItem") ?? Screen.Prop(list, "CurrentItem")).SetValue(list, item);
         }
 
-        static int RowIndex(DataGridView grid, object item) =>
-            Enumerable.Range(0, grid.VisibleRowCount).First(i => Equals(grid.GetRowItem(grid.GetRowHandleByVisibleIndex(i)), item));
-
         // A column's index by its field name or caption, or -1.
         static int ColumnIndex(DataGridView grid, string column) =>
             grid.VisibleColumns.Select((c, i) => c.FieldName == column || c.ActualCaption == column ? i : -1).FirstOrDefault(i => i >= 0, -1);
@@ -214,7 +211,7 @@ namespace PortalApp.Host
         static void TapCell(DataGridView grid, object item, string column)
         {
             if (ColumnIndex(grid, column) is var index and >= 0)
-                grid.ElementTap(RowIndex(grid, item), index, DataGridElement.Row);
+                grid.ElementTap(Screen.RowIndex(grid, item), index, DataGridElement.Row);
             else
                 Activate(grid.VisibleColumns.Select(c => Screen.Template(grid, c, item)).Select(view => view == null ? null : Screen.FindIn(view, column))
                     .FirstOrDefault(e => e != null) ?? throw new ArgumentException($"no column or cell showing \"{column}\""));
@@ -228,7 +225,7 @@ namespace PortalApp.Host
             if (grid == null)
                 throw new ArgumentException($"no grid row showing \"{target}\"");
             var index = column == null ? 0 : ColumnIndex(grid, column);
-            grid.ElementLongPress(RowIndex(grid, item), index >= 0 ? index : throw new ArgumentException($"no column \"{column}\""), DataGridElement.Row);
+            grid.ElementLongPress(Screen.RowIndex(grid, item), index >= 0 ? index : throw new ArgumentException($"no column \"{column}\""), DataGridElement.Row);
         }
 
         // A swipe on an element (else across the page): the first swipe recognizer of that direction on it or its

@@ -123,7 +123,7 @@ namespace PortalApp.Host
         internal static View Template(DataGridView grid, GridColumn column, object item)
         {
             var template = item == null ? column.ActualHeaderContentTemplate : (column as TemplateColumn)?.DisplayTemplate;
-            object context = item == null ? column : grid.UpdateOrCreateCellDataRowHandle(RowHandle(grid, item), column.FieldName, null);
+            object context = item == null ? column : grid.UpdateOrCreateCellDataRowHandle(grid.GetRowHandleByVisibleIndex(RowIndex(grid, item)), column.FieldName, null);
             if ((template is DataTemplateSelector selector ? selector.SelectTemplate(context, grid) : template)?.CreateContent() is not View view)
                 return null;
             view.BindingContext = context;
@@ -131,8 +131,9 @@ namespace PortalApp.Host
             return view;
         }
 
-        internal static int RowHandle(DataGridView grid, object item) =>
-            Enumerable.Range(0, grid.VisibleRowCount).Select(grid.GetRowHandleByVisibleIndex).First(h => Equals(grid.GetRowItem(h), item));
+        // A grid row's visible index.
+        internal static int RowIndex(DataGridView grid, object item) =>
+            Enumerable.Range(0, grid.VisibleRowCount).First(i => Equals(grid.GetRowItem(grid.GetRowHandleByVisibleIndex(i)), item));
 
         // A visible list and its row showing that text.
         public (Element, object) FindRow(string target) => FindRow(Visible(Page).Where(e => Items(e) != null), target);
@@ -228,7 +229,8 @@ namespace PortalApp.Host
 
         static string FieldName(object column) => Prop(column, "FieldName")?.GetValue(column) as string;
 
-        static string Header(Element e, object column) => FieldName(column) ?? Texts(Template((DataGridView)e, (GridColumn)column, null));
+        static string Header(Element e, object column) =>
+            FieldName(column) is { Length: > 0 } field ? field : Template((DataGridView)e, (GridColumn)column, null) is { } view ? Texts(view) : ((GridColumn)column).Caption;
 
         // A cell: its field's value, or the texts its template shows.
         static object Cell(Element e, object column, object item) =>
