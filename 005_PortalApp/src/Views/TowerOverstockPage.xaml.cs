@@ -15,6 +15,11 @@ namespace PortalApp.Views
             InitializeComponent();
             BindingContext = viewModel;
             this.dataService = dataService;
+            // The actions column takes its header's New button and its cells' Edit and Delete
+            // buttons from the templates built in code.
+            var actionsColumn = (DevExpress.Maui.DataGrid.TemplateColumn)TowerOverstockGrid.Columns[4];
+            actionsColumn.HeaderContentTemplate = NewOverstockButtonTemplate;
+            actionsColumn.DisplayTemplate = highlightBoundLocalDataTemplate;
             // The XAML also binds Appearing to InitializeCommand; this handler only logs the combo
             // box values and never changes state.
             this.Appearing += TowerOverstockPage_Appearing;
