@@ -1,6 +1,7 @@
 using DevExpress.Maui.Controls;
 using DevExpress.Maui.Core;
 using DevExpress.Maui.DataGrid;
+using DevExpress.Maui.Editors;
 using PortalApp.Behaviors;
 using PortalApp.Models;
 using PortalApp.Services;
@@ -129,6 +130,39 @@ public partial class TowerReturnsPage : ContentPage
             Text = "Receive and Complete Tower Returns",
             FontSize = 16
         });
+
+        // Return date and the start of a tower return
+        var returnDateEdit = new DateEdit
+        {
+            LabelText = "Return Date",
+            WidthRequest = 250,
+            HorizontalOptions = LayoutOptions.Start
+        };
+        returnDateEdit.SetBinding(DateEdit.DateProperty, "SelectedReturnDate");
+
+        var startReturnLabel = new Label
+        {
+            FontSize = 20,
+            VerticalOptions = LayoutOptions.Center
+        };
+        startReturnLabel.SetBinding(Label.TextProperty, "StartReturnText");
+
+        var startButton = new DXButton
+        {
+            Content = "Start",
+            CornerRadius = new CornerRadius(0)
+        };
+        startButton.SetBinding(VisualElement.IsEnabledProperty, "StartButtonEnabled");
+        startButton.SetBinding(DXButtonBase.CommandProperty, "StartTowerReturnCommand");
+
+        var startReturnStack = new DXStackLayout
+        {
+            Orientation = StackOrientation.Horizontal,
+            ItemSpacing = 10
+        };
+        startReturnStack.SetBinding(VisualElement.IsVisibleProperty, "AvailableReturnsVisible");
+        startReturnStack.Children.Add(startReturnLabel);
+        startReturnStack.Children.Add(startButton);
 
         // Employee claims (team leaders only)
         var employeeClaimsStack = new DXStackLayout();
@@ -277,6 +311,8 @@ public partial class TowerReturnsPage : ContentPage
         };
         mainStack.Children.Add(OptionsPopup);
         mainStack.Children.Add(headerStack);
+        mainStack.Children.Add(returnDateEdit);
+        mainStack.Children.Add(startReturnStack);
         mainStack.Children.Add(sectionsStack);
 
         Content = new DXScrollView
