@@ -118,6 +118,12 @@ public partial class OrderPackingViewModel : ObservableObject, IViewModel
     private async Task PreviewOrder()
     {
         var po = SelectedItem;
+        if (po == null) { return; }
+        // The selected order's daily lines in the zones this page packs (T and EX, as GetStockQuery
+        // takes them), in sequence order.
+        var orders = await _dataService.GetLocalTableAsync<DailyStockOrder>(o => o.PoNumber == po.Value.ToString() && !string.IsNullOrEmpty(o.Zone) && (o.Zone.StartsWith("T") || o.Zone.StartsWith("EX")));
+        OrderPreview = new ObservableCollection<DailyStockOrder>(orders.OrderBy(o => o.SequenceId));
+        PreviewVisible = orders.Count > 0;
     }
     /// <summary>
     /// Claim and Preview are enabled only while an item is selected.
