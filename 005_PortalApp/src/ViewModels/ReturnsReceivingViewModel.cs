@@ -49,6 +49,15 @@ namespace PortalApp.ViewModels
         private string selectedZone;
         public List<string> ZoneList { get; set; }
 
+        public ReturnsReceivingViewModel(IDataService dataService, IDataSyncService syncService)
+        {
+            User = Preferences.Get("User", string.Empty);
+            TransferTypes = ["New", "Core", "Air", "Tower", "Bulk"];
+            ZoneList = new[] { "TA", "TB", "TC", "TD", "TE", "TF", "TG", "TH", "TJ", "TK", "TM", "TN", "TP" }.ToList();
+            _dataService = dataService;
+            _syncService = syncService;
+        }
+
         partial void OnSelectedTransferTypeChanged(string oldValue, string newValue)
         {
             if (string.IsNullOrEmpty(newValue))

@@ -73,6 +73,15 @@ namespace PortalApp.ViewModels
         private readonly IDataSyncService _syncService;
         private readonly IAudioManager _audioManager;
 
+        public ReturnsZoningViewModel(IDataService dataService, IDataSyncService syncService, IAudioManager audioManager)
+        {
+            User = Preferences.Get("User", string.Empty);
+            ZoneList = new[] { "TA", "TB", "TC", "TD", "TE", "TF", "TG", "TH", "TJ", "TK", "TM", "TN", "TP" }.ToList();
+            _dataService = dataService;
+            _syncService = syncService;
+            _audioManager = audioManager;
+        }
+
 
         [RelayCommand]
         public async Task InitializeAsync()
