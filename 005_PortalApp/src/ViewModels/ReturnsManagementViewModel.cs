@@ -99,6 +99,7 @@ namespace PortalApp.ViewModels
         [RelayCommand]
         private void ClearEditForm()
         {
+            PopupIsOpen = false;
             SelectedTransferType = null;
             EditSkidNum = 0;
             SelectedSkid = null;
