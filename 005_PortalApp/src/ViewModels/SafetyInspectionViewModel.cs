@@ -14,7 +14,7 @@ public partial class SafetyInspectionViewModel : ObservableObject, IViewModel
 {
     #region fields.......................
 
-    readonly IDataService _dataService;
+    protected readonly IDataService _dataService;
     readonly IDataSyncService _syncService;
 
     static readonly double BaseMapWidth = 800;
@@ -34,8 +34,8 @@ public partial class SafetyInspectionViewModel : ObservableObject, IViewModel
     [ObservableProperty]
     private bool completeButtonEnabled;
                         
-    List<SafetyItemCheckoff> AllCheckoffs { get; set; }
-    CompletedSafetyInspection Inspection { get; set; }
+    protected List<SafetyItemCheckoff> AllCheckoffs { get; set; }
+    protected CompletedSafetyInspection Inspection { get; set; }
     string Floor { get; set; } = "Main";
 
     [ObservableProperty]
@@ -82,7 +82,9 @@ public partial class SafetyInspectionViewModel : ObservableObject, IViewModel
         { "HoseUnchecked", "hosered.png" },
         { "HoseChecked", "hosegreen.png" },
         { "EyeWashUnchecked", "eyewashred.png" },
-        { "EyeWashChecked", "eyewashgreen.png" }
+        { "EyeWashChecked", "eyewashgreen.png" },
+        { "ExtinguisherUnchecked", "extinguisherred.png" },
+        { "ExtinguisherChecked", "extinguishergreen.png" }
     };
 
     #endregion
@@ -119,7 +121,7 @@ public partial class SafetyInspectionViewModel : ObservableObject, IViewModel
         item.IsDirty = true;
 
         // The item is saved locally first and marked dirty so the sync push below picks it up.
-        await _dataService.UpdateLocalAsync(item, true);
+        await SaveCheckoff(item);
         // Reload from storage so the map and completion state reflect what was actually saved.
         await GetCheckoffs();
         await BuildIconMap();
@@ -144,14 +146,18 @@ public partial class SafetyInspectionViewModel : ObservableObject, IViewModel
             Inspection.InspectedBy = User;
             Inspection.IsDirty = true;
 
-            await _dataService.UpdateLocalAsync(Inspection, true);           
+            await SaveInspection();
             await GetCheckoffs();
             await BuildIconMap();
 
             _syncService.PushPendingChanges("");
         }
     }
-    async Task GetCheckoffs()
+    protected virtual Task SaveCheckoff(SafetyItemCheckoff item) => _dataService.UpdateLocalAsync(item, true);
+
+    protected virtual Task SaveInspection() => _dataService.UpdateLocalAsync(Inspection, true);
+
+    protected virtual async Task GetCheckoffs()
     {         
         AllCheckoffs = await _dataService.GetLocalTableAsync<SafetyItemCheckoff>(null);
         var inspections = await _dataService.GetLocalTableAsync<CompletedSafetyInspection>(null);
