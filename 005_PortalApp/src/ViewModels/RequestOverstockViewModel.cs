@@ -77,11 +77,11 @@ namespace PortalApp.ViewModels
             // Returns without any message while a store, line or part is unselected.
             if (SelectedStore == null || SelectedLine == null || SelectedPart == null || RequestQuantity < 0) { return; }
             // The repeat check looks only at requests saved on this device, matching the user, the
-            // upper-cased part and the store text as selected.
+            // upper-cased part and the store as a request saves it (its text before the first space).
             var currentRequests = await _dataService.GetLocalTableAsync<OverstockRequest>(o =>
                 o.Employee == User &&
                 o.Part == SelectedPart.ToUpper() &&
-                o.Store == SelectedStore.Value.ToString()
+                o.Store == SelectedStore.Value.ToString().Split(" ")[0]
             );
             if (currentRequests.Any())
             {
