@@ -1,95 +1,168 @@
+using Microsoft.AspNet.Identity;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.ApplicationModel;
-using Microsoft.Maui.Storage;
-using PortalApp.Interfaces;
 using PortalApp.Models;
 using PortalApp.ViewModels;
 
 namespace PortalApp.Tests.App;
 
-/// <summary>Department jobs on local rows, through the view models the app's services build.</summary>
+/// <summary>Tower overstock, order packing, returns management and outgoing tires, through their pages.</summary>
 [Collection("app")]
 public class DepartmentJobsTests(AppStart start)
 {
     readonly PortalApp.Host.AppHost app = start.App;
-    T Get<T>() => app.Services.GetRequiredService<T>();
-    IDataService Data => Get<IDataService>();
+
+    // A badge that the department pages list for their buttons (tower overstock, express orders, the
+    // extinguisher and warehouse inspections), with the roles that show its department buttons.
+    internal const string Lead = "EMPCCC001";
+
+    internal static string SignInAsLead(AppStart start)
+    {
+        using (var db = start.Db())
+            db.InsertOrReplace(new AppUser { Id = Lead, UserName = Lead, PasswordHash = new PasswordHasher().HashPassword(AppStart.Password), Roles = "Towers, Tires, Express, Shipping, Returns, Team Leader" });
+        // The login page reads the users as it appears: leave it first if the app still shows it.
+        if (start.App.Show().StartsWith("== LoginPage"))
+            start.SignIn(AppStart.Badge, AppStart.Password);
+        return start.SignIn(Lead, AppStart.Password);
+    }
+
+    // The server takes new and deleted entries; it can't be reached here, and its refusal takes a moment.
+    static void WaitForTheServer() => Thread.Sleep(3000);
 
     [Fact]
-    public async Task PackingPreviewShowsTheSelectedOrdersTowerAndExpressLinesInSequence()
+    public void TowerOverstockIsAddedEditedAndDeletedFromItsGrid()
     {
-        await Data.ClearLocalTableAsync<DailyStockOrder>();
-        await Data.InsertLocalAsync(new[] { ("PO7", "TB", 3), ("PO7", "BU1", 1), ("PO7", "EX2", 2), ("PO8", "TA", 1) }
-            .Select(l => new DailyStockOrder { PoNumber = l.Item1, Zone = l.Item2, SequenceId = l.Item3, StoreId = "101B" }).ToList());
-        var vm = Get<OrderPackingViewModel>();
-        vm.SelectedItem = new ComboboxItem("101B (3)", "PO7");
+        using (var db = start.Db())
+        {
+            db.DeleteAll<TowerOverstock>();
+            db.DeleteAll<WarehouseLineCode>();
+            db.InsertAll(new[] { new WarehouseLineCode { lcId = 1, LineCode = "ABC" }, new WarehouseLineCode { lcId = 2, LineCode = "XYZ" } });
+            db.InsertAll(new[] { new TowerOverstock { Id = 71, LineCode = "ABC", OSLocation = "N", TowerLocation = "TA", RecBay = "5", SyncSource = "Server" },
+                new TowerOverstock { Id = 72, LineCode = "XYZ", OSLocation = "P", TowerLocation = "TB", RecBay = "7", SyncSource = "Server" } });
+        }
+        SignInAsLead(start);
+        app.Run("tap Tower Department");
+        Assert.Contains("XYZ | P | TB | 7 | [Edit] [Delete]\n", app.Run("tap Manage Tower Overstock"));
 
-        await vm.PreviewOrderCommand.ExecuteAsync(null);
+        // New and deleted entries go to the server first: unreachable here, the new form stays open and the row stays.
+        Assert.Contains("DXPopup #NewForm (open)", app.Run("tap New"));
+        app.Run("pick Line Code XYZ");
+        app.Run("pick Tower Location TC");
+        app.Run("tap Accept");
+        WaitForTheServer();
+        Assert.Contains("DXPopup #NewForm (open)", app.Run("show"));
+        app.Run("tap Cancel");
 
-        Assert.True(vm.PreviewVisible);
-        Assert.Equal(new[] { "EX2", "TB" }, vm.OrderPreview.Select(o => o.Zone));
+        Assert.Contains("ComboBoxEdit #LocationSelector [Overstock Location] SelectedItem=N", app.Run("tap ABC@Edit"));
+        app.Run("pick Overstock Location Q");
+        app.Run("type Rec Bay 9");
+        Assert.Contains("ABC | Q | TA | 9 | [Edit] [Delete]\n", app.Run("tap Update"));
+
+        Assert.Contains("ALERT \"Confirm Deletion\"", app.Run("tap XYZ@Delete"));
+        app.Run("tap Okay");
+        WaitForTheServer();
+
+        using var check = start.Db();
+        var rows = check.Table<TowerOverstock>().OrderBy(o => o.Id).ToList();
+        Assert.Equal(new[] { 71, 72 }, rows.Select(o => o.Id));
+        Assert.Equal(("Q", "9"), (rows[0].OSLocation, rows[0].RecBay));
     }
 
     [Fact]
-    public async Task TheExtinguisherInspectionChecksAndCompletesThisMonthsRowsOfItsOwnTables()
+    public void AShippingOrdersLinesArePackedCompletedReleasedAndPreviewed()
     {
-        Preferences.Set("User", AppStart.Badge);
-        await Data.ClearLocalTableAsync<ExtinguisherCheckoff>();
-        await Data.ClearLocalTableAsync<CompletedExtinguisherInspection>();
-        var month = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
-        await Data.InsertLocalAsync(new List<ExtinguisherCheckoff> {
-            new() { Id = 1, InspectionDate = month, ExtinguisherId = 1, Location = "Main" },
-            new() { Id = 2, InspectionDate = month, ExtinguisherId = 2, Location = "Main", Inspected = true },
-            new() { Id = 3, InspectionDate = month.AddMonths(-1), ExtinguisherId = 3, Location = "Main" } });
-        await Data.InsertLocalAsync(new CompletedExtinguisherInspection { Id = 1, StartDate = month });
-        var vm = Get<ExtinguisherInspectionViewModel>();
-        await vm.InitializeCommand.ExecuteAsync(null);
-        Assert.Equal(new[] { 1, 2 }, vm.SafetyItems.Select(i => i.Id));
+        using (var db = start.Db())
+        {
+            db.DeleteAll<PackingCompleteCheckoff>();
+            db.DeleteAll<StockOrderCheckoff>();
+            db.DeleteAll<DailyStockOrder>();
+            // Three orders this packer claimed (the latest first on the page) and one still open.
+            foreach (var (po, minute) in new[] { ("PO81", 3), ("PO82", 2), ("PO83", 1), ("PO84", 0) })
+            {
+                db.Insert(new PackingCompleteCheckoff { PoNumber = po, StoreId = "1" + po[2..] + "B", TotalItems = 2, PackerId = minute > 0 ? Lead : "",
+                    StartTime = minute > 0 ? new TimeSpan(10, minute, 0) : null, OrderStatus = minute > 0 ? "Claimed" : "Incomplete", SyncSource = "Server" });
+                foreach (var (seq, zone) in new[] { (1, "TA"), (2, "EX1"), (3, "BU1") })
+                {
+                    db.Insert(new StockOrderCheckoff { Id = int.Parse(po[2..]) * 10 + seq, PoNumber = po, StoreId = "1" + po[2..] + "B", SequenceId = seq, Quantity = 1, Linecode = "ABC", PartNumber = $"{po}-{seq}", Zone = zone, SyncSource = "Server" });
+                    db.Insert(new DailyStockOrder { PoNumber = po, StoreId = "1" + po[2..] + "B", SequenceId = seq, Quantity = 1, LineCode = "ABC", PartNumber = $"{po}-{seq}", Zone = zone, Description = "Part " + seq });
+                }
+            }
+        }
+        SignInAsLead(start);
+        app.Run("tap Shipping Department");
+        app.Run("tap Tower Order Packing");
+        var screen = app.Run("tap Start (3)");
+        Assert.Contains("Label \"181B - PO81\"", screen);
+        Assert.DoesNotContain("PO81-3", screen);
 
-        await vm.CheckItemCommand.ExecuteAsync(1);
-        Assert.True(vm.CompleteButtonEnabled);
-        Assert.True((await Data.GetLocalTableAsync<ExtinguisherCheckoff>(c => c.Id == 1)).Single().Inspected);
+        app.Run("tap PO81-1@PackConfirmed");
+        app.Run("tap PO81-2@PackConfirmed");
+        Assert.Contains("ALERT \"Confirm Completion\": Complete order with PO# PO81?", app.Run("tap Complete"));
+        app.Run("tap Okay");
+        Assert.Contains("ALERT \"Confirm Completion\": Pack order with PO# PO82?", app.Run("tap Pack"));
+        app.Run("tap Okay");
+        Assert.Contains("ALERT \"Release Order Claim\"", app.Run("tap Release"));
+        Assert.Contains("DXButton \"Start\"", app.Run("tap Okay"));
 
-        var completing = new TaskCompletionSource();
-        MainThread.BeginInvokeOnMainThread(async () => { await vm.CompleteInspectionCommand.ExecuteAsync(null); completing.SetResult(); });
-        Assert.Contains("ALERT \"Complete Inspection\"", app.Run("show"));
-        app.Run("tap Accept");
-        await completing.Task.WaitAsync(TimeSpan.FromSeconds(10));
-
-        var inspection = (await Data.GetLocalTableAsync<CompletedExtinguisherInspection>()).Single();
-        Assert.True(inspection.Completed);
-        Assert.Equal(AppStart.Badge, inspection.InspectedBy);
-        Assert.Empty(await Data.GetLocalTableAsync<CompletedSafetyInspection>());
+        app.Run("pick Orders 184B (2)");
+        screen = app.Run("tap Preview");
+        Assert.Contains(" TA |  | PO84 | 184B | 1 | 1 | ABC | PO84-1 |", screen);
+        Assert.Contains(" EX1 |  | PO84 | 184B | 2 | 1 | ABC | PO84-2 |", screen);
+        Assert.DoesNotContain("PO84-3", screen);
+        using var check = start.Db();
+        Assert.Equal(new[] { "Complete", "Packed", "Incomplete", "Incomplete" }, check.Table<PackingCompleteCheckoff>().OrderBy(c => c.PoNumber).Select(c => c.OrderStatus));
+        Assert.Equal(new[] { "PO81-1", "PO81-2", "PO82-1", "PO82-2", "PO82-3" }, check.Table<StockOrderCheckoff>().Where(c => c.Confirmed && c.ConfirmedBy == Lead).OrderBy(c => c.Id).Select(c => c.PartNumber));
     }
 
     [Fact]
     public void CancelClosesTheReturnsCorrectionPopup()
     {
-        var vm = Get<ReturnsManagementViewModel>();
-        vm.PopupIsOpen = true;
+        SignInAsLead(start);
+        app.Run("tap Returns Department");
+        Assert.StartsWith("== ReturnsManagementPage", app.Run("tap Manage Return Skids"));
+        // The day rows come from the server's return skids, which can't be reached here: its answer is handed to the page's list.
+        var vm = app.Services.GetRequiredService<ReturnsManagementViewModel>();
+        MainThread.BeginInvokeOnMainThread(() => vm.ReturnSkids = new() { new() { ReturnDate = DateTime.Today, NewReturns = 2, NewCompleted = "1/2", CoreCompleted = "0/0" } });
+        app.Run("show");
 
-        vm.ClearEditFormCommand.Execute(null);
+        Assert.Contains("(open)", app.Run("tap 1/2@Correct"));
+        var screen = app.Run("tap Cancel");
 
-        Assert.False(vm.PopupIsOpen);
+        Assert.DoesNotContain("(open)", screen);
+        Assert.DoesNotContain("Return Type", screen);
     }
 
     [Fact]
-    public async Task ARepeatOverstockRequestForANapaStoreIsCaught()
+    public void AnOutgoingTireShipmentIsEditedAndUpdated()
     {
-        Preferences.Set("NavPreference", "Side Nav");
-        start.SignIn(AppStart.Badge, AppStart.Password);
-        await Data.ClearLocalTableAsync<NapaStore>();
-        await Data.InsertLocalAsync(new NapaStore { Id = 1, NapaStoreId = 4501, CaltelioStoreId = "Z45" });
-        await Data.ClearLocalTableAsync<WarehouseLineCode>();
-        await Data.InsertLocalAsync(new WarehouseLineCode { LineCode = "ABC" });
-        await Data.ClearLocalTableAsync<OverstockRequest>();
-        await Data.InsertLocalAsync(new OverstockRequest { Employee = AppStart.Badge, Store = "4501", LineCode = "ABC", Part = "P1" });
-        app.Run("tap Request Overstock");
-        app.Run("pick StoreSelector 4501 (Z45)");
-        app.Run("pick LineCodeSelector ABC");
-        app.Run("type PartSelector p1");
+        using (var db = start.Db())
+        {
+            db.DeleteAll<ShippingRecord>();
+            db.DeleteAll<PortalStore>();
+            db.DeleteAll<NapaStore>();
+            db.DeleteAll<ShippingRun>();
+            db.DeleteAll<ShippingRunStore>();
+            db.DeleteAll<ShippingDriver>();
+            db.InsertAll(new[] { new PortalStore { StoreId = "12" }, new PortalStore { StoreId = "40" } });
+            db.InsertAll(new[] { new ShippingRun { RunId = "R1", DriverId = 1 }, new ShippingRun { RunId = "R2", DriverId = 2 } });
+            db.InsertAll(new[] { new ShippingRunStore { WhsShipRunId = "R1", WhsShipStoreId = "12B" }, new ShippingRunStore { WhsShipRunId = "R2", WhsShipStoreId = "40B" } });
+            db.InsertAll(new[] { new ShippingDriver { DriverId = 1, DriverCode = "D1" }, new ShippingDriver { DriverId = 2, DriverCode = "D2" } });
+            db.Insert(new ShippingRecord { WhsShipId = 9, WhsShipRunId = "R1", WhsShipDriver = "D1", WhsShipDate = DateTime.Today, WhsShipStore = "12B", WhsShipNumTire = 2, WhsShipTireQty = 3, WhsShipInvoiceNum = "INV9", SyncSource = "Server" });
+        }
+        SignInAsLead(start);
+        app.Run("tap Tire Warehouse");
+        app.Run("tap Outgoing Tire Shipments");
+        app.Run("longpress INV9");
+        Assert.Contains("ComboBoxEdit [Store Selector] SelectedItem=12B", app.Run("tap Edit"));
 
-        Assert.Contains("ALERT \"Notice\": Part has already been requested for this store", app.Run("tap Submit"));
-        app.Run("tap Cancel");
+        app.Run("pick Store Selector 40B");
+        app.Run("type # Loose 5");
+        var screen = app.Run("tap Update");
+
+        Assert.DoesNotContain("error", screen);
+        Assert.Contains(" 40B | 0 | 0 | 0 | 0 | 2 | 5 | INV9 | 0\n", screen);
+        using var check = start.Db();
+        var saved = check.Table<ShippingRecord>().Single();
+        Assert.Equal(("40B", "R2", "D2", 5), (saved.WhsShipStore, saved.WhsShipRunId, saved.WhsShipDriver, saved.WhsShipTireQty));
     }
 }
