@@ -63,4 +63,14 @@ public sealed class AppStart
         App.Run($"type Password {password}");
         return App.Run("tap Login");
     }
+
+    // Signs in as another badge, with its roles, as Payroll's sync leaves its user row. The login page reads
+    // its users as it appears, so it is left first.
+    public string SignInAs(string badge, string roles)
+    {
+        using (var db = Db())
+            db.InsertOrReplace(new AppUser { Id = badge, UserName = badge, PasswordHash = new PasswordHasher().HashPassword(Password), Roles = roles });
+        App.Run("go //dashboard");
+        return SignIn(badge, Password);
+    }
 }

@@ -1,4 +1,3 @@
-using Microsoft.AspNet.Identity;
 using PortalApp.Models;
 
 namespace PortalApp.Tests.App;
@@ -9,15 +8,8 @@ public class BulkTests(AppStart start)
     readonly PortalApp.Host.AppHost app = start.App;
     const string Lead = "USRMMM001"; // the badge the bulk department page shows every job to
 
-    // Signs in as the bulk lead, whose only role opens the bulk department page. The login page reloads its
-    // users when it appears, so it is left once (as the fixture's user) after the lead's row is seeded.
-    string OpenBulkDepartment()
-    {
-        using (var db = start.Db())
-            db.InsertOrReplace(new AppUser { Id = "9001", UserName = Lead, PasswordHash = new PasswordHasher().HashPassword(AppStart.Password), Roles = "Bulk" });
-        start.SignIn(AppStart.Badge, AppStart.Password);
-        return start.SignIn(Lead, AppStart.Password);
-    }
+    // Signs in as the bulk lead, whose only role opens the bulk department page.
+    string OpenBulkDepartment() => start.SignInAs(Lead, "Bulk");
 
     [Fact]
     public void ARunsStoresArePreviewedTheLeadsClaimStartedAndReleased()

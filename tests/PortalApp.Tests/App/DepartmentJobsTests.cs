@@ -1,4 +1,3 @@
-using Microsoft.AspNet.Identity;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.ApplicationModel;
 using PortalApp.Models;
@@ -16,15 +15,7 @@ public class DepartmentJobsTests(AppStart start)
     // extinguisher and warehouse inspections), with the roles that show its department buttons.
     internal const string Lead = "EMPCCC001";
 
-    internal static string SignInAsLead(AppStart start)
-    {
-        using (var db = start.Db())
-            db.InsertOrReplace(new AppUser { Id = Lead, UserName = Lead, PasswordHash = new PasswordHasher().HashPassword(AppStart.Password), Roles = "Towers, Tires, Express, Shipping, Returns, Team Leader" });
-        // The login page reads the users as it appears: leave it first if the app still shows it.
-        if (start.App.Show().StartsWith("== LoginPage"))
-            start.SignIn(AppStart.Badge, AppStart.Password);
-        return start.SignIn(Lead, AppStart.Password);
-    }
+    internal static string SignInAsLead(AppStart start) => start.SignInAs(Lead, "Towers, Tires, Express, Shipping, Returns, Team Leader");
 
     // The server takes new and deleted entries; it can't be reached here, and its refusal takes a moment.
     static void WaitForTheServer() => Thread.Sleep(3000);

@@ -1,4 +1,3 @@
-using Microsoft.AspNet.Identity;
 using PortalApp.Models;
 
 namespace PortalApp.Tests.App;
@@ -83,12 +82,10 @@ public class TowersTests(AppStart start)
         var request = new TowerOrderRequest { ReqId = 9301, StoreId = "S93", PoNumber = "PO9301", Zone = "T3", LineCode = "RSH", Part = "R-93", Quantity = 5, RequestDateTime = DateTime.Today.AddHours(8), SyncSource = "Server" };
         using (var db = start.Db())
         {
-            db.InsertOrReplace(new AppUser { Id = "EMPAAA001", UserName = "EMPAAA001", PasswordHash = new PasswordHasher().HashPassword("tower"), Roles = "Towers" });
             db.Insert(request);
             db.Insert(new DailyStockOrder { PoNumber = "PO9301", LineCode = "RSH", PartNumber = "R-93", Description = "Rush part" });
         }
-        app.Run("go //dashboard"); // the login page reads its users as it appears
-        Assert.StartsWith("== TowersDepartmentPage", start.SignIn("EMPAAA001", "tower"));
+        Assert.StartsWith("== TowersDepartmentPage", start.SignInAs("EMPAAA001", "Towers"));
 
         Assert.Contains("| S93 | PO9301 | T3 | RSH | R-93 | 5 | Rush part | False", app.Run("tap Rush Order Requests (Tower)"));
         Assert.Contains("| S93 | PO9301 | T3 | RSH | R-93 | 5 | Rush part | True", app.Run("tap R-93@Complete"));
