@@ -10,7 +10,7 @@ public class EqualityConverter : IValueConverter {
         return value?.ToString() == parameter?.ToString();
     }
 
-    public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) {
+    public virtual object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) {
         throw new NotImplementedException();
     }
 }
