@@ -77,7 +77,7 @@ namespace PortalApp.Host
         // The current page as text.
         public string Show() => OnMain(() => new Screen(this).Print());
 
-        const string Usage = "commands: show, go ROUTE, tap NAME-or-TEXT, tap ROW@COLUMN, longpress ROW, type NAME TEXT, pick NAME ITEM, "
+        const string Usage = "commands: show, go ROUTE, tap NAME-or-TEXT[#N], tap ROW@COLUMN, longpress ROW, type NAME TEXT, pick NAME ITEM, "
             + "swipe [NAME-or-TEXT] left|right|up|down, back, quit";
 
         // Runs one command line (see Usage) and returns the new screen.
@@ -146,10 +146,15 @@ namespace PortalApp.Host
                 throw new ArgumentException($"nothing to tap named or showing \"{target}\"");
         }
 
-        // A button clicks; a check box or switch toggles; a view with a tap gesture (its own or its parent's) is tapped;
-        // else its Clicked event and Command run.
+        // A button clicks; a menu or toolbar item is activated; a check box or switch toggles; a view with a tap gesture
+        // (its own or its parent's) is tapped; else its Clicked event and Command run.
         static void Activate(Element element)
         {
+            if (element is MenuItem item)
+            {
+                ((IMenuItemController)item).Activate();
+                return;
+            }
             if (Invoke(element, "SendClicked"))
                 return;
             foreach (var name in new[] { "IsChecked", "IsToggled" })
@@ -252,7 +257,8 @@ namespace PortalApp.Host
                 yield return e;
         }
 
-        // Sets an element's text and completes it, as the keyboard's Enter does; with a prompt open, fills the prompt.
+        // Focuses an element, sets its text and completes it, as the keyboard's Enter does, then leaves it, as the user's
+        // next touch elsewhere does; with a prompt open, fills the prompt.
         void TypeText(string arg)
         {
             if (alerts.Count > 0 && alerts[^1] is PromptArguments)
@@ -265,9 +271,11 @@ namespace PortalApp.Host
             // A text box takes the text; a date, time or number editor its value from it (2026-12-14, 14:30, 12).
             var property = new[] { "Text", "Date", "Time", "Value" }.Select(name => Screen.Prop(element, name)).FirstOrDefault(p => p is { CanWrite: true })
                 ?? throw new ArgumentException($"{element.GetType().Name} takes no text");
+            ((IView)element).IsFocused = true;
             property.SetValue(element, Parse(text, property.PropertyType));
             if (!Invoke(element, "SendCompleted"))
                 Raise(element, "Completed");
+            ((IView)element).IsFocused = false;
         }
 
         static object Parse(string text, Type type)

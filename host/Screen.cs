@@ -37,12 +37,13 @@ namespace PortalApp.Host
         {
             var text = new StringBuilder();
             var shell = Shell.Current;
+            var numbers = Numbers();
             text.AppendLine($"== {Page?.GetType().Name} \"{Page?.Title}\"{(shell?.CurrentState != null ? " at " + shell.CurrentState.Location : "")}");
-            Print(text, Page);
+            Print(text, Page, numbers);
             if (Page?.ToolbarItems.Count > 0)
-                text.AppendLine($"toolbar: [{string.Join("] [", Page.ToolbarItems.Select(t => string.IsNullOrEmpty(t.Text) ? Image(t) : t.Text))}]");
+                text.AppendLine($"toolbar: [{string.Join(" [", Page.ToolbarItems.Select(t => (string.IsNullOrEmpty(t.Text) ? Image(t) : t.Text) + "]" + Number(numbers, t)))}");
             if (FlyoutView != null)
-                Print(text.AppendLine("flyout:"), FlyoutView);
+                Print(text.AppendLine("flyout:"), FlyoutView, numbers);
             else if (FlyoutItems().Any())
                 text.AppendLine("flyout: " + string.Join(" | ", FlyoutItems().Select(Title)));
             foreach (var alert in host.Alerts())
@@ -51,12 +52,12 @@ namespace PortalApp.Host
         }
 
         // Each visible element under root with its type, x:Name, text and value; a list's or grid's items as rows.
-        static void Print(StringBuilder text, Element root)
+        static void Print(StringBuilder text, Element root, Dictionary<Element, int> numbers)
         {
             foreach (var e in Visible(root))
             {
                 var name = string.IsNullOrEmpty(e.StyleId) ? "" : " #" + e.StyleId;
-                var value = Value(e);
+                var value = Value(e, Number(numbers, e));
                 var items = Items(e)?.ToList();
                 if (name == "" && value == null && items == null && Prop(e, "IsOpen") == null && ((IVisualTreeElement)e).GetVisualChildren().Count > 0)
                     continue; // a plain container: its children tell
@@ -75,7 +76,7 @@ namespace PortalApp.Host
         }
 
         // An element by x:Name, else a visible element showing that text (one that takes a command first), label,
-        // placeholder or image file, on the page or in the flyout.
+        // placeholder or image file, on the page or in the flyout; "TEXT#N" is the Nth of several showing that text.
         public Element Find(string target)
         {
             var shown = Shown();
@@ -83,19 +84,42 @@ namespace PortalApp.Host
                 ?? shown.FirstOrDefault(e => e.StyleId == target)
                 ?? shown.Where(e => TextOf(e) == target).OrderBy(e => Prop(e, "Command") == null).FirstOrDefault()
                 ?? shown.FirstOrDefault(e => Label(e) == target || Placeholder(e) == target)
-                ?? shown.Where(e => ShowsImage(e, target)).OrderBy(e => Prop(e, "Command") == null).FirstOrDefault();
+                ?? shown.Where(e => ShowsImage(e, target)).OrderBy(e => Prop(e, "Command") == null).FirstOrDefault()
+                ?? (target.LastIndexOf('#') is var at and > 0 && int.TryParse(target[(at + 1)..], out var n)
+                    ? Numbers().FirstOrDefault(p => p.Value == n && TextOf(p.Key) == target[..at]).Key : null);
         }
 
-        // The element a command line starts with, and the rest of the line: its first word as Find takes it, else the
-        // longest label or placeholder that the line starts with ("Skid Number 12").
+        // The elements that show the same text as another (not a button's own label), each with its place among them
+        // (printed "TEXT"#N), in the order printed: the page's, the toolbar's, the flyout's.
+        Dictionary<Element, int> Numbers() =>
+            Visible(Page).Concat(Page?.ToolbarItems ?? Enumerable.Empty<Element>()).Concat(Visible(FlyoutView))
+                .Where(e => TextOf(e) is { Length: > 0 } text && (e.Parent == null || TextOf(e.Parent) != text)).GroupBy(TextOf).Where(g => g.Count() > 1)
+                .SelectMany(g => g.Select((e, i) => (e, i + 1))).ToDictionary(p => p.e, p => p.Item2);
+
+        static string Number(Dictionary<Element, int> numbers, Element e) => numbers.TryGetValue(e, out var n) ? "#" + n : "";
+
+        // The element a command line starts with, and the rest of the line: the longest name that the line starts
+        // with ("Skid Number 12"), else its first word as Find takes it.
         public (Element, string) FindLead(string line)
         {
             var parts = line.Split(' ', 2);
-            if (Find(parts[0]) is { } element)
+            var (match, name) = Shown().SelectMany(e => Names(e).Select(name => (e, name)))
+                .Where(p => line == p.name || line.StartsWith(p.name + " ")).OrderByDescending(p => p.name.Length).FirstOrDefault();
+            if ((match == null || name.Length <= parts[0].Length) && Find(parts[0]) is { } element)
                 return (element, parts.Length > 1 ? parts[1] : "");
-            var (match, name) = Shown().Select(e => (e, name: Label(e) ?? Placeholder(e)))
-                .Where(p => p.name != null && (line == p.name || line.StartsWith(p.name + " "))).MaxBy(p => p.name.Length);
             return match != null ? (match, line[Math.Min(line.Length, name.Length + 1)..]) : throw new ArgumentException($"no element \"{parts[0]}\"");
+        }
+
+        // The names an editor goes by: its label or placeholder; having neither, the Label just before it in its
+        // layout, with or without its colon ("Inspected By:").
+        static IEnumerable<string> Names(Element e)
+        {
+            if ((Label(e) ?? Placeholder(e)) is { } name)
+                return new[] { name };
+            if (new[] { "LabelText", "Placeholder", "PlaceholderText" }.Any(p => Prop(e, p) != null) && e.Parent is IVisualTreeElement layout
+                && layout.GetVisualChildren().TakeWhile(c => c != e).LastOrDefault() is Label { Text.Length: > 0 } before)
+                return new[] { before.Text, before.Text.TrimEnd(':') }.Distinct();
+            return Enumerable.Empty<string>();
         }
 
         // The visible elements on the page and in the flyout, an open popup's first: it lies over the page.
@@ -201,11 +225,11 @@ namespace PortalApp.Host
         internal static bool ShowsImage(Element e, string file) => Image(e) is { } image && (image == file || Path.GetFileNameWithoutExtension(image) == file);
 
         // Its text in quotes, then its value or state, else its placeholder.
-        static string Value(Element e)
+        static string Value(Element e, string number)
         {
             var parts = new List<string>();
             if (TextOf(e) is { } text)
-                parts.Add($"\"{text}\"");
+                parts.Add($"\"{text}\"{number}");
             if (StateNames.Select(name => (name, value: Prop(e, name)?.GetValue(e))).FirstOrDefault(p => p.value != null) is { name: { } name } state)
                 parts.Add($"{name}={Display(e, state.value)}");
             if (Label(e) is { } label)

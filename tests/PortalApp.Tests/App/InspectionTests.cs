@@ -48,17 +48,10 @@ public class InspectionTests(AppStart start)
     }
 
     [Fact]
-    public void TheDailyVehicleInspectionIsRefusedWithAMissingItemAndCompletedOnceItIsChecked()
+    public void TheDailyVehicleInspectionIsRefusedWithAMissingItemAndCompletedOnceEachIsChecked()
     {
-        var inspection = new VehicleInspection { InspectionId = Guid.NewGuid(), Driver = AppStart.Badge, InspectionDate = DateTime.Today, SyncSource = "Server" };
-        // Every item but the first (ExteriorLights) was checked earlier.
-        foreach (var item in "EngineOilLevel TransmissionOilLevel AntifreezeLevel WWAFLevel PowerSteeringFluidLevel TiresInspection ExhaustOperation BrakesOperation EmergencyBrakes HornOperation OwnershipInsurance TirePressure LastOilChangeKM".Split(' '))
-            typeof(VehicleInspection).GetProperty(item).SetValue(inspection, "O");
         using (var db = start.Db())
-        {
             db.DeleteAll<VehicleInspection>();
-            db.Insert(inspection);
-        }
         Assert.DoesNotContain("DXButton \"Check\"", Open("Tire Warehouse", "Daily Vehicle Inspection"));
         // The checklist shows once the vehicle's fields are filled in.
         foreach (var field in new[] { "Vehicle # V12", "Plate # ABC123", "Kilometers 120500", "Inspected By Jane Doe" })
@@ -66,20 +59,25 @@ public class InspectionTests(AppStart start)
 
         Assert.Contains("ALERT \"Issue Completing\": Some items have not been inspected", app.Run("tap Complete"));
         app.Run("tap Okay");
-        Assert.Contains("ACTION SHEET \"Exterior Lights\"", app.Run("tap Check"));
+        Assert.Contains("ACTION SHEET \"Exterior Lights\"", app.Run("tap Check#1"));
         app.Run("tap Okay");
+        for (var item = 2; item <= 14; item++)
+        {
+            app.Run($"tap Check#{item}");
+            app.Run("tap Okay");
+        }
         var screen = app.Run("tap Complete");
 
         Assert.DoesNotContain("ALERT", screen);
         using var check = start.Db();
-        var saved = check.Get<VehicleInspection>(inspection.SyncId);
-        Assert.Equal(("V12", "ABC123", "120500", "Jane Doe", "O"), (saved.VehicleNumber, saved.PlateNumber, saved.KilometersStart, saved.InspectedBy, saved.ExteriorLights));
+        var saved = check.Table<VehicleInspection>().Single();
+        Assert.Equal(("V12", "ABC123", "120500", "Jane Doe", "O", "O"), (saved.VehicleNumber, saved.PlateNumber, saved.KilometersStart, saved.InspectedBy, saved.ExteriorLights, saved.LastOilChangeKM));
         Assert.True(saved.InspectionComplete);
         Assert.True(saved.IsDirty);
     }
 
     [Fact]
-    public void ARentalVehicleTickIsSavedOnItsOwn()
+    public void ARentalVehicleTickIsSavedOnItsOwnAndTheInspectionCompleted()
     {
         var inspection = new EnterpriseVehicleInspection { InspectionId = Guid.NewGuid(), Driver = AppStart.Badge, InspectionDate = DateTime.Today, SyncSource = "Server" };
         using (var db = start.Db())
@@ -98,6 +96,13 @@ public class InspectionTests(AppStart start)
         Assert.False(saved.NoVisibleFluidLeaks);
         Assert.True(saved.IsDirty);
         Assert.Equal("Client", saved.SyncSource);
+
+        foreach (var command in new[] { "type Unit# 44", "type Kilometers 300", "type Inspected By: Jane Doe", "tap Telematics Device Connected" })
+            app.Run(command);
+        Assert.Contains("ALERT \"Missing checks\"", app.Run("tap Complete"));
+        app.Run("tap Okay");
+        saved = check.Get<EnterpriseVehicleInspection>(inspection.SyncId);
+        Assert.Equal(("Jane Doe", true), (saved.InspectedBy, saved.InspectionComplete));
     }
 
     [Fact]
@@ -116,8 +121,9 @@ public class InspectionTests(AppStart start)
         Assert.Contains("Label \"Gouges\"", app.Run("pick Equipment 7"));
 
         Assert.Contains("Label \"Gouges\"\nLabel \"OK\"", app.Run("tap OK"));
+        app.Run("type Comments Forks bent");
         using (var db = start.Db())
-            Assert.Equal("OK", db.Get<ForkliftInspection>(inspection.SyncId).Gouges);
+            Assert.Equal(("OK", "Forks bent"), (db.Get<ForkliftInspection>(inspection.SyncId).Gouges, db.Get<ForkliftInspection>(inspection.SyncId).Comments));
         Assert.Contains("ALERT \"Mark for Repair\"", app.Run("tap Repair"));
         var screen = app.Run("tap Yes");
 
