@@ -472,8 +472,7 @@ public partial class WarehouseInspectionPage : ContentPage
 
     /// <summary>
     /// Grid tap handler: swipes return early so the swipe recognizers change section instead of
-    /// editing a cell. Only the Okay, Issue and Comment columns act on a tap; hazard class cells do
-    /// nothing here.
+    /// editing a cell. The Okay, Issue, Comment and hazard class columns act on a tap.
     /// </summary>
     private void DataGridView_Tap(object? sender, DevExpress.Maui.DataGrid.DataGridGestureEventArgs e)
     {
@@ -493,7 +492,6 @@ public partial class WarehouseInspectionPage : ContentPage
                 switch (e.Column.FieldName)
                 {
                     case "IssueHazardClass":
-                        break;
                     case "InspectionOkay":
                         _ = ViewModel.HandleRowTap((PortalApp.Models.WarehouseInspectionView)e.Item, e.Column.FieldName);
                         break;

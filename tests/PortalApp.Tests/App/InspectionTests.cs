@@ -164,7 +164,7 @@ public class InspectionTests(AppStart start)
     }
 
     [Fact]
-    public void TheWarehouseInspectionShowsTheFirstZoneOfTheChosenArea()
+    public void TheWarehouseInspectionShowsTheFirstZoneOfTheChosenAreaAndIsCompletedOnceItsIssueHasAHazardClass()
     {
         using (var db = start.Db())
         {
@@ -189,5 +189,15 @@ public class InspectionTests(AppStart start)
         Assert.Contains(" Dock plates clear | False | False |  | \n", screen);
         Assert.DoesNotContain("Racks upright", screen);
         Assert.DoesNotContain("Exit signs lit", screen);
+
+        app.Run("tap Dock doors close@InspectionIssue");
+        app.Run("tap Dock plates clear@InspectionOkay");
+        app.Run("tap Dock doors close@IssueHazardClass");
+        Assert.Contains(" Dock doors close | False | True |  | B\n", app.Run("tap B"));
+        app.Run("swipe left");
+        app.Run("tap Racks upright@InspectionOkay");
+        Assert.Contains("Label \"Status: \"\nLabel \"Complete\"", app.Run("tap Complete"));
+        using var check = start.Db();
+        Assert.True(check.Table<WarehouseInspectionCheckoff>().Single().WarehouseComplete);
     }
 }
