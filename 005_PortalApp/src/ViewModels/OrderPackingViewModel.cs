@@ -267,6 +267,7 @@ public partial class OrderPackingViewModel : ObservableObject, IViewModel
             claim.IsDirty = true;
             await _dataService.UpdateLocalAsync(claim, true);
             await GetOrderClaims();
+            await BindStoreSelector();
             await BindOrderGrids();
             _syncService.PushPendingChanges();
         }

@@ -93,7 +93,9 @@ public class DepartmentJobsTests(AppStart start)
         Assert.Contains("ALERT \"Confirm Completion\": Pack order with PO# PO82?", app.Run("tap Pack"));
         app.Run("tap Okay");
         Assert.Contains("ALERT \"Release Order Claim\"", app.Run("tap Release"));
-        Assert.Contains("DXButton \"Start\"", app.Run("tap Okay"));
+        screen = app.Run("tap Okay");
+        Assert.Contains("DXButton \"Start\"", screen);
+        Assert.Contains("  - 183B (2)\n", screen);
 
         app.Run("pick Orders 184B (2)");
         screen = app.Run("tap Preview");
