@@ -37,7 +37,7 @@ namespace PortalApp.Models
     [Table("ShippingDrivers")]
     public class ShippingDriver
     {
-        [PrimaryKey]
+        [PrimaryKey, AutoIncrement]
         public int DriverId { get; set; }
         public string DriverCode { get; set; }
         public string DriverFirstName { get; set; }

@@ -139,7 +139,8 @@ public class DepartmentJobsTests(AppStart start)
             db.InsertAll(new[] { new PortalStore { StoreId = "12" }, new PortalStore { StoreId = "40" } });
             db.InsertAll(new[] { new ShippingRun { RunId = "R1", DriverId = 1 }, new ShippingRun { RunId = "R2", DriverId = 2 } });
             db.InsertAll(new[] { new ShippingRunStore { WhsShipRunId = "R1", WhsShipStoreId = "12B" }, new ShippingRunStore { WhsShipRunId = "R2", WhsShipStoreId = "40B" } });
-            db.InsertAll(new[] { new ShippingDriver { DriverId = 1, DriverCode = "D1" }, new ShippingDriver { DriverId = 2, DriverCode = "D2" } });
+            // A plain insert lets SQLite number the drivers; the runs name theirs.
+            db.InsertAll(new[] { new ShippingDriver { DriverId = 1, DriverCode = "D1" }, new ShippingDriver { DriverId = 2, DriverCode = "D2" } }, "OR REPLACE");
             db.Insert(new ShippingRecord { WhsShipId = 9, WhsShipRunId = "R1", WhsShipDriver = "D1", WhsShipDate = DateTime.Today, WhsShipStore = "12B", WhsShipNumTire = 2, WhsShipTireQty = 3, WhsShipInvoiceNum = "INV9", SyncSource = "Server" });
         }
         SignInAsLead(start);

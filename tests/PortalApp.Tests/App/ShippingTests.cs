@@ -1,4 +1,7 @@
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Maui.ApplicationModel;
 using PortalApp.Models;
+using PortalApp.ViewModels;
 
 namespace PortalApp.Tests.App;
 
@@ -77,5 +80,26 @@ public class ShippingTests(AppStart start)
             db.Delete<ShippingDriver>(9502);
             db.Delete<ShippingDoor>(93);
         }
+    }
+
+    [Fact]
+    public void TwoDriversAreAdded()
+    {
+        using (var db = start.Db())
+            db.DeleteAll<ShippingDriver>();
+        Open("ShippingDriversButton");
+        // The employees come from the payroll server, which can't be reached here: its answer is handed to the page's list.
+        var vm = app.Services.GetRequiredService<ShippingDriverViewModel>();
+        MainThread.BeginInvokeOnMainThread(() => vm.EmployeeList = new() { new() { DisplayText = "Ann Lee", Value = "E1" }, new() { DisplayText = "Bob Ray", Value = "E2" } });
+        foreach (var name in new[] { "Ann Lee", "Bob Ray" })
+        {
+            app.Run("tap New");
+            app.Run($"pick Employee {name}");
+            app.Run("tap Add");
+        }
+
+        Assert.Contains("E2 | Bob | Ray", app.Run("show"));
+        using var check = start.Db();
+        Assert.Equal(new[] { "E1", "E2" }, check.Table<ShippingDriver>().OrderBy(d => d.DriverId).Select(d => d.DriverCode));
     }
 }
