@@ -294,7 +294,10 @@ namespace PortalApp.Services
             {
                 // Aliases rename the server's name columns to the ShippingDriver property names.
                 var serverShippingDrivers = await SqlDataProvider.GetListFromQueryStringAsync<ShippingDriver>("SELECT driverId, driverCode, driverFName AS driverFirstName, driverLName AS driverLastName, driverEmail FROM whsShipRunDriver", "Warehouse");
-                await _dataService.InsertLocalAsync(serverShippingDrivers);
+                // The server's ids are kept (a plain insert numbers the drivers anew): the runs name their drivers by them.
+                foreach (var driver in serverShippingDrivers)
+                    await _dataService.RunLocalQueryAsync<ShippingDriver>("INSERT INTO ShippingDrivers (DriverId, DriverCode, DriverFirstName, DriverLastName, DriverEmail) VALUES (?, ?, ?, ?, ?)",
+                        new object[] { driver.DriverId, driver.DriverCode, driver.DriverFirstName, driver.DriverLastName, driver.DriverEmail });
             }
         }
 
