@@ -268,11 +268,13 @@ namespace PortalApp.Host
                 return;
             }
             var (element, text) = new Screen(this).FindLead(arg);
-            // A text box takes the text; a date, time or number editor its value from it (2026-12-14, 14:30, 12).
+            // A text box takes the text; a date, time or number editor its value from it (2026-12-14, 14:30, 12); a time
+            // editor sets the time of day and keeps its date.
             var property = new[] { "Text", "Date", "Time", "Value" }.Select(name => Screen.Prop(element, name)).FirstOrDefault(p => p is { CanWrite: true })
                 ?? throw new ArgumentException($"{element.GetType().Name} takes no text");
             ((IView)element).IsFocused = true;
-            property.SetValue(element, Parse(text, property.PropertyType));
+            var value = Parse(text, property.PropertyType);
+            property.SetValue(element, property.Name == "Time" && property.GetValue(element) is DateTime date && value is DateTime time ? date.Date + time.TimeOfDay : value);
             if (!Invoke(element, "SendCompleted"))
                 Raise(element, "Completed");
             ((IView)element).IsFocused = false;

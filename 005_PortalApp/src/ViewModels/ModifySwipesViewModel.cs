@@ -57,8 +57,8 @@ public partial class ModifySwipesViewModel : ObservableObject, IViewModel
     [ObservableProperty] private string newSwipeEmployee;
     [ObservableProperty] private string newSwipeGroup;
     [ObservableProperty] private DateTime newSwipeDate = DateTime.Today;
-    [ObservableProperty] private TimeSpan newSwipeTimeIn;
-    [ObservableProperty] private TimeSpan newSwipeTimeOut;
+    [ObservableProperty] private DateTime? newSwipeTimeIn = DateTime.Today;
+    [ObservableProperty] private DateTime? newSwipeTimeOut = DateTime.Today;
 
     [RelayCommand]
     public async Task InitializeAsync()
@@ -131,7 +131,7 @@ public partial class ModifySwipesViewModel : ObservableObject, IViewModel
                     INSERT INTO PUNCHES (EMPLOYEE, PUNCHDATE, TIMEIN, ORIGINALTIMEIN, TIMEOUT, ORIGINALTIMEOUT)
                     VALUES (@employee, @date, @in, @in, @out, @out);", "Payroll",
                 new SqlParameter("@employee", NewSwipeEmployee), new SqlParameter("@date", NewSwipeDate.Date),
-                new SqlParameter("@in", NewSwipeTimeIn), new SqlParameter("@out", NewSwipeTimeOut));
+                new SqlParameter("@in", NewSwipeTimeIn.Value.TimeOfDay), new SqlParameter("@out", NewSwipeTimeOut.Value.TimeOfDay));
             ClosePopup();
             await LoadSwipes();
         }

@@ -1,5 +1,5 @@
-// Stand-in for the control suite's DateEdit and TimeEdit: a two-way date or time of day that a
-// picker (the renderer's) sets.
+// Stand-in for the control suite's DateEdit and TimeEdit: a two-way date, or a date and time whose time of
+// day a picker (the renderer's) sets.
 using System;
 using Microsoft.Maui.Controls;
 
@@ -11,6 +11,6 @@ public partial class DateEdit : EditBase {
 }
 
 public partial class TimeEdit : EditBase {
-    public static readonly BindableProperty TimeProperty = Bp.Create<TimeEdit, TimeSpan?>(nameof(Time), null, BindingMode.TwoWay);
-    public TimeSpan? Time { get => (TimeSpan?)GetValue(TimeProperty); set => SetValue(TimeProperty, value); }
+    public static readonly BindableProperty TimeProperty = Bp.Create<TimeEdit, DateTime?>(nameof(Time), null, BindingMode.TwoWay);
+    public DateTime? Time { get => (DateTime?)GetValue(TimeProperty); set => SetValue(TimeProperty, value); }
 }

@@ -102,4 +102,23 @@ public class ShippingTests(AppStart start)
         using var check = start.Db();
         Assert.Equal(new[] { "E1", "E2" }, check.Table<ShippingDriver>().OrderBy(d => d.DriverId).Select(d => d.DriverCode));
     }
+
+    [Fact]
+    public void TheTwArrivalIsSavedAsATimeOfDay()
+    {
+        var tw = new TWLeftBehind { ShipId = 7, NumSkids = 3, SyncSource = "Server" };
+        using (var db = start.Db())
+        {
+            db.DeleteAll<TWLeftBehind>();
+            db.Insert(tw);
+        }
+        Open("EnterStockLeftBehindButton");
+        app.Run("tap TW Left Behind");
+        app.Run("type # Skids 4");
+        Assert.Contains("TimeEdit [Arrival] Time=", app.Run("type Arrival 14:30"));
+        app.Run("tap Save");
+
+        var saved = start.Db().Get<TWLeftBehind>(tw.SyncId);
+        Assert.Equal((4, DateTime.Today.AddHours(14.5)), (saved.NumSkids, saved.DateLeft));
+    }
 }
