@@ -32,6 +32,7 @@ public partial class OverstockRequestsViewModel : ObservableObject, IViewModel
         _audioManager = audioManager;
         _socketService = socketService;
         _syncService.SyncUpdate += OnSyncUpdate;
+        _dataService.OverstockUpdated += ReceiveOverstockRequest;
     }
 
     [RelayCommand]
@@ -45,8 +46,9 @@ public partial class OverstockRequestsViewModel : ObservableObject, IViewModel
     [RelayCommand]
     private void UnloadListeners()
     {
-        // Detaching the handler and stopping the timer stops reloads and chimes after unload.
+        // Detaching the handlers and stopping the timer stops reloads and chimes after unload.
         _syncService.SyncUpdate -= OnSyncUpdate;
+        _dataService.OverstockUpdated -= ReceiveOverstockRequest;
         _backgroundTimer?.Dispose();
     }
     

@@ -1,3 +1,5 @@
+using System.Net.Sockets;
+using System.Text.Json;
 using PortalApp.Models;
 
 namespace PortalApp.Tests.App;
@@ -85,6 +87,13 @@ public class BulkTests(AppStart start)
         OverstockRequest Saved() { using var db = start.Db(); return db.Table<OverstockRequest>().First(r => r.ReqId == 9401); }
 
         Assert.Contains("806 | FIL | BLK-806 | EMP806 | 2 | False", app.Run("tap Overstock Requests (Bulk)"));
+        // Another tablet's request, once stored here, is announced over TCP: the list reloads at once.
+        using (var db = start.Db())
+            db.Insert(new OverstockRequest { Employee = "EMP806", Store = "806", LineCode = "FIL", Part = "FLT-806", RequestQuantity = 1, DateRequested = DateTime.Now, SyncSource = "Server" });
+        using (var tablet = new StreamWriter(new TcpClient(PortalApp.AppConfig.LocalAddress, 47401).GetStream()))
+            tablet.WriteLine(JsonSerializer.Serialize(new TcpMessage { Type = TcpMessageType.OverstockRequest, Payload = "{}" }));
+        Assert.True(SpinWait.SpinUntil(() => app.Show().Contains("806 | FIL | FLT-806 | EMP806 | 1 | False"), 5000));
+
         Assert.Contains("806 | FIL | BLK-806 | EMP806 | 2 | True", app.Run("tap BLK-806"));
         Assert.True(Saved() is { IsFulfilled: true, DateFulfilled: not null });
 
