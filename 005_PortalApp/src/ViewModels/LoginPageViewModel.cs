@@ -324,14 +324,14 @@ namespace PortalApp.ViewModels
             if (String.IsNullOrEmpty(savedUsersJson))
             {
                 // No users saved yet
-                var user = new SavedUser { UserName = username, Password = password };
+                var user = new SavedUser { UserName = username.ToUpper(), Password = remember ? password : string.Empty, Remembered = remember };
                 var list = new List<SavedUser> { user };
                 Preferences.Set("SavedUsers", JsonSerializer.Serialize(list));
             }
             else
             {
                 var list = JsonSerializer.Deserialize<List<SavedUser>>(savedUsersJson);
-                var existingUser = list.FirstOrDefault(u => u.UserName == username);
+                var existingUser = list.FirstOrDefault(u => u.UserName == username.ToUpper());
 
                 if (existingUser is null)
                 {

@@ -19,11 +19,17 @@ public class AppStartTests(AppStart start)
     [Fact]
     public void ABadgeTheLocalDatabaseHoldsSignsInToTheDashboard()
     {
-        var screen = start.SignIn(AppStart.Badge, AppStart.Password);
+        Preferences.Remove("SavedUsers");
+        var screen = start.SignIn(AppStart.Badge.ToLower(), AppStart.Password);
 
         Assert.StartsWith("== DashboardPage", screen);
         Assert.Contains("Button #TowersDepartmentButton", screen);
         Assert.Contains($"[{AppStart.Badge}]", screen);
+        // The first card saved, not remembered, keeps no password; the badge typed again finds that card.
+        var card = $$"""[{"UserName":"{{AppStart.Badge}}","Password":"","Remembered":false,"ImagePath":null}]""";
+        Assert.Equal(card, Preferences.Get("SavedUsers", ""));
+        start.SignIn(AppStart.Badge.ToLower(), AppStart.Password);
+        Assert.Equal(card, Preferences.Get("SavedUsers", ""));
     }
 
     [Fact]
