@@ -44,8 +44,7 @@ public partial class TowerReturnsPage : ContentPage
                 CornerRadius = new CornerRadius(0),
                 WidthRequest = 150
             };
-            // This path is resolved against the row item, not the page view model.
-            deleteButton.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsTeamLeader"));
+            deleteButton.SetBinding(VisualElement.IsVisibleProperty, new Binding("BindingContext.IsTeamLeader", source: UnprocessedGrid));
             // Like Claim, the command comes from the grid's context and the row item is passed as
             // the parameter.
             deleteButton.SetBinding(DXButtonBase.CommandProperty, new Binding("BindingContext.DeleteReturnCommand", source: UnprocessedGrid));
