@@ -118,9 +118,9 @@ namespace PortalApp.ViewModels
         public async void HandleTap(TowerOrderRequestView req)
         {
             var allReqs = (await _dataService.GetLocalTableAsync<TowerOrderRequest>(null));
-            // The row is reloaded from the local table by ReqId so the toggle is saved on the
+            // The row is reloaded from the local table by SyncId so the toggle is saved on the
             // stored entity, not on the view copy.
-            var selectedReq = allReqs.FirstOrDefault(r => r.ReqId == req.ReqId);
+            var selectedReq = allReqs.FirstOrDefault(r => r.SyncId == req.SyncId);
             if (selectedReq != null)
             {
                 selectedReq.Complete = !selectedReq.Complete;

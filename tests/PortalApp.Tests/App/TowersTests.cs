@@ -79,16 +79,20 @@ public class TowersTests(AppStart start)
     [Fact]
     public void ARushRequestIsCompletedInItsCompleteColumnByAListedTowerUser()
     {
-        var request = new TowerOrderRequest { ReqId = 9301, StoreId = "S93", PoNumber = "PO9301", Zone = "T3", LineCode = "RSH", Part = "R-93", Quantity = 5, RequestDateTime = DateTime.Today.AddHours(8), SyncSource = "Server" };
+        // Two requests as the paint page makes them, with no ReqId yet.
+        var request = new TowerOrderRequest { StoreId = "S93", PoNumber = "PO9301", Zone = "T3", LineCode = "RSH", Part = "R-93", Quantity = 5, RequestDateTime = DateTime.Today.AddHours(8) };
         using (var db = start.Db())
         {
+            db.Insert(new TowerOrderRequest { StoreId = "S93", PoNumber = "PO9301", Zone = "T3", LineCode = "RSH", Part = "R-94", Quantity = 1, RequestDateTime = DateTime.Today.AddHours(7) });
             db.Insert(request);
             db.Insert(new DailyStockOrder { PoNumber = "PO9301", LineCode = "RSH", PartNumber = "R-93", Description = "Rush part" });
         }
         Assert.StartsWith("== TowersDepartmentPage", start.SignInAs("EMPAAA001", "Towers"));
 
         Assert.Contains("| S93 | PO9301 | T3 | RSH | R-93 | 5 | Rush part | False", app.Run("tap Rush Order Requests (Tower)"));
-        Assert.Contains("| S93 | PO9301 | T3 | RSH | R-93 | 5 | Rush part | True", app.Run("tap R-93@Complete"));
+        var tapped = app.Run("tap R-93@Complete");
+        Assert.Contains("| S93 | PO9301 | T3 | RSH | R-93 | 5 | Rush part | True", tapped);
+        Assert.Contains("| S93 | PO9301 | T3 | RSH | R-94 | 1 |  | False", tapped);
 
         using var local = start.Db();
         var done = local.Find<TowerOrderRequest>(request.SyncId);
