@@ -139,7 +139,7 @@ namespace PortalApp.Host
             else if (screen.FindInHeader(target) is { } header)
                 Activate(header);
             else if (screen.FindMenuOrFlyout(target) is MenuItem menuItem)
-                ((IMenuItemController)menuItem).Activate();
+                Activate(menuItem);
             else if (screen.FindMenuOrFlyout(target) is { } flyoutItem)
                 ((IShellController)Shell.Current).OnFlyoutItemSelected(flyoutItem);
             else
