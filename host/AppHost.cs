@@ -268,6 +268,8 @@ namespace PortalApp.Host
                 return;
             }
             var (element, text) = new Screen(this).FindLead(arg);
+            if (!Screen.Enabled(element))
+                throw new ArgumentException($"{element.GetType().Name} is disabled");
             // A text box takes the text; a date, time or number editor its value from it (2026-12-14, 14:30, 12); a time
             // editor sets the time of day and keeps its date.
             var property = new[] { "Text", "Date", "Time", "Value" }.Select(name => Screen.Prop(element, name)).FirstOrDefault(p => p is { CanWrite: true })
@@ -294,6 +296,8 @@ namespace PortalApp.Host
         void Pick(string arg)
         {
             var (element, item) = new Screen(this).FindLead(arg);
+            if (!Screen.Enabled(element))
+                throw new ArgumentException($"{element.GetType().Name} is disabled");
             var selected = Screen.Prop(element, "SelectedItem") ?? Screen.Prop(element, "CurrentItem") ?? throw new ArgumentException($"{element.GetType().Name} has no items to pick");
             var match = Screen.Items(element).FirstOrDefault(i => Screen.Shows(element, i, item))
                 ?? throw new ArgumentException($"no item \"{item}\" in {arg[..^item.Length].Trim()}");

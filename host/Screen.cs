@@ -62,7 +62,8 @@ namespace PortalApp.Host
                 if (name == "" && value == null && items == null && Prop(e, "IsOpen") == null && ((IVisualTreeElement)e).GetVisualChildren().Count > 0)
                     continue; // a plain container: its children tell
                 var open = Prop(e, "IsOpen")?.GetValue(e) is true ? " (open)" : "";
-                text.AppendLine($"{e.GetType().Name}{name}{(value == null ? "" : " " + value)}{open}");
+                var disabled = Enabled(e) ? "" : " (disabled)";
+                text.AppendLine($"{e.GetType().Name}{name}{(value == null ? "" : " " + value)}{open}{disabled}");
                 if (items == null)
                     continue;
                 if (Columns(e) is { } columns)
@@ -138,6 +139,15 @@ namespace PortalApp.Host
         public Element FindInHeader(string target) =>
             Visible(Page).OfType<DataGridView>().SelectMany(g => g.VisibleColumns.Select(c => Template(g, c, null)))
                 .Select(view => FindIn(view, target)).FirstOrDefault(e => e != null);
+
+        // Whether a touch reaches it: neither it nor a parent is disabled.
+        internal static bool Enabled(Element e)
+        {
+            for (; e != null; e = e.Parent)
+                if (e is VisualElement { IsEnabled: false })
+                    return false;
+            return true;
+        }
 
         // An element under root named or showing that text or image.
         internal static Element FindIn(Element root, string target) =>

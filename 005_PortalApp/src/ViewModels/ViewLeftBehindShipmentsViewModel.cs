@@ -1,6 +1,7 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.Data.SqlClient;
+using PortalApp.Extensions;
 using PortalApp.Interfaces;
 using PortalApp.Models;
 using PortalApp.Services;
@@ -89,18 +90,18 @@ namespace PortalApp.ViewModels
             };
             var data = await SqlDataProvider.GetDataSetFromQueryStringAsync(query, "Warehouse", para);
             
-            var expressData = ConvertDataTableToList<ExpressLeftBehind>(data.Tables[0]);
+            var expressData = data.Tables[0].ToList<ExpressLeftBehind>();
             ExpressLeftBehind = new(expressData);
 
-            var stockData = ConvertDataTableToList<StockLeftBehind>(data.Tables[1]);
+            var stockData = data.Tables[1].ToList<StockLeftBehind>();
             StockLeftBehind = new(stockData);
 
-            var tireData = ConvertDataTableToList<TiresLeftBehind>(data.Tables[2]);
+            var tireData = data.Tables[2].ToList<TiresLeftBehind>();
             TiresLeftBehind = new(tireData);
 
             if (data.Tables[3].Rows.Count > 0)
             {
-                var plackardData = ConvertDataTableToList<ShippingPlackard>(data.Tables[3]);
+                var plackardData = data.Tables[3].ToList<ShippingPlackard>();
                 ShippingPlackards = new(plackardData);
             }
 

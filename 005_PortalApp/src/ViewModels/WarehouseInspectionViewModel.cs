@@ -372,6 +372,13 @@ namespace PortalApp.ViewModels
                 AreaInspections = SelectedArea == "Office" ? InspectionViews.Where(iv => officeZones.Contains(iv.ZoneId)).ToList() : InspectionViews.Where(iv => !officeZones.Contains(iv.ZoneId)).ToList();
                 SectionData = new ObservableCollection<WarehouseInspectionView>(AreaInspections.Where(d => d.ZoneId == SectionNumber));
                 CompleteButtonEnabled = AreaInspections.All(i => i.InspectionOkay || i.InspectionIssue) && !complete;
+                // IssueReported is derived from all inspections in both areas, as OkayCheck does.
+                if (Checkoff.IssueReported != Inspections.Any(i => i.InspectionIssue))
+                {
+                    Checkoff.IssueReported = !Checkoff.IssueReported;
+                    Checkoff.IsDirty = true;
+                    await _dataService.UpdateLocalAsync(Checkoff, true);
+                }
                 // Each row edit is pushed to the server immediately instead of waiting for
                 // sign-off.
                 _syncService.PushPendingChanges(string.Empty);

@@ -204,6 +204,8 @@ public class InspectionTests(AppStart start)
         app.Run("tap Racks upright@InspectionOkay");
         Assert.Contains("Label \"Status: \"\nLabel \"Complete\"", app.Run("tap Complete"));
         using var check = start.Db();
-        Assert.True(check.Table<WarehouseInspectionCheckoff>().Single().WarehouseComplete);
+        var checkoff = check.Table<WarehouseInspectionCheckoff>().Single();
+        Assert.True(checkoff.WarehouseComplete);
+        Assert.True(checkoff.IssueReported);
     }
 }

@@ -66,7 +66,7 @@ public class SettingsAndWarehouseTests(AppStart start)
         start.SignIn(AppStart.Badge, AppStart.Password);
         var screen = app.Run("tap View Checkoffs");
         Assert.StartsWith("== ViewStockCheckoffsPage", screen);
-        Assert.Contains("ComboBoxEdit [Run]\n  - 5\n  - 7\nComboBoxEdit [Store]\n", screen);
+        Assert.Contains("ComboBoxEdit [Run]\n  - 5\n  - 7\nComboBoxEdit [Store] (disabled)\n", screen);
 
         screen = app.Run("pick Run 5");
 
