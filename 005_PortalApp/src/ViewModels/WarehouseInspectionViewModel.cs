@@ -141,8 +141,13 @@ namespace PortalApp.ViewModels
             SectionData = new ObservableCollection<WarehouseInspectionView>(AreaInspections.Where(d => d.ZoneId == SectionNumber));
             // Sign-off needs every item in the area to be marked either okay or issue.
             CompleteButtonEnabled = AreaInspections.All(i => i.InspectionOkay || i.InspectionIssue) && !complete;
-            // IssueReported is derived from all inspections in both areas. The checkoff is only
-            // rewritten when the derived value differs from the stored one.
+            await UpdateIssueReported();
+        }
+
+        // IssueReported is derived from all inspections in both areas. The checkoff is only
+        // rewritten when the derived value differs from the stored one.
+        private async Task UpdateIssueReported()
+        {
             bool issueReported = Inspections.Any(i => i.InspectionIssue);
             if (Checkoff.IssueReported != issueReported)
             {
@@ -166,13 +171,7 @@ namespace PortalApp.ViewModels
             InspectionViews = await _dataService.RunLocalQueryAsync<WarehouseInspectionView>(GetInspectionsQuery, null);
             SectionData = new ObservableCollection<WarehouseInspectionView>(InspectionViews.Where(d => d.ZoneId == SectionNumber));
             CompleteButtonEnabled = Inspections.All(i => i.InspectionOkay || i.InspectionIssue) && !complete;
-            bool issueReported = Inspections.Any(i => i.InspectionIssue);
-            if (Checkoff.IssueReported != issueReported)
-            {
-                Checkoff.IssueReported = issueReported;
-                Checkoff.IsDirty = true;
-                await _dataService.UpdateLocalAsync(Checkoff, true);
-            }
+            await UpdateIssueReported();
         }
 
         [RelayCommand]
@@ -372,13 +371,7 @@ namespace PortalApp.ViewModels
                 AreaInspections = SelectedArea == "Office" ? InspectionViews.Where(iv => officeZones.Contains(iv.ZoneId)).ToList() : InspectionViews.Where(iv => !officeZones.Contains(iv.ZoneId)).ToList();
                 SectionData = new ObservableCollection<WarehouseInspectionView>(AreaInspections.Where(d => d.ZoneId == SectionNumber));
                 CompleteButtonEnabled = AreaInspections.All(i => i.InspectionOkay || i.InspectionIssue) && !complete;
-                // IssueReported is derived from all inspections in both areas, as OkayCheck does.
-                if (Checkoff.IssueReported != Inspections.Any(i => i.InspectionIssue))
-                {
-                    Checkoff.IssueReported = !Checkoff.IssueReported;
-                    Checkoff.IsDirty = true;
-                    await _dataService.UpdateLocalAsync(Checkoff, true);
-                }
+                await UpdateIssueReported();
                 // Each row edit is pushed to the server immediately instead of waiting for
                 // sign-off.
                 _syncService.PushPendingChanges(string.Empty);
