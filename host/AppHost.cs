@@ -267,9 +267,7 @@ namespace PortalApp.Host
                 promptText = parts.Length > 1 ? parts[1] : "";
                 return;
             }
-            var (element, text) = new Screen(this).FindLead(arg);
-            if (!Screen.Enabled(element))
-                throw new ArgumentException($"{element.GetType().Name} is disabled");
+            var (element, text) = Lead(arg);
             // A text box takes the text; a date, time or number editor its value from it (2026-12-14, 14:30, 12); a time
             // editor sets the time of day and keeps its date.
             var property = new[] { "Text", "Date", "Time", "Value" }.Select(name => Screen.Prop(element, name)).FirstOrDefault(p => p is { CanWrite: true })
@@ -280,6 +278,13 @@ namespace PortalApp.Host
             if (!Invoke(element, "SendCompleted"))
                 Raise(element, "Completed");
             ((IView)element).IsFocused = false;
+        }
+
+        // The element a command line starts with, and the rest of the line; a disabled one takes no input, as on the tablet.
+        (Element, string) Lead(string arg)
+        {
+            var (element, rest) = new Screen(this).FindLead(arg);
+            return Screen.Enabled(element) ? (element, rest) : throw new ArgumentException($"{element.GetType().Name} is disabled");
         }
 
         static object Parse(string text, Type type)
@@ -295,9 +300,7 @@ namespace PortalApp.Host
         // Selects an item by its text as the control shows it (a grid row also by its first column).
         void Pick(string arg)
         {
-            var (element, item) = new Screen(this).FindLead(arg);
-            if (!Screen.Enabled(element))
-                throw new ArgumentException($"{element.GetType().Name} is disabled");
+            var (element, item) = Lead(arg);
             var selected = Screen.Prop(element, "SelectedItem") ?? Screen.Prop(element, "CurrentItem") ?? throw new ArgumentException($"{element.GetType().Name} has no items to pick");
             var match = Screen.Items(element).FirstOrDefault(i => Screen.Shows(element, i, item))
                 ?? throw new ArgumentException($"no item \"{item}\" in {arg[..^item.Length].Trim()}");
