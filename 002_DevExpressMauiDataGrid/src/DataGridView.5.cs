@@ -240,7 +240,7 @@ namespace DevExpress.Maui.DataGrid {
 			// Reentrant or no-op moves are refused up front: a move is ignored while another is
 			// animating, when either row is a group row, when source and target are the same, or
 			// when CanDropRowCore rejects the drop.
-			if(fromRowHandle == toRowHandle || areRowsMoving || IsGroupRow(fromRowHandle) || IsGroupRow(toRowHandle) || !CanDropRowCore(fromRowHandle, toRowHandle)) return;
+			if(GridView == null || fromRowHandle == toRowHandle || areRowsMoving || IsGroupRow(fromRowHandle) || IsGroupRow(toRowHandle) || !CanDropRowCore(fromRowHandle, toRowHandle)) return;
 			var fromVisibleIndex = GetRowVisibleIndex(fromRowHandle);
 			var toVisibleIndex = GetRowVisibleIndex(toRowHandle);
 			// Both handles must map to visible rows; -1 means a row is collapsed or filtered out,
