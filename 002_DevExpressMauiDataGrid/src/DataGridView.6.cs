@@ -373,7 +373,7 @@ namespace DevExpress.Maui.DataGrid {
 			UpdateGroupSummaries();
 		}
 		void OnGroupSummaryItemPropertyChanged(object sender, PropertyChangedEventArgs e) {
-			if(e.PropertyName == nameof(GridColumnSummary.SummaryValue))
+			if(e.PropertyName == nameof(GridColumnSummary.Type) || e.PropertyName == nameof(GridColumnSummary.FieldName) || e.PropertyName == nameof(GridColumnSummary.IgnoreNullValues))
 				UpdateGroupSummaries();
 		}
 		/// <summary>
