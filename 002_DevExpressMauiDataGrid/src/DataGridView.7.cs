@@ -175,13 +175,17 @@ public partial class DataGridView : View, IDataGrid, IAppearanceOwner, IGridData
 		// Fire-and-forget: the caller has already returned success when row validation finishes,
 		// and a failed result writes oldValue back into the cell afterwards.
 		async void ValidateCellNoThrow(object rowItem, object oldValue) {
-			ValidateItemEventArgs args = null;
-			args = RaiseValidateAndSave(rowItem, GetRowSourceIndex(rowHandle), null, DataChangeType.Updated, () => { });
-			if(args.IsValidAsync != null)
-				args.IsValid = await args.IsValidAsync;
+			try {
+				ValidateItemEventArgs args = null;
+				args = RaiseValidateAndSave(rowItem, GetRowSourceIndex(rowHandle), null, DataChangeType.Updated, () => { });
+				if(args.IsValidAsync != null)
+					args.IsValid = await args.IsValidAsync;
 
-			if(!args.IsValid)
-				SetCellValueCore(rowHandle, fieldName, oldValue);
+				if(!args.IsValid)
+					SetCellValueCore(rowHandle, fieldName, oldValue);
+			}
+			catch(Exception) {
+			}
 		}
 	}
 
