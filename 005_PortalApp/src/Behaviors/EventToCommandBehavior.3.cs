@@ -3,10 +3,10 @@ using System.Windows.Input;
 
 namespace PortalApp.Behaviors
 {
-    public class EventToCommandBehavior : Behavior<ContentPage>
+    public class PageEventToCommandBehavior : Behavior<ContentPage>
     {
-        public static readonly BindableProperty CommandProperty = BindableProperty.Create(nameof(Command), typeof(ICommand), typeof(EventToCommandBehavior));
-        public static readonly BindableProperty EventNameProperty = BindableProperty.Create(nameof(EventName), typeof(string), typeof(EventToCommandBehavior));
+        public static readonly BindableProperty CommandProperty = BindableProperty.Create(nameof(Command), typeof(ICommand), typeof(PageEventToCommandBehavior));
+        public static readonly BindableProperty EventNameProperty = BindableProperty.Create(nameof(EventName), typeof(string), typeof(PageEventToCommandBehavior));
 
         public ICommand Command
         {
