@@ -218,7 +218,7 @@ namespace PortalApp.Models
             // At construction DateLeft still holds its default, so a new record gets today's local
             // date at midnight. Its ArrivalTime reads 00:00:00 until DateLeft is set.
             if (DateLeft == DateTime.MinValue)
-                DateLeft = DateTime.Parse(DateTime.Today.ToString("yyyy-M-d") + " 00:00:00 AM");
+                DateLeft = DateTime.SpecifyKind(DateTime.Today, DateTimeKind.Unspecified);
         }
 
         /// <summary>
@@ -248,7 +248,7 @@ namespace PortalApp.Models
         {
             // Same midnight-today default as TWLeftBehind.
             if (DateLeft == DateTime.MinValue)
-                DateLeft = DateTime.Parse(DateTime.Today.ToString("yyyy-M-d") + " 00:00:00 AM");
+                DateLeft = DateTime.SpecifyKind(DateTime.Today, DateTimeKind.Unspecified);
         }
 
         /// <summary>
