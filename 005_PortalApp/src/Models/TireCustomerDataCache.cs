@@ -50,26 +50,27 @@ public static class TireCustomerDataCache
 
                 var sheetName = sheet.Name!.Value!;
 
-                // Find RunName for this sheet from mapping
-                var mapping = RegionMapping.FirstOrDefault(x => x.Value == sheetName);
+                // Find every RunName for this sheet from mapping
+                var runNames = RegionMapping.Where(x => x.Value == sheetName).Select(x => x.Key).ToList();
 
-                // Sheets with no run in RegionMapping are skipped; the default pair has a null
-                // Key, which this check treats as no match.
-                if (string.IsNullOrEmpty(mapping.Key))
+                // Sheets with no run in RegionMapping are skipped.
+                if (runNames.Count == 0)
                     continue;
                     
-                var runName = mapping.Key;
                 // The cast assumes every sheet id points at a worksheet; a chartsheet would throw
                 // here and end the whole load through the catch.
                 var worksheetPart = (WorksheetPart)workbookPart.GetPartById(sheet.Id!.Value!);
-                var sheetCustomers = ReadWorksheet(worksheetPart, sharedStrings, sheetName);
-
-                // Set RunName for all customers from this sheet
-                foreach (var customer in sheetCustomers)
+                foreach (var runName in runNames)
                 {
-                    customer.RunName = runName;
+                    var sheetCustomers = ReadWorksheet(worksheetPart, sharedStrings, sheetName);
+
+                    // Set RunName for all customers from this sheet
+                    foreach (var customer in sheetCustomers)
+                    {
+                        customer.RunName = runName;
+                    }
+                    customers.AddRange(sheetCustomers);
                 }
-                customers.AddRange(sheetCustomers);
             }
         }
         catch (Exception)
