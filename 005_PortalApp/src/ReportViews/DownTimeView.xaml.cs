@@ -36,11 +36,18 @@ public partial class DownTimeView : ContentView
 
 	async void GetDownTimeData()
 	{
-		var query = @"USE warehouse; EXEC getPickerMetrics @date, '%'";
-		// The date is sent as yyyyMMdd text, so any time of day is dropped.
-		var p = new SqlParameter("@date", SelectedDate.ToString("yyyyMMdd"));
-		var data = await SqlDataProvider.GetListFromQueryStringAsync<DownTimeDto>(query, "Warehouse", p);
-		DownTimeData = new ObservableCollection<DownTimeDto>(data);
+		try
+		{
+			var query = @"USE warehouse; EXEC getPickerMetrics @date, '%'";
+			// The date is sent as yyyyMMdd text, so any time of day is dropped.
+			var p = new SqlParameter("@date", SelectedDate.ToString("yyyyMMdd"));
+			var data = await SqlDataProvider.GetListFromQueryStringAsync<DownTimeDto>(query, "Warehouse", p);
+			DownTimeData = new ObservableCollection<DownTimeDto>(data);
+		}
+		catch (Exception ex)
+		{
+			System.Diagnostics.Debug.WriteLine(ex);
+		}
 	}
 
 	private void DataGridView_CustomCellAppearance(object sender, CustomCellAppearanceEventArgs e)
