@@ -43,12 +43,12 @@ public partial class OrderRequestProgress : ContentView
             // Result sets are read by position. Table 0 holds the one summary row, table 1 the
             // bulk hours and table 2 the tower hours.
             DataTable summaryTable = dt.Tables[0];
-            TowerRequests = $"Tower Requests\n{summaryTable.Rows[0].Field<int>("towerReqs") | 0}";
-            BulkRequests = $"Bulk Requests\n{summaryTable.Rows[0].Field<int>("bulkReqs") | 0}";
-            RequestsPerHour = $"Requests Per Hour\n{summaryTable.Rows[0].Field<int>("reqsPerHour") | 0}";
-            AvgCompletionTime = $"Avg. Completion Time\n{summaryTable.Rows[0].Field<int>("avgTimeToComplete") | 0}";
+            TowerRequests = $"Tower Requests\n{summaryTable.Rows[0].Field<int?>("towerReqs") ?? 0}";
+            BulkRequests = $"Bulk Requests\n{summaryTable.Rows[0].Field<int?>("bulkReqs") ?? 0}";
+            RequestsPerHour = $"Requests Per Hour\n{summaryTable.Rows[0].Field<int?>("reqsPerHour") ?? 0}";
+            AvgCompletionTime = $"Avg. Completion Time\n{summaryTable.Rows[0].Field<int?>("avgTimeToComplete") ?? 0}";
 
-            int avgPerHour = summaryTable.Rows[0].Field<int>("reqsPerHour") | 0;
+            int avgPerHour = summaryTable.Rows[0].Field<int?>("reqsPerHour") ?? 0;
 
             // The average line reuses the hours of Tables[1], so it gets one point per hour in
             // that result set, all carrying the day's reqsPerHour. With 12 per hour and rows for
