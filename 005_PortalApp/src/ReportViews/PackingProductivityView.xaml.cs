@@ -244,7 +244,10 @@ public partial class PackingProductivityView : ContentView
         }
         catch(Exception ex)
         {
-
+            StartTimeText = FinishTimeText = ConfirmedText = PackedText = StoresText = TimeText = CphText = string.Empty;
+            PackerConfirms = new ObservableCollection<ChartPoint>();
+            PackerPacked = new ObservableCollection<ChartPoint>();
+            await Toast.Make($"Could not load packer data: {ex.Message}").Show();
         }
     }
 }
