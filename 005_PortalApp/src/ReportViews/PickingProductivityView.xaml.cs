@@ -204,8 +204,8 @@ public partial class PickingProductivityView : ContentView
 
             // The metrics row is read by column position, with column 0 unused, so reordering the
             // procedure's result columns silently shifts every box. Both times must parse as
-            // TimeSpan. If no row comes back, Rows[0] throws, the catch swallows it, and the boxes
-            // keep the previous picker's values.
+            // TimeSpan. If no row comes back, Rows[0] throws and the catch clears the boxes and
+            // charts.
             DateTime startTime = SelectedDate.Add(TimeSpan.Parse(pickerMetrics.Rows[0].ItemArray[1].ToString()));
             DateTime endTime = SelectedDate.Add(TimeSpan.Parse(pickerMetrics.Rows[0].ItemArray[2].ToString()));
             DateTime downTime = SelectedDate.Add(TimeSpan.FromMinutes(Convert.ToInt32(pickerMetrics.Rows[0].ItemArray[3])));
@@ -244,6 +244,16 @@ public partial class PickingProductivityView : ContentView
         }
         catch (Exception)
         {
+            PickTimeText = string.Empty;
+            PickedText = string.Empty;
+            LphText = string.Empty;
+            RequestsText = string.Empty;
+            ZonesText = string.Empty;
+            StoresText = string.Empty;
+            ClaimsText = string.Empty;
+            DowntimeText = string.Empty;
+            PickerProductivity = new ObservableCollection<ChartPoint>();
+            PickerActivity = new ObservableCollection<ChartPoint>();
         }
     }
 
