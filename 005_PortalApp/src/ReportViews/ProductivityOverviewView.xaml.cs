@@ -75,7 +75,10 @@ public partial class ProductivityOverviewView : ContentView
             new SqlParameter("@date", SelectedDate.ToString("yyyyMMdd"))
         };
         // COUNT skips NULL, so each CASE ... ELSE NULL counts only the rows in that status.
-        var checkoffStats = await SqlDataProvider.GetDataSetFromQueryStringAsync(@"
+        DataSet checkoffStats;
+        try
+        {
+        checkoffStats = await SqlDataProvider.GetDataSetFromQueryStringAsync(@"
             USE warehouse;
             SELECT 
                 COUNT(CASE WHEN orderStatus = 'Incomplete' THEN 1 ELSE NULL END) AS incomplete,
@@ -114,6 +117,11 @@ public partial class ProductivityOverviewView : ContentView
                 (SELECT COUNT(CASE WHEN complete = 1 THEN 1 ELSE NULL END) FROM towerReqs) AS towerRequests,
                 (SELECT COUNT(CASE WHEN isFulfilled = 0 THEN 1 ELSE NULL END) FROM bulkReqs) + (SELECT COUNT(CASE WHEN complete = 0 THEN 1 ELSE NULL END) FROM towerReqs) AS incomplete;
         ", "Warehouse", parameters);
+        }
+        catch (Exception)
+        {
+            return;
+        }
         // Each SELECT in the batch becomes one table, in statement order, so these indexes follow
         // that order. Every SELECT is an aggregate without GROUP BY, so it always returns exactly
         // one row, holding zeros when nothing matches the date.
