@@ -332,9 +332,8 @@ public partial class DataSyncService : IDataSyncService, IDisposable
                 ", "WarehouseProd");
             await _dataService.InsertLocalAsync(locals_safetyCheckoff);
         }
-        // Unlike the checks above, this one has no month filter. Any stored row, from any month,
-        // skips the server call.
-        var locals_completedSafety = await _dataService.GetLocalTableAsync<CompletedSafetyInspection>();
+        // Like the checks above, only a stored row for the current month skips the server call.
+        var locals_completedSafety = await _dataService.GetLocalTableAsync<CompletedSafetyInspection>(i => i.InspectionMonth == DateTime.Today.Month && i.InspectionYear == DateTime.Today.Year);
         if (!locals_completedSafety.Any())
         {
             // The insert is guarded by NOT EXISTS, so repeated calls leave one row per month. The
@@ -390,7 +389,7 @@ public partial class DataSyncService : IDataSyncService, IDisposable
                         INSERT INTO whsShipTdg(runId, plackardRequired, shipDate)
                         SELECT
                             r.runId,
-                            0,
+                            MAX(t.plackardRequired),
                             CAST(GETDATE() AS DATE) as shipDate
                         FROM tdgRuns t
                         JOIN whsShipRun r on r.runId = t.whsShipRunId
