@@ -93,6 +93,7 @@ namespace PortalApp.Services
                 // remove outdated data
                 if (removeOld)
                 {
+                    await PushPendingChanges();
                     await _dataService.ExecuteLocalQueryAsync("DELETE FROM DailyStockOrders");
                     // Uses <= against midnight today, so rows dated exactly today are deleted too,
                     // unlike the strict < in PruneOldRecords.
