@@ -200,13 +200,12 @@ namespace PortalApp.Services
 
                     var recordsProcessed = await _dataService.UpdateLocalAsync(dirty, shouldAddToQueue: false);
                     var outcome = $"Process PackingCompleteCheckoff = {recordsProcessed}/{dirty.Count}";
+
+                    await _dataService.RemoveLocalAsync(items);
                 }
                 catch (Exception)
                 {
                 }
-                // This also runs when the push above throws, so for this type a failed push drops
-                // the queue entries instead of leaving them for a retry.
-                await _dataService.RemoveLocalAsync(items);
             }
             else
             {
@@ -244,13 +243,12 @@ namespace PortalApp.Services
 
                     var recordsProcessed = await _dataService.UpdateLocalAsync(dirty, shouldAddToQueue: false);
                     var outcome = $"Process BUOverStockOrderCheckoff = {recordsProcessed}/{dirty.Count}";
+
+                    await _dataService.RemoveLocalAsync(items);
                 }
                 catch (Exception)
                 {
                 }
-                // This also runs when the push above throws, so a failed push drops these queue
-                // entries rather than keeping them for a later pass.
-                await _dataService.RemoveLocalAsync(items);
             }
             else
             {
