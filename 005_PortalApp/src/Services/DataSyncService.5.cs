@@ -125,6 +125,8 @@ public partial class DataSyncService : IDataSyncService, IDisposable
                     }
                     await _dataService.UpdateLocalAsync(dirtyInserts, true);
                 }
+                // Records still dirty keep their queue entries for the next sync.
+                if (dirtyInserts.Any(d => d.IsDirty)) return;
             }
 
             // Inserts run first. A record queued as both "I" and "U" appears in both lists as the
@@ -261,6 +263,8 @@ public partial class DataSyncService : IDataSyncService, IDisposable
                     }
                     await _dataService.UpdateLocalAsync(dirtyInserts, true);
                 }
+                // Records still dirty keep their queue entries for the next sync.
+                if (dirtyInserts.Any(d => d.IsDirty)) return;
             }
 
             if (updates.Any())
