@@ -29,6 +29,7 @@ public partial class DataSyncService : IDataSyncService, IDisposable
                 var inserts = items.Where(i => i.Operation == "I").ToList();
                 var updates = items.Where(i => i.Operation == "U").ToList();
 
+                var unsentInsertIds = new List<string>();
                 if (inserts.Any())
                 {
                     var insertIds = inserts.Select(i => i.SyncId).Distinct().ToList();
@@ -66,6 +67,8 @@ public partial class DataSyncService : IDataSyncService, IDisposable
 
                         await _dataService.UpdateLocalAsync(dirtyInserts, true);
                     }
+
+                    unsentInsertIds = dirtyInserts.Where(d => d.IsDirty).Select(d => d.SyncId.ToString()).ToList();
                 }
 
                 if (updates.Any())
@@ -91,8 +94,9 @@ public partial class DataSyncService : IDataSyncService, IDisposable
                 }
 
                 // This runs only after every server call above has returned. If any step throws,
-                // the whole batch of queue entries is left in place.
-                await _dataService.RemoveLocalAsync(items); // cleanup
+                // the whole batch of queue entries is left in place. Insert entries whose rows got
+                // no server result are kept so they are sent again.
+                await _dataService.RemoveLocalAsync(items.Where(i => !(i.Operation == "I" && unsentInsertIds.Contains(i.SyncId))).ToList()); // cleanup
             }
             catch (Exception)
             {
