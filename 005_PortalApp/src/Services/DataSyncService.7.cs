@@ -224,7 +224,7 @@ namespace PortalApp.Services
                             await _dataService.RemoveLocalAsync(updates);    //Remove all processed sync items on success
                         }
                     }
-                    await _dataService.RemoveLocalAsync(items);    //Remove all processed sync items on success
+                    await _dataService.RemoveLocalAsync(items.Except(inserts).Except(updates).ToList());    //Remove remaining sync items that have no server call
                 }
                 catch (Exception ex)
                 {
@@ -266,7 +266,7 @@ namespace PortalApp.Services
                             await _dataService.RemoveLocalAsync(updates);    //Remove all processed sync items on success
                         }
                     }
-                    await _dataService.RemoveLocalAsync(items);    //Remove all processed sync items on success
+                    await _dataService.RemoveLocalAsync(items.Except(updates).ToList());    //Remove remaining sync items that have no server call
                 }
                 catch (Exception ex)
                 {
