@@ -64,7 +64,7 @@ namespace PortalApp.Services
 						}
 					}
 
-					await _dataService.RemoveLocalAsync(items);
+					await _dataService.RemoveLocalAsync(items.Where(i => i.Operation != "U").ToList());
 				}
 				catch (Exception)
 				{
@@ -116,7 +116,7 @@ namespace PortalApp.Services
 						}
 					}
 
-					await _dataService.RemoveLocalAsync(items);
+					await _dataService.RemoveLocalAsync(items.Where(i => i.Operation != "U").ToList());
 				}
 				catch (Exception)
 				{
@@ -167,8 +167,8 @@ namespace PortalApp.Services
 						}
 					}
 
-					// All IDs to remove (includes deletes)
-					await _dataService.RemoveLocalAsync(items);
+					// Remaining IDs to remove (includes deletes)
+					await _dataService.RemoveLocalAsync(items.Where(i => i.Operation != "U").ToList());
 				}
 				catch (Exception)
 				{
@@ -219,7 +219,7 @@ namespace PortalApp.Services
 						}
 					}
 
-					await _dataService.RemoveLocalAsync(items);
+					await _dataService.RemoveLocalAsync(items.Where(i => i.Operation != "U").ToList());
 				}
 				catch (Exception)
 				{
@@ -269,7 +269,7 @@ namespace PortalApp.Services
 						}
 					}
 
-					await _dataService.RemoveLocalAsync(items);
+					await _dataService.RemoveLocalAsync(items.Where(i => i.Operation != "U").ToList());
 				}
 				catch (Exception)
 				{
@@ -318,7 +318,7 @@ namespace PortalApp.Services
 						}
 					}
 
-					await _dataService.RemoveLocalAsync(items);
+					await _dataService.RemoveLocalAsync(items.Where(i => i.Operation != "U").ToList());
 				}
 				catch (Exception)
 				{
