@@ -120,9 +120,8 @@ namespace PortalApp.Services
         }
 
         /// <summary>
-        /// The initializers run one at a time in this order. Each one except
-        /// InitializeExpressProductivity swallows its own errors, so one failing table does not
-        /// stop the rest.
+        /// The initializers run one at a time in this order. Each one swallows its own errors, so
+        /// one failing table does not stop the rest.
         /// </summary>
         private async Task InitializeStaticTableData()
         {
@@ -318,11 +317,13 @@ namespace PortalApp.Services
         }
 
         /// <summary>
-        /// This method has no catch, unlike the other initializers, so a failure here propagates
-        /// out of InitializeAsync and skips the initializers that follow it.
+        /// Like the other initializers, this method swallows its own errors, so the initializers
+        /// that follow it still run.
         /// </summary>
         private async Task InitializeExpressProductivity()
         {
+            try
+            {
             DateTime today = DateTime.Today;
             // DayOfWeek counts from Sunday as 0, so this is the number of days back to this week's
             // Monday. Sunday gives (7 + (0 - 1)) % 7 = 6, Wednesday gives (7 + 2) % 7 = 2, and
@@ -374,6 +375,11 @@ namespace PortalApp.Services
                     await _dataService.RemoveLocalAsync(localLastWeek);
                     await _dataService.InsertLocalAsync(serverLastWeek);
                 }
+            }
+            }
+            catch (Exception ex)
+            {
+
             }
         }
     }
