@@ -113,8 +113,8 @@ namespace PortalApp.Services
                         }
                     }
 
-                    // Last Step Remove everything in the Queue
-                    await _dataService.RemoveLocalAsync(items);
+                    // Last Step Remove the entries that are neither Insert nor Update
+                    await _dataService.RemoveLocalAsync(items.Where(i => i.Operation != "I" && i.Operation != "U").ToList());
                 }
                 catch (Exception)
                 {
@@ -208,8 +208,8 @@ namespace PortalApp.Services
                         }
                     }
 
-                    // Last Step Remove everything in the Queue
-                    await _dataService.RemoveLocalAsync(items);
+                    // Last Step Remove the entries that are neither Insert nor Update
+                    await _dataService.RemoveLocalAsync(items.Where(i => i.Operation != "I" && i.Operation != "U").ToList());
                 }
                 catch (Exception)
                 {
@@ -302,8 +302,8 @@ namespace PortalApp.Services
                         }
                     }
 
-                    // Last Step Remove everything in the Queue
-                    await _dataService.RemoveLocalAsync(items);
+                    // Last Step Remove the entries that are neither Insert nor Update
+                    await _dataService.RemoveLocalAsync(items.Where(i => i.Operation != "I" && i.Operation != "U").ToList());
                 }
                 catch (Exception)
                 {
