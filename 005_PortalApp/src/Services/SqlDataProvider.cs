@@ -299,7 +299,7 @@ public static class SqlDataProvider
         }
         catch (Exception ex)
         {
-            return;
+            throw;
         }
         finally
         {
