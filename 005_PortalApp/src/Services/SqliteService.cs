@@ -114,9 +114,9 @@ namespace PortalApp.Services
                     current = await TaskDictionary[task](progress, current, stepSize);
                 }
             }
-            catch (Exception) { }
+            catch (Exception) { throw; }
             
-            // If a step throws, no later step runs and the value reached so far is returned.
+            // If a step throws, no later step runs and the exception reaches the caller.
             return current;
         }
 
@@ -288,8 +288,24 @@ namespace PortalApp.Services
             else
                 await this._db.ExecuteAsync(dropUpdateTrigger);
 
+            // DELETE Trigger
+            if (rules.delete == true)
+            {
+                // Same rules as the insert trigger, recording operation 'D' with the SyncId of the
+                // deleted row.
+                var deleteSql = $@"
+                    CREATE TRIGGER IF NOT EXISTS {deleteTrigger}
+                    AFTER DELETE ON {tableName}
+                    WHEN OLD.SyncSource != 'Server'
+                    BEGIN
+                        INSERT INTO SyncQueue (Id, TableName, SyncId, Operation, ChangedAt)
+                        VALUES (hex(randomblob(16)), '{tableName}', OLD.SyncId, 'D', strftime('%s','now'));
+                    END;
+                ";
+                await _db.ExecuteAsync(deleteSql);
+            }
             // A false delete flag removes any existing delete trigger for the table.
-            if (rules.delete != true)
+            else
                 await this._db.ExecuteAsync(dropDeleteTrigger);
         }
 
