@@ -308,6 +308,7 @@ public partial class CompletedTireDeliveriesViewModel : ObservableObject, IViewM
             imageStream.CopyTo(zipStream);
         }
 
+        archive.Dispose();
         return memoryStream.ToArray();
     }
     
