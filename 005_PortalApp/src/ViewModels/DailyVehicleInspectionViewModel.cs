@@ -131,7 +131,7 @@ namespace PortalApp.ViewModels
 
             string action = await Application.Current.Windows[0].Page.DisplayActionSheet(title, "Cancel", null, "Okay", "Repair");
 
-            if (action == "Cancel")
+            if (action == null || action == "Cancel")
                 return;
 
             // Stores "O" for Okay or "R" for Repair; the sheet offers no other choices, so the
@@ -169,17 +169,24 @@ namespace PortalApp.ViewModels
                         client.Credentials = cred;
                         client.EnableSsl = true;
                         
-                        await client.SendMailAsync(message);
-                        // The flag is set only after the send finishes, so a failed send leaves it
-                        // false and the next Repair tap tries again.
-                        Inspection.IssueReported = true;
+                        try
+                        {
+                            await client.SendMailAsync(message);
+                            // The flag is set only after the send finishes, so a failed send leaves it
+                            // false and the next Repair tap tries again.
+                            Inspection.IssueReported = true;
+                        }
+                        catch (Exception)
+                        {
+                            await Application.Current.Windows[0].Page.DisplayAlert("Issue Reporting", "The issue alert could not be sent", "Okay");
+                        }
                     }
                 }
 
             }
 
-            // The local save comes after the mail step, so if the send throws, the tapped value is
-            // set in memory but neither saved nor pushed.
+            // The local save comes after the mail step; a failed send is reported and the tapped
+            // value is still saved and pushed.
             Inspection.IsDirty = true;
             await _dataService.UpdateLocalAsync(Inspection);
             _syncService.PushPendingChanges();
