@@ -374,9 +374,8 @@ namespace PortalApp.ViewModels
                 "returns.team@company.example"
             };
 
-            // Requires at least one row, so a skid closed with no items throws here before the
-            // spreadsheet is written.
-            string linecode = table.Rows[0].Field<string>("LineCode");
+            // A skid closed with no items has no rows, so the line code is then null.
+            string linecode = table.Rows.Count > 0 ? table.Rows[0].Field<string>("LineCode") : null;
 
 
             // SpreadsheetDocument.Create overwrites an existing file, so a skid with the same name
