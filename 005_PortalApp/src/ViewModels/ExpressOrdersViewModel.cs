@@ -140,6 +140,7 @@ public partial class ExpressOrdersViewModel : ObservableObject, IViewModel
 
         if (StockCheckoffs.Count == 0)
         {
+            OrderGridData = new ObservableCollection<StockOrderCheckoffView>();
             return;
         }
         
