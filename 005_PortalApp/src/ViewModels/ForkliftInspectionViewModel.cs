@@ -248,7 +248,7 @@ namespace PortalApp.ViewModels
                 }
 
                 //send email notification
-                if (issues.Count == 0)
+                if (!issues.Any(i => i.LiftNumber == issue.LiftNumber && i.DateReported.Date == DateTime.Today.Date))
                 {
                     string to = "maintenance@company.example";
                     var link = string.Format("http://portal.example/portal/Warehouse/ViewForkliftInspections.aspx?inspectionId={0}", SelectedInspection.Id);
