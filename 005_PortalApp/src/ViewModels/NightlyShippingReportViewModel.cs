@@ -25,6 +25,11 @@ namespace PortalApp.ViewModels
         Interfaces.IDataService _dataService;
 
         /// <summary>
+        /// Canvas of the page that MakeShippingDocument last drew on.
+        /// </summary>
+        private SKCanvas lastPageCanvas;
+
+        /// <summary>
         /// Empty string when no "User" preference is stored.
         /// </summary>
         private string User => Preferences.Get("User", string.Empty);
@@ -176,6 +181,7 @@ namespace PortalApp.ViewModels
                         // Returns the y below the summary row, and the next run's table continues
                         // from there.
                         startY = MakeShippingDocument(document, canvas, run.RunName + " - r" + run.RunId, startY, records, headers.ToList(), columnPercents.ToList(), tdgRequired, sortOrder);
+                        canvas = lastPageCanvas;
                         startY += 30; // spacing after table
                     }
 
@@ -353,13 +359,14 @@ namespace PortalApp.ViewModels
             DrawSummaryRow(canvas, records, colWidths, startX, startY, rowHeight, fillPaint, borderPaint, headerFont, bodyFont, textPaint);
             startY += rowHeight;
 
+            lastPageCanvas = canvas;
             return startY;
         }
 
         /// <summary>
         /// Contains no await, so it runs to completion before returning to the caller.
         /// </summary>
-        async void CreateLeftBehindReportPage(SKDocument document, SKCanvas canvas, List<ExpressLeftBehind> elb, List<StockLeftBehind> slb, List<TiresLeftBehind> tlb, TWLeftBehind tw, NapaLeftBehind napa)
+        void CreateLeftBehindReportPage(SKDocument document, SKCanvas canvas, List<ExpressLeftBehind> elb, List<StockLeftBehind> slb, List<TiresLeftBehind> tlb, TWLeftBehind tw, NapaLeftBehind napa)
         {
             // Ends the page holding the shipping tables, so this summary always starts on a fresh
             // page; the caller's EndPage closes it.
