@@ -516,7 +516,7 @@ public partial class OrderPackingViewModel : ObservableObject, IViewModel
                 if (new[] { "100", "103", "104", "105", "106", "108", "109", "133", "135", "137" }.Contains(formattedStoreId))
                     ccList.Add("regional.manager@division.example");
             }
-            else
+            else if (!store.Contains("B"))
             {
                 // The warehouse table gives extra CC addresses as one comma-separated string.
                 string? additional = emailData.Rows[0].Field<string>("ccList");
