@@ -37,6 +37,11 @@ public partial class OutgoingShipmentsViewModel : ObservableObject, IViewModel
     private const int PageWidth = 595;
 
     /// <summary>
+    /// The page canvas that MakeShippingDocument last drew on, which is a later page after a break.
+    /// </summary>
+    private SKCanvas? _currentPageCanvas;
+
+    /// <summary>
     /// Empty when the preference has never been set. AddItemAsync refuses to save in that case, and
     /// BindSelectorData then preselects no loader.
     /// </summary>
@@ -362,6 +367,7 @@ public partial class OutgoingShipmentsViewModel : ObservableObject, IViewModel
                         // Each block starts where the previous one ended. The returned y is the
                         // bottom of its summary row.
                         startY = MakeShippingDocument(pageCanvas, run.RunName ?? "", startY, records, headers.ToList(), columnPercents.ToList(), document);
+                        pageCanvas = _currentPageCanvas ?? pageCanvas;
                         // A 50 pt gap separates consecutive run blocks.
                         startY += 50;
                     }
@@ -432,8 +438,8 @@ public partial class OutgoingShipmentsViewModel : ObservableObject, IViewModel
         }
         catch (SmtpException smtpEx)
         {
-            // SMTP failures are appended to a text log in the public Documents folder. The user
-            // sees no message either here or in the general catch below.
+            // SMTP failures are appended to a text log in the public Documents folder and are
+            // also shown to the user.
             string fileName = "error_log.txt";
             var pdfFile = new Java.IO.File(
              Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDocuments),
@@ -448,6 +454,8 @@ public partial class OutgoingShipmentsViewModel : ObservableObject, IViewModel
             log.AppendLine();
 
             await File.AppendAllTextAsync(pdfFile.AbsolutePath, log.ToString() + Environment.NewLine);
+            await MainThread.InvokeOnMainThreadAsync(() =>
+                Application.Current.MainPage.DisplayAlert("Error", smtpEx.Message, "OK"));
         }
         catch (Exception ex)
         {
@@ -458,6 +466,8 @@ public partial class OutgoingShipmentsViewModel : ObservableObject, IViewModel
             );
             string errorMessage = $"Outgoing Shipments Email Error: {ex.Message}";
             await File.AppendAllTextAsync(pdfFile.AbsolutePath, errorMessage + Environment.NewLine);
+            await MainThread.InvokeOnMainThreadAsync(() =>
+                Application.Current.MainPage.DisplayAlert("Error", ex.Message, "OK"));
         }
     }
 
@@ -503,6 +513,7 @@ public partial class OutgoingShipmentsViewModel : ObservableObject, IViewModel
                     {
                         var records = await _dataService.GetLocalTableAsync<ShippingRecord>((recs) => recs.WhsShipRunId == run.RunId);
                         startY = MakeShippingDocument(pageCanvas, run.RunName ?? "", startY, records, headers.ToList(), columnPercents.ToList(), document);
+                        pageCanvas = _currentPageCanvas ?? pageCanvas;
                         startY += 50;
                     }
                 }
@@ -778,6 +789,7 @@ public partial class OutgoingShipmentsViewModel : ObservableObject, IViewModel
         DrawSummaryRow(canvas, records, colWidths, startX, startY, recordRowHeight, summaryFillPaint, borderPaint, headerFont, bodyFont, textPaint);
         startY += recordRowHeight;
 
+        _currentPageCanvas = canvas;
         return startY;
     }
 
