@@ -1,9 +1,10 @@
 // Stand-in for Plugin.Maui.Audio's IAudioManager, AudioManager and player: no sound device here,
-// so a player plays nothing.
+// so a player plays nothing and its playback ends at once.
 namespace Plugin.Maui.Audio;
 
-public interface IAudioPlayer
+public interface IAudioPlayer : IDisposable
 {
+    event EventHandler PlaybackEnded;
     void Play();
 }
 
@@ -18,6 +19,8 @@ public class AudioManager : IAudioManager
 
     sealed class AudioPlayer : IAudioPlayer
     {
-        public void Play() { }
+        public event EventHandler PlaybackEnded;
+        public void Play() => PlaybackEnded?.Invoke(this, EventArgs.Empty);
+        public void Dispose() { }
     }
 }

@@ -108,7 +108,9 @@ public partial class OverstockRequestsViewModel : ObservableObject, IViewModel
                 await GetOverstockRequests();
                 if (RequestData.Any(r => !r.IsFulfilled))
                 {
-                    var player = _audioManager.CreatePlayer(await FileSystem.OpenAppPackageFileAsync("chime.mp3"));
+                    var stream = await FileSystem.OpenAppPackageFileAsync("chime.mp3");
+                    var player = _audioManager.CreatePlayer(stream);
+                    player.PlaybackEnded += (s, args) => { player.Dispose(); stream.Dispose(); };
                     player.Play();
                 }
             });
@@ -123,7 +125,9 @@ public partial class OverstockRequestsViewModel : ObservableObject, IViewModel
             MainThread.BeginInvokeOnMainThread(async () =>
             {
                 await GetOverstockRequests();
-                var player = _audioManager.CreatePlayer(await FileSystem.OpenAppPackageFileAsync("chime.mp3"));
+                var stream = await FileSystem.OpenAppPackageFileAsync("chime.mp3");
+                var player = _audioManager.CreatePlayer(stream);
+                player.PlaybackEnded += (s, args) => { player.Dispose(); stream.Dispose(); };
                 player.Play();
             });
         }
@@ -134,7 +138,9 @@ public partial class OverstockRequestsViewModel : ObservableObject, IViewModel
         MainThread.BeginInvokeOnMainThread(async () =>
         {
             await GetOverstockRequests();
-            var player = _audioManager.CreatePlayer(await FileSystem.OpenAppPackageFileAsync("chime.mp3"));
+            var stream = await FileSystem.OpenAppPackageFileAsync("chime.mp3");
+            var player = _audioManager.CreatePlayer(stream);
+            player.PlaybackEnded += (s, args) => { player.Dispose(); stream.Dispose(); };
             player.Play();
         });
     }
