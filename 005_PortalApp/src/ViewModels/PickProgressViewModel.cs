@@ -106,9 +106,16 @@ namespace PortalApp.ViewModels
             // replaced on the main thread.
             MainThread.BeginInvokeOnMainThread(async () =>
             {
-                await GetProgressData();
-                // The hh and tt pattern gives a 12-hour clock with an AM/PM marker.
-                LastUpdateText = "Last updated: " + DateTime.Now.ToString("hh:mm:ss tt");
+                try
+                {
+                    await GetProgressData();
+                    // The hh and tt pattern gives a 12-hour clock with an AM/PM marker.
+                    LastUpdateText = "Last updated: " + DateTime.Now.ToString("hh:mm:ss tt");
+                }
+                catch (Exception ex)
+                {
+                    System.Diagnostics.Debug.WriteLine(ex);
+                }
             });
 
         }
