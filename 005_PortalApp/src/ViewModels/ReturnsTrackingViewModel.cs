@@ -79,7 +79,7 @@ public partial class ReturnsTrackingViewModel : ObservableObject, IViewModel
             var confirm = await Application.Current.Windows[0].Page.DisplayAlert("Confirm Completion", "Complete new return?", "Okay", "Cancel");
             if (confirm)
             {
-                string query = "UPDATE TOP(1) whsReturnSkids SET completed = 1 WHERE returnDate = @date AND returnEmployee IS NOT NULL AND returnType = 'New' AND completed = 0";
+                string query = "UPDATE TOP(1) whsReturnSkids SET completed = 1 WHERE returnDate = @date AND returnEmployee = @emp AND returnType = 'New' AND completed = 0";
                 SqlParameter[] parameters =
                 [
                     new("@emp", User),
@@ -142,7 +142,7 @@ public partial class ReturnsTrackingViewModel : ObservableObject, IViewModel
             var confirm = await Application.Current.Windows[0].Page.DisplayAlert("Confirm Completion", "Complete core return?", "Okay", "Cancel");
             if (confirm)
             {
-                string query = "UPDATE TOP(1) whsReturnSkids SET completed = 1 WHERE returnDate = @date AND returnEmployee IS NOT NULL AND returnType = 'Core' AND completed = 0";
+                string query = "UPDATE TOP(1) whsReturnSkids SET completed = 1 WHERE returnDate = @date AND returnEmployee = @emp AND returnType = 'Core' AND completed = 0";
                 SqlParameter[] parameters =
                  [
                      new("@emp", User),
@@ -188,7 +188,7 @@ public partial class ReturnsTrackingViewModel : ObservableObject, IViewModel
                     ISNULL(SUM(CASE WHEN returnType = 'New' AND completed = 0 THEN 1 ELSE 0 END), 0) AS newReturns, 
                     ISNULL(SUM(CASE WHEN returnType = 'Core' AND completed = 0 THEN 1 ELSE 0 END), 0) AS coreReturns
                 FROM whsReturnSkids
-                WHERE returnEmployee IS NOT NULL AND completed = 0
+                WHERE returnEmployee = @emp AND completed = 0
                 GROUP BY returnDate, returnType
                 ORDER BY returnDate;
             ";
