@@ -118,7 +118,7 @@ namespace PortalApp.ViewModels
             // TOP(1) makes each run zone a single skid; the loop below runs it NumSkids times, so
             // N runs zone up to N skids of that date. Once none are left unzoned, further runs
             // change no row.
-            string transferQuery = $@"UPDATE TOP(1) whsReturnSkids SET returnZone = @zone WHERE returnDate = '{returnDate.ToString("yyyyMMdd")}' AND returnZone IS NULL AND returnType = 'Tower'";
+            string transferQuery = $@"UPDATE TOP(1) whsReturnSkids SET returnZone = @zone WHERE returnDate = '{returnDate.ToString("yyyyMMdd")}' AND returnZone IS NULL AND returnType = 'Tower' AND completed = 0 AND returnEmployee IS NULL";
 
             // Each pass is its own statement, so a failure partway leaves the skids already
             // updated zoned; the reload below shows what remains.
@@ -154,8 +154,8 @@ namespace PortalApp.ViewModels
         {
 
             // Only unfinished, unzoned tower skids with no return employee are counted, so a date
-            // leaves this list once all its skids get a zone. The update in AcceptZone does not
-            // check completed or returnEmployee.
+            // leaves this list once all its skids get a zone. The update in AcceptZone applies
+            // the same completed and returnEmployee filter.
             List<ReturnDto> unzonedReturns = await SqlDataProvider.GetListFromQueryStringAsync<ReturnDto>(@"
                 SELECT 
                     returnDate,
