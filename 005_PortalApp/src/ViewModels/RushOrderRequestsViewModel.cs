@@ -208,7 +208,14 @@ namespace PortalApp.ViewModels
                 if (RequestData.Any(r => !r.Complete))
                 {
                     // The chime plays on every tick while any request is still open.
-                    _audioManager.CreatePlayer(await FileSystem.OpenAppPackageFileAsync("chime.mp3")).Play();
+                    var chimeStream = await FileSystem.OpenAppPackageFileAsync("chime.mp3");
+                    var player = _audioManager.CreatePlayer(chimeStream);
+                    player.PlaybackEnded += (s, e) =>
+                    {
+                        player.Dispose();
+                        chimeStream.Dispose();
+                    };
+                    player.Play();
                 }
             });
         }
