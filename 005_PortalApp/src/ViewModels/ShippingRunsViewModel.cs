@@ -226,13 +226,13 @@ namespace PortalApp.ViewModels
             // ShippingRuns even though AllRuns still holds it.
             string query = @"SELECT r.RunId, r.RunName, r.DoorId, r.DriverId, d.DriverLastName || ', ' || d.DriverFirstName AS Driver, r.RunVisible FROM ShippingRuns r JOIN ShippingDrivers d on d.DriverId = r.DriverId;";
 
-            // Ordering parses RunId as an int after dropping A, B and C, so "12B" sorts as 12. Any
-            // other non-digit character or an empty RunId makes int.Parse throw. Runs that share a
+            // Ordering parses RunId as an int after dropping A, B and C, so "12B" sorts as 12. A
+            // RunId that still does not parse, or is empty, sorts after all others. Runs that share a
             // number keep the order the query returned.
             var runs = await _dataService.RunLocalQueryAsync<ShippingRunDto>(query);
 
             // Strip A, B, and C out of RunId before parsing to int
-            ShippingRuns = new ObservableCollection<ShippingRunDto>(runs.OrderBy(x => int.Parse(x.RunId.ToString().Replace("A", string.Empty).Replace("B", string.Empty).Replace("C", string.Empty))));
+            ShippingRuns = new ObservableCollection<ShippingRunDto>(runs.OrderBy(x => int.TryParse(x.RunId.ToString().Replace("A", string.Empty).Replace("B", string.Empty).Replace("C", string.Empty), out int n) ? n : int.MaxValue));
         }
 
 
