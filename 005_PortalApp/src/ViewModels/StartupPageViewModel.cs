@@ -113,6 +113,9 @@ namespace PortalApp.ViewModels
             catch (Exception)
             {
                 // Silent fail — offline mode allowed
+                updating = false;
+                PopupOpen = false;
+                ProgressBarsVisible = true;
             }
         }
 
