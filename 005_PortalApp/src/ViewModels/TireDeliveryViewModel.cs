@@ -136,13 +136,15 @@ public partial class TireDeliveryViewModel : ObservableObject, IViewModel
     [RelayCommand]
     void OpenAddCustomer()
     {
+        contextDelivery = null;
         AddPopupOpen = true;
     }
 
     [RelayCommand]
     async Task AcceptDelivery()
     {
-        // SelectedAddCustomer must be set before accepting, or this line throws.
+        // SelectedAddCustomer must be set before accepting; otherwise nothing is saved.
+        if (SelectedAddCustomer is null) return;
         string acc = SelectedAddCustomer.Value.ToString();
         string name = SelectedAddCustomer.DisplayText;
         string region = SelectedRegion;
@@ -211,6 +213,7 @@ public partial class TireDeliveryViewModel : ObservableObject, IViewModel
     [RelayCommand]
     async Task SaveSignature()
     {
+        bool saved = false;
         try
         {
             // Renders the drawn lines to a 500 by 100 image on a grey background.
@@ -226,11 +229,12 @@ public partial class TireDeliveryViewModel : ObservableObject, IViewModel
             // delivery's invoice here.
             var fileName = $"{InvoiceNumber}.png";
             var savedFilePath = await SaveImageAsync(bytes, fileName);
-
+            saved = true;
             
         }
         catch (Exception) 
         {
+            await Application.Current.Windows[0].Page.DisplayAlert("Signature", "The signature could not be saved.", "OK");
         }
         finally
         {
@@ -238,7 +242,7 @@ public partial class TireDeliveryViewModel : ObservableObject, IViewModel
             // InvoiceNumber is only cleared after this lookup.
             var match = AllDeliveries.FirstOrDefault(d => d.Invoice == InvoiceNumber);
 
-            if (match != null)
+            if (match != null && saved)
             {
                 match.TimeReceived = DateTime.Now.TimeOfDay;
                 match.IsSigned = true;
