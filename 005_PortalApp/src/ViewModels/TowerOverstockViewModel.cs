@@ -393,5 +393,6 @@ public partial class TowerOverstockViewModel : ObservableObject, IViewModel
         // The collection is replaced rather than cleared, so the property change rebinds the grid
         // to every row sorted by line code.
         TowerOverstockData = new ObservableCollection<TowerOverstock>(AllOverstock);
+        _currentIndex = TowerOverstockData.Count;
     }
 }
