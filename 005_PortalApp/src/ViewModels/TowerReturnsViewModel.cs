@@ -118,9 +118,9 @@ namespace PortalApp.ViewModels
                 return;
             }
             // Text that is not a number parses to 0 and the method ends without changes. A
-            // negative number is not filtered here and is passed to TOP as it is.
+            // negative number also ends the method without changes.
             var count = int.TryParse(prompt, out var n) ? n : 0;
-            if (count == 0)
+            if (count <= 0)
             {
                 return;
             }
@@ -193,10 +193,9 @@ namespace PortalApp.ViewModels
                         new SqlParameter("@date", date.Date),
                         new SqlParameter("@zone", zone ?? string.Empty)
                     };
-                    // Rows with a null zone are sent as an empty string, and "returnZone = ''"
-                    // does not match NULL in SQL. A claim for a grouped row with a NULL zone
-                    // therefore updates no skid.
-                    await SqlDataProvider.RunQueryAsync("UPDATE TOP(1) whsReturnSkids SET returnEmployee = @emp WHERE returnType = 'Tower' AND returnDate = @date AND returnEmployee IS NULL AND returnZone = @zone", parameters);
+                    // Rows with a null zone are sent as an empty string, which also matches
+                    // skids whose zone is NULL.
+                    await SqlDataProvider.RunQueryAsync("UPDATE TOP(1) whsReturnSkids SET returnEmployee = @emp WHERE returnType = 'Tower' AND returnDate = @date AND returnEmployee IS NULL AND (returnZone = @zone OR (@zone = '' AND returnZone IS NULL))", parameters);
                     await LoadEmployeeReturns();
                     await LoadUnprocessedReturns();
                     await LoadAvailableTowerReturns();
@@ -278,10 +277,9 @@ namespace PortalApp.ViewModels
                         new SqlParameter("@date", date.Date),
                         new SqlParameter("@zone", zone ?? string.Empty)
                     };
-                    // Deletes one unclaimed skid of that date and zone, whether or not it is
-                    // completed, and with no returnType filter. The NULL zone case matches
-                    // nothing, the same as in the claim.
-                    await SqlDataProvider.RunQueryAsync("DELETE TOP(1) FROM whsReturnSkids WHERE returnDate = @date AND returnZone = @zone AND returnEmployee IS NULL;", parameters);
+                    // Deletes one unclaimed Tower skid of that date and zone, whether or not it is
+                    // completed. The NULL zone case matches NULL zones, the same as in the claim.
+                    await SqlDataProvider.RunQueryAsync("DELETE TOP(1) FROM whsReturnSkids WHERE returnDate = @date AND returnType = 'Tower' AND (returnZone = @zone OR (@zone = '' AND returnZone IS NULL)) AND returnEmployee IS NULL;", parameters);
                     await LoadEmployeeReturns();
                     await LoadUnprocessedReturns();
                     await LoadAvailableTowerReturns();
