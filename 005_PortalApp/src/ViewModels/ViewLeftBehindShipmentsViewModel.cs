@@ -104,6 +104,10 @@ namespace PortalApp.ViewModels
                 var plackardData = data.Tables[3].ToList<ShippingPlackard>();
                 ShippingPlackards = new(plackardData);
             }
+            else
+            {
+                ShippingPlackards = new();
+            }
 
             // Only the first row of each partner table is read. With no row, the counts show 0 and
             // the arrival time falls back to today.
