@@ -260,6 +260,7 @@ public partial class ViewPartTransfersViewModel : ObservableObject, IViewModel
     private void BuildPageControl()
     {
         PagerVisible = false;
+        PageLabelText = $"Page {PageNumber} of {PageCount} ({TransferCount})";
         // The pager stays hidden when there are no results or only one page.
         if (PageCount <= 1) return;
 
