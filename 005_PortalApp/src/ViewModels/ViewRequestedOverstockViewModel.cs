@@ -61,6 +61,7 @@ public partial class ViewRequestedOverstockViewModel : ObservableObject, IViewMo
         
         if (!requests.Any())
         {
+            UserRequestData = new ObservableCollection<OverstockRequest>();
             return;
         }
 
