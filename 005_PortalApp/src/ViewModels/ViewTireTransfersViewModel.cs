@@ -90,6 +90,7 @@ public partial class ViewTireTransfersViewModel: ObservableObject, IViewModel
         PageNumber = num;
         await GetTransfers();
         BuildPageControl();
+        PageLabelText = $"Page {PageNumber} of {PageCount} ({TransferCount})";
     }
     [RelayCommand]
     private async Task GoToPreviousPage()
@@ -99,6 +100,7 @@ public partial class ViewTireTransfersViewModel: ObservableObject, IViewModel
         OnPropertyChanged(nameof(PageNumber));
         await GetTransfers();
         BuildPageControl();
+        PageLabelText = $"Page {PageNumber} of {PageCount} ({TransferCount})";
 
     }
 
@@ -109,6 +111,7 @@ public partial class ViewTireTransfersViewModel: ObservableObject, IViewModel
         OnPropertyChanged(nameof(PageNumber));
         await GetTransfers();
         BuildPageControl();
+        PageLabelText = $"Page {PageNumber} of {PageCount} ({TransferCount})";
     }
     #endregion
 
