@@ -63,6 +63,10 @@ namespace PortalApp.ViewModels
         [RelayCommand]
         private void ReportSwipedRight()
         {
+            if (ReportViews.Count == 0)
+            {
+                return;
+            }
             // Swiping right before the first report wraps to the last one; with seven reports,
             // page 0 goes to page 6.
             ActivePage = ActivePage - 1 < 0 ? ReportViews.Count - 1 : ActivePage - 1;
@@ -71,6 +75,10 @@ namespace PortalApp.ViewModels
         [RelayCommand]
         private void ReportSwipedLeft()
         {
+            if (ReportViews.Count == 0)
+            {
+                return;
+            }
             // Swiping left past the last report wraps back to page 0.
             ActivePage = ActivePage + 1 >= ReportViews.Count ? 0 : ActivePage + 1;
             ActiveReport = ReportViews[ActivePage];
@@ -83,12 +91,20 @@ namespace PortalApp.ViewModels
         private async void GetOrderDataForSelectedDate()
         {
             var query = "USE warehouse; EXEC getProductivityHeader @date";
+            var requestedDate = SelectedDate;
+            try
+            {
 
 
             // The date is sent as a yyyyMMdd string. Only the first row is read, and its columns
             // are taken by position 0 to 9.
-            var row = (await SqlDataProvider.GetDataTableFromQueryStringAsync(query, "Warehouse",
-                new SqlParameter("@date", SelectedDate.ToString("yyyyMMdd")))).Rows[0].ItemArray;
+            var table = await SqlDataProvider.GetDataTableFromQueryStringAsync(query, "Warehouse",
+                new SqlParameter("@date", requestedDate.ToString("yyyyMMdd")));
+            if (requestedDate != SelectedDate)
+            {
+                return;
+            }
+            var row = table.Rows[0].ItemArray;
 
             TotalOrdersText = row[0].ToString();
             ZonedOrdersText = row[1].ToString();
@@ -130,6 +146,10 @@ namespace PortalApp.ViewModels
             ZoneCount = (int.TryParse(row[7].ToString(), out int parsedZone) ? parsedZone : 0);
             PickerCount = (int.TryParse(row[8].ToString(), out int parsedPickers) ? parsedPickers : 0);
             PackerCount = (int.TryParse(row[9].ToString(), out int parsedPackers) ? parsedPackers : 0);
+            }
+            catch (Exception)
+            {
+            }
         }
 
         private void BindReportViewList()
