@@ -62,6 +62,12 @@ public partial class BulkDepartmentPage : ContentPage
             WarehouseProductivityButton.IsVisible = false;
             PickProgressButton.IsVisible = false;
         }
+        else
+        {
+            HeaderLabel3.IsVisible = true;
+            WarehouseProductivityButton.IsVisible = true;
+            PickProgressButton.IsVisible = true;
+        }
         var savedUsers = JsonSerializer.Deserialize<List<SavedUser>>(Preferences.Get("SavedUsers", string.Empty));
         // SavedUsers must hold a JSON list with an entry for the current user. An empty or missing
         // value makes Deserialize throw, and no match makes First throw. The name match ignores
