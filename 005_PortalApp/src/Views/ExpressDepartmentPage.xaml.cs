@@ -12,10 +12,11 @@ public partial class ExpressPage : ContentPage
 	List<string> expressUsers = ["EMPAAA001", "EMPBBB001", "EMPCCC001", "EMPDDD001"];
 	DateTime Now => DateTime.Now;
 
-	public ExpressPage(INavigationService navService)
+	public ExpressPage(INavigationService navService, IDataService dataService)
 	{
 		InitializeComponent();
 		this.navService = navService;
+		this.dataService = dataService;
 	}
 
 	protected override void OnAppearing()
