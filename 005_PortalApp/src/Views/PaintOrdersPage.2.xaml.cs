@@ -113,11 +113,14 @@ public partial class PaintOrdersPage : ContentPage
     /// </summary>
     private void PaintGrid_Tap(object sender, DevExpress.Maui.DataGrid.DataGridGestureEventArgs e)
     {
-        // CLEAR EXISTING SELECTION FIRST
-        ClearAllRowSelections();
+        if (e.RowHandle < 0)
+            return;
 
         // Toggle the tapped state of the tapped row.
         var isSelected = viewModel.OrderData[currentTab][e.RowHandle].Tapped;
+
+        // CLEAR EXISTING SELECTION FIRST
+        ClearAllRowSelections();
 
         viewModel.OrderData[currentTab][e.RowHandle].Tapped = !isSelected;
     }
