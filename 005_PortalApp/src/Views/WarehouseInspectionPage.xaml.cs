@@ -33,10 +33,10 @@ public partial class WarehouseInspectionPage : ContentPage
         Resources.Add("InverseEqualityConverter", inverseEqualityConverter);
         Resources.Add("EqualityConverter", equalityConverter);
 
-        var firstToolbarItem = new ToolbarItem();
+        var firstToolbarItem = new ToolbarItem { Text = "Menu" };
         firstToolbarItem.Clicked += ToolbarItem_Clicked;
         ToolbarItems.Add(firstToolbarItem);
-        var secondToolbarItem = new ToolbarItem();
+        var secondToolbarItem = new ToolbarItem { Text = "Menu" };
         secondToolbarItem.Clicked += ToolbarItem_Clicked;
         ToolbarItems.Add(secondToolbarItem);
 
