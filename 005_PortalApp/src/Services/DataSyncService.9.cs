@@ -428,7 +428,10 @@ public partial class DataSyncService : IDataSyncService, IDisposable
                     {
                         // A new player is created from the packaged chime file each time one is
                         // needed.
-                        _audioManager.CreatePlayer(await FileSystem.OpenAppPackageFileAsync("chime.mp3")).Play();
+                        var stream = await FileSystem.OpenAppPackageFileAsync("chime.mp3");
+                        var player = _audioManager.CreatePlayer(stream);
+                        player.PlaybackEnded += (s, args) => { player.Dispose(); stream.Dispose(); };
+                        player.Play();
                         // 14 is the toast text size.
                         var toast = Toast.Make("Overstock Request has been fulfilled.", ToastDuration.Long, 14);
                         await toast.Show();

@@ -192,7 +192,10 @@ public partial class BulkReturnsViewModel : ObservableObject, IViewModel
             // collection, so it chimes whenever any claims exist.
             if (empReturns.Count > EmployeeReturnsData.Count)
             {
-                _audioManager.CreatePlayer(await FileSystem.OpenAppPackageFileAsync("chime.mp3")).Play();
+                var stream = await FileSystem.OpenAppPackageFileAsync("chime.mp3");
+                var player = _audioManager.CreatePlayer(stream);
+                player.PlaybackEnded += (s, args) => { player.Dispose(); stream.Dispose(); };
+                player.Play();
             }
 
             // The collection is replaced rather than edited, so the grid rebinds through the

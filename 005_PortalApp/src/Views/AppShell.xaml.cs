@@ -330,7 +330,9 @@ namespace PortalApp.Views
                 // No chime or toast while the user is already on the tower returns page.
                 if (Shell.Current.CurrentPage is not TowerReturnsPage)
                 {
-                    var player = _audioManager.CreatePlayer(await FileSystem.OpenAppPackageFileAsync("chime.mp3"));
+                    var stream = await FileSystem.OpenAppPackageFileAsync("chime.mp3");
+                    var player = _audioManager.CreatePlayer(stream);
+                    player.PlaybackEnded += (s, args) => { player.Dispose(); stream.Dispose(); };
                     player.Play();
 
                     // Show on-screen alert
