@@ -128,7 +128,16 @@ namespace PortalApp.ReportViews
             GROUP BY pickDate
             ORDER BY pickDate;
         ";
-            var resultSet = await SqlDataProvider.GetDataSetFromQueryStringAsync(sql, "Warehouse");
+            DataSet resultSet;
+            try
+            {
+                resultSet = await SqlDataProvider.GetDataSetFromQueryStringAsync(sql, "Warehouse");
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Debug.WriteLine(ex);
+                return;
+            }
             DataTable dt1 = resultSet.Tables[0];
             DataTable dt2 = resultSet.Tables[1];
             DataTable dt3 = resultSet.Tables[2];

@@ -110,11 +110,19 @@ public partial class ZoneProductivityView : ContentView
     /// </summary>
     private async void GetData()
     {
-        ProductivityData = await SqlDataProvider.GetListFromQueryStringAsync<ZoneProductivity>(
-            @"USE warehouse; EXEC getProductivityAllZones @date;", 
-            "Warehouse", 
-            new SqlParameter("@date", SelectedDate.ToString("yyyyMMdd"))
-        );
+        try
+        {
+            ProductivityData = await SqlDataProvider.GetListFromQueryStringAsync<ZoneProductivity>(
+                @"USE warehouse; EXEC getProductivityAllZones @date;", 
+                "Warehouse", 
+                new SqlParameter("@date", SelectedDate.ToString("yyyyMMdd"))
+            );
+        }
+        catch (Exception ex)
+        {
+            System.Diagnostics.Debug.WriteLine(ex);
+            return;
+        }
 
         // One button per distinct zone, in order of first appearance.
         var zones = ProductivityData.Select(z => z.Zone).Distinct().ToList();
