@@ -51,6 +51,29 @@ public class SyncTests
     }
 
     [Fact]
+    public async Task ChangesTheServerDoesNotAnswerForStayQueued()
+    {
+        var (data, sync) = await OpenAsync();
+        await data.ClearLocalTableAsync<SyncQueue>();
+        var inspection = new WarehouseInspection { Id = 8, InspectionDate = DateTime.Today, SyncSource = "Server" };
+        await data.InsertLocalAsync(inspection);
+        inspection.InspectionOkay = true;
+        inspection.IsDirty = true;
+        await data.UpdateLocalAsync(inspection);
+        await data.InsertLocalAsync(new VehicleInspection { InspectionId = Guid.NewGuid(), IsDirty = true });
+        await data.InsertLocalAsync(new MailPouch { StoreId = "12", Date = DateTime.Today, IsDirty = true });
+        await data.InsertLocalAsync(new CoreDefectItem { SkidId = 1, IsDirty = true });
+        await data.InsertLocalAsync(new InternalTransfer { TransferType = "Parts", IsDirty = true });
+        string[] tables = ["WarehouseInspections", "VehicleInspections", "DailyMailPouches", "CoreDefectItems", "InternalTransfers"];
+
+        foreach (var table in tables)
+            await sync.PushPendingChanges(table);
+
+        var queued = (await data.GetLocalTableAsync<SyncQueue>()).Select(q => q.TableName).Distinct();
+        Assert.Equal(tables.Order(), queued.Order());
+    }
+
+    [Fact]
     public async Task AnUnreachableServerEndsTheStartWithItsErrorAndLeavesLocalRows()
     {
         var (data, sync) = await OpenAsync();
