@@ -61,17 +61,21 @@ public class InspectionTests(AppStart start)
         app.Run("tap Okay");
         Assert.Contains("ACTION SHEET \"Exterior Lights\"", app.Run("tap Check#1"));
         app.Run("tap Okay");
-        for (var item = 2; item <= 14; item++)
+        for (var item = 2; item <= 13; item++)
         {
             app.Run($"tap Check#{item}");
             app.Run("tap Okay");
         }
+        // The repair alert's mail can't be sent here; the page says so and keeps the mark.
+        app.Run("tap Check#14");
+        Assert.Contains("ALERT \"Issue Reporting\": The issue alert could not be sent", app.Run("tap Repair"));
+        app.Run("tap Okay");
         var screen = app.Run("tap Complete");
 
         Assert.DoesNotContain("ALERT", screen);
         using var check = start.Db();
         var saved = check.Table<VehicleInspection>().Single();
-        Assert.Equal(("V12", "ABC123", "120500", "Jane Doe", "O", "O"), (saved.VehicleNumber, saved.PlateNumber, saved.KilometersStart, saved.InspectedBy, saved.ExteriorLights, saved.LastOilChangeKM));
+        Assert.Equal(("V12", "ABC123", "120500", "Jane Doe", "O", "R"), (saved.VehicleNumber, saved.PlateNumber, saved.KilometersStart, saved.InspectedBy, saved.ExteriorLights, saved.LastOilChangeKM));
         Assert.True(saved.InspectionComplete);
         Assert.True(saved.IsDirty);
     }
