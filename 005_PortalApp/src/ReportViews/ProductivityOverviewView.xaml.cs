@@ -78,7 +78,7 @@ public partial class ProductivityOverviewView : ContentView
         DataSet checkoffStats;
         try
         {
-        checkoffStats = await SqlDataProvider.GetDataSetFromQueryStringAsync(@"
+            checkoffStats = await SqlDataProvider.GetDataSetFromQueryStringAsync(@"
             USE warehouse;
             SELECT 
                 COUNT(CASE WHEN orderStatus = 'Incomplete' THEN 1 ELSE NULL END) AS incomplete,

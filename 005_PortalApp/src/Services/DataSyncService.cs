@@ -324,58 +324,58 @@ namespace PortalApp.Services
         {
             try
             {
-            DateTime today = DateTime.Today;
-            // DayOfWeek counts from Sunday as 0, so this is the number of days back to this week's
-            // Monday. Sunday gives (7 + (0 - 1)) % 7 = 6, Wednesday gives (7 + 2) % 7 = 2, and
-            // Monday gives 0.
-            int diff = (7 + (today.DayOfWeek - DayOfWeek.Monday)) % 7;
-            DateTime monday = today.AddDays(-diff);
-            DateTime lastMonday = monday.AddDays(-7);
+                DateTime today = DateTime.Today;
+                // DayOfWeek counts from Sunday as 0, so this is the number of days back to this week's
+                // Monday. Sunday gives (7 + (0 - 1)) % 7 = 6, Wednesday gives (7 + 2) % 7 = 2, and
+                // Monday gives 0.
+                int diff = (7 + (today.DayOfWeek - DayOfWeek.Monday)) % 7;
+                DateTime monday = today.AddDays(-diff);
+                DateTime lastMonday = monday.AddDays(-7);
 
-            var localProductivity = await _dataService.GetLocalTableAsync<ExpressProductivity>();
+                var localProductivity = await _dataService.GetLocalTableAsync<ExpressProductivity>();
 
-            // The server list is fetched on every run, even when local rows already exist, because
-            // the week comparisons below need it.
-            var serverProductivity = await SqlDataProvider.ExecuteStoredProcedureToList<ExpressProductivity>("sp_whs_createExpressProductivityTable", "WarehouseProd");
+                // The server list is fetched on every run, even when local rows already exist, because
+                // the week comparisons below need it.
+                var serverProductivity = await SqlDataProvider.ExecuteStoredProcedureToList<ExpressProductivity>("sp_whs_createExpressProductivityTable", "WarehouseProd");
 
-            if (!localProductivity.Any() && serverProductivity.Any())
-            {
-                await _dataService.InsertLocalAsync(serverProductivity);
-            }
-            else
-            {
-                // --- THIS WEEK ---
-                var localThisWeek = localProductivity
-                    .Where(p => p.StartDate.Date == monday.Date)
-                    .ToList();
-
-                var serverThisWeek = serverProductivity
-                    .Where(p => p.StartDate.Date == monday.Date)
-                    .ToList();
-
-                // If either the local or server signals a change, just
-                // drop local for week and re-insert, as no way to know consistency
-                if (!localThisWeek.Any() || localThisWeek.Count != serverThisWeek.Count)
+                if (!localProductivity.Any() && serverProductivity.Any())
                 {
-                    await _dataService.RemoveLocalAsync(localThisWeek);
-                    await _dataService.InsertLocalAsync(serverThisWeek);
+                    await _dataService.InsertLocalAsync(serverProductivity);
                 }
-
-                // --- LAST WEEK ---
-                var localLastWeek = localProductivity
-                    .Where(p => p.StartDate.Date == lastMonday.Date)
-                    .ToList();
-
-                var serverLastWeek = serverProductivity
-                    .Where(p => p.StartDate.Date == lastMonday.Date)
-                    .ToList();
-
-                if (!localLastWeek.Any() || localLastWeek.Count != serverLastWeek.Count)
+                else
                 {
-                    await _dataService.RemoveLocalAsync(localLastWeek);
-                    await _dataService.InsertLocalAsync(serverLastWeek);
+                    // --- THIS WEEK ---
+                    var localThisWeek = localProductivity
+                        .Where(p => p.StartDate.Date == monday.Date)
+                        .ToList();
+
+                    var serverThisWeek = serverProductivity
+                        .Where(p => p.StartDate.Date == monday.Date)
+                        .ToList();
+
+                    // If either the local or server signals a change, just
+                    // drop local for week and re-insert, as no way to know consistency
+                    if (!localThisWeek.Any() || localThisWeek.Count != serverThisWeek.Count)
+                    {
+                        await _dataService.RemoveLocalAsync(localThisWeek);
+                        await _dataService.InsertLocalAsync(serverThisWeek);
+                    }
+
+                    // --- LAST WEEK ---
+                    var localLastWeek = localProductivity
+                        .Where(p => p.StartDate.Date == lastMonday.Date)
+                        .ToList();
+
+                    var serverLastWeek = serverProductivity
+                        .Where(p => p.StartDate.Date == lastMonday.Date)
+                        .ToList();
+
+                    if (!localLastWeek.Any() || localLastWeek.Count != serverLastWeek.Count)
+                    {
+                        await _dataService.RemoveLocalAsync(localLastWeek);
+                        await _dataService.InsertLocalAsync(serverLastWeek);
+                    }
                 }
-            }
             }
             catch (Exception ex)
             {

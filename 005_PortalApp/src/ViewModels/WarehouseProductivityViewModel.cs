@@ -94,58 +94,56 @@ namespace PortalApp.ViewModels
             var requestedDate = SelectedDate;
             try
             {
-
-
-            // The date is sent as a yyyyMMdd string. Only the first row is read, and its columns
-            // are taken by position 0 to 9.
-            var table = await SqlDataProvider.GetDataTableFromQueryStringAsync(query, "Warehouse",
-                new SqlParameter("@date", requestedDate.ToString("yyyyMMdd")));
-            if (requestedDate != SelectedDate)
-            {
-                return;
-            }
-            var row = table.Rows[0].ItemArray;
-
-            TotalOrdersText = row[0].ToString();
-            ZonedOrdersText = row[1].ToString();
-            TotalLinesText = $"{row[2]} / {row[3]}";
-            decimal statusDivisor = decimal.Parse(row[3].ToString());
-            // Completion is row[2] / row[3] * 100, so 45 of 60 shows "75.0%". A zero divisor shows
-            // "0.0%" instead of throwing.
-            StatusText = (statusDivisor == 0m ? 0m : decimal.Parse(row[2].ToString()) / statusDivisor * 100m).ToString("F1") + "%";
-
-            TimeSpan firstTask = (TimeSpan.TryParse(row[4].ToString(), out TimeSpan parsedFirstTask) ? parsedFirstTask : TimeSpan.Zero);
-            // A zero or unparseable time shows "--:--". Otherwise the time is added to the
-            // selected date, so 13:30 shows "01:30 PM".
-            StartTimeText = firstTask == TimeSpan.Zero ? "--:--" : (SelectedDate.Add(firstTask)).ToString("hh:mm tt");
-
-            TimeSpan lastTask = (TimeSpan.TryParse(row[5].ToString(), out TimeSpan parsedLastTask) ? parsedLastTask : TimeSpan.Zero);
-            FinishTimeText = lastTask == TimeSpan.Zero ? "--:--" : (SelectedDate.Add(lastTask)).ToString("hh:mm tt");
-
-
-            if (firstTask != TimeSpan.Zero)
-            {
-                double taskMinutes;
-                if (!double.TryParse(row[6].ToString(), out taskMinutes))
+                // The date is sent as a yyyyMMdd string. Only the first row is read, and its columns
+                // are taken by position 0 to 9.
+                var table = await SqlDataProvider.GetDataTableFromQueryStringAsync(query, "Warehouse",
+                    new SqlParameter("@date", requestedDate.ToString("yyyyMMdd")));
+                if (requestedDate != SelectedDate)
                 {
-                    // When row[6] is not a number, elapsed time runs from the first task to now. A
-                    // start of 07:00 checked at 10:15 gives 195 minutes, shown as "3H 15M".
-                    taskMinutes = (DateTime.Now.TimeOfDay - firstTask).TotalMinutes;
+                    return;
                 }
-                TimeSpan totalTime = TimeSpan.FromMinutes(taskMinutes);
-                TotalTimeText = $"{totalTime.Hours}H {totalTime.Minutes}M";
-            }
-            else
-            {
-                TotalTimeText = "0H 0M";
-            }
+                var row = table.Rows[0].ItemArray;
+
+                TotalOrdersText = row[0].ToString();
+                ZonedOrdersText = row[1].ToString();
+                TotalLinesText = $"{row[2]} / {row[3]}";
+                decimal statusDivisor = decimal.Parse(row[3].ToString());
+                // Completion is row[2] / row[3] * 100, so 45 of 60 shows "75.0%". A zero divisor shows
+                // "0.0%" instead of throwing.
+                StatusText = (statusDivisor == 0m ? 0m : decimal.Parse(row[2].ToString()) / statusDivisor * 100m).ToString("F1") + "%";
+
+                TimeSpan firstTask = (TimeSpan.TryParse(row[4].ToString(), out TimeSpan parsedFirstTask) ? parsedFirstTask : TimeSpan.Zero);
+                // A zero or unparseable time shows "--:--". Otherwise the time is added to the
+                // selected date, so 13:30 shows "01:30 PM".
+                StartTimeText = firstTask == TimeSpan.Zero ? "--:--" : (SelectedDate.Add(firstTask)).ToString("hh:mm tt");
+
+                TimeSpan lastTask = (TimeSpan.TryParse(row[5].ToString(), out TimeSpan parsedLastTask) ? parsedLastTask : TimeSpan.Zero);
+                FinishTimeText = lastTask == TimeSpan.Zero ? "--:--" : (SelectedDate.Add(lastTask)).ToString("hh:mm tt");
+
+
+                if (firstTask != TimeSpan.Zero)
+                {
+                    double taskMinutes;
+                    if (!double.TryParse(row[6].ToString(), out taskMinutes))
+                    {
+                        // When row[6] is not a number, elapsed time runs from the first task to now. A
+                        // start of 07:00 checked at 10:15 gives 195 minutes, shown as "3H 15M".
+                        taskMinutes = (DateTime.Now.TimeOfDay - firstTask).TotalMinutes;
+                    }
+                    TimeSpan totalTime = TimeSpan.FromMinutes(taskMinutes);
+                    TotalTimeText = $"{totalTime.Hours}H {totalTime.Minutes}M";
+                }
+                else
+                {
+                    TotalTimeText = "0H 0M";
+                }
 
 
 
-            // Counts that are not integers are shown as 0.
-            ZoneCount = (int.TryParse(row[7].ToString(), out int parsedZone) ? parsedZone : 0);
-            PickerCount = (int.TryParse(row[8].ToString(), out int parsedPickers) ? parsedPickers : 0);
-            PackerCount = (int.TryParse(row[9].ToString(), out int parsedPackers) ? parsedPackers : 0);
+                // Counts that are not integers are shown as 0.
+                ZoneCount = (int.TryParse(row[7].ToString(), out int parsedZone) ? parsedZone : 0);
+                PickerCount = (int.TryParse(row[8].ToString(), out int parsedPickers) ? parsedPickers : 0);
+                PackerCount = (int.TryParse(row[9].ToString(), out int parsedPackers) ? parsedPackers : 0);
             }
             catch (Exception)
             {
