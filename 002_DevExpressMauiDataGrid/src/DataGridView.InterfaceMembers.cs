@@ -176,8 +176,7 @@ public partial class DataGridView : View, IDataGrid, IAppearanceOwner, IGridData
 		// and a failed result writes oldValue back into the cell afterwards.
 		async void ValidateCellNoThrow(object rowItem, object oldValue) {
 			try {
-				ValidateItemEventArgs args = null;
-				args = RaiseValidateAndSave(rowItem, GetRowSourceIndex(rowHandle), null, DataChangeType.Updated, () => { });
+				ValidateItemEventArgs args = RaiseValidateAndSave(rowItem, GetRowSourceIndex(rowHandle), null, DataChangeType.Updated, () => { });
 				if(args.IsValidAsync != null)
 					args.IsValid = await args.IsValidAsync;
 
