@@ -428,10 +428,7 @@ public partial class DataSyncService : IDataSyncService, IDisposable
                     {
                         // A new player is created from the packaged chime file each time one is
                         // needed.
-                        var stream = await FileSystem.OpenAppPackageFileAsync("chime.mp3");
-                        var player = _audioManager.CreatePlayer(stream);
-                        player.PlaybackEnded += (s, args) => { player.Dispose(); stream.Dispose(); };
-                        player.Play();
+                        await _audioManager.PlayChimeAsync();
                         // 14 is the toast text size.
                         var toast = Toast.Make("Overstock Request has been fulfilled.", ToastDuration.Long, 14);
                         await toast.Show();

@@ -1,3 +1,4 @@
+using PortalApp.Extensions;
 using System.Collections.ObjectModel;
 using System.Data;
 using CommunityToolkit.Mvvm.ComponentModel;
@@ -192,10 +193,7 @@ public partial class BulkReturnsViewModel : ObservableObject, IViewModel
             // collection, so it chimes whenever any claims exist.
             if (empReturns.Count > EmployeeReturnsData.Count)
             {
-                var stream = await FileSystem.OpenAppPackageFileAsync("chime.mp3");
-                var player = _audioManager.CreatePlayer(stream);
-                player.PlaybackEnded += (s, args) => { player.Dispose(); stream.Dispose(); };
-                player.Play();
+                await _audioManager.PlayChimeAsync();
             }
 
             // The collection is replaced rather than edited, so the grid rebinds through the

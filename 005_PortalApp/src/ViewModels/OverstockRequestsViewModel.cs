@@ -1,3 +1,4 @@
+using PortalApp.Extensions;
 using System.Collections.ObjectModel;
 using System.Text.Json;
 using System.Threading;
@@ -108,10 +109,7 @@ public partial class OverstockRequestsViewModel : ObservableObject, IViewModel
                 await GetOverstockRequests();
                 if (RequestData.Any(r => !r.IsFulfilled))
                 {
-                    var stream = await FileSystem.OpenAppPackageFileAsync("chime.mp3");
-                    var player = _audioManager.CreatePlayer(stream);
-                    player.PlaybackEnded += (s, args) => { player.Dispose(); stream.Dispose(); };
-                    player.Play();
+                    await _audioManager.PlayChimeAsync();
                 }
             });
         }
@@ -125,10 +123,7 @@ public partial class OverstockRequestsViewModel : ObservableObject, IViewModel
             MainThread.BeginInvokeOnMainThread(async () =>
             {
                 await GetOverstockRequests();
-                var stream = await FileSystem.OpenAppPackageFileAsync("chime.mp3");
-                var player = _audioManager.CreatePlayer(stream);
-                player.PlaybackEnded += (s, args) => { player.Dispose(); stream.Dispose(); };
-                player.Play();
+                await _audioManager.PlayChimeAsync();
             });
         }
     }
@@ -138,10 +133,7 @@ public partial class OverstockRequestsViewModel : ObservableObject, IViewModel
         MainThread.BeginInvokeOnMainThread(async () =>
         {
             await GetOverstockRequests();
-            var stream = await FileSystem.OpenAppPackageFileAsync("chime.mp3");
-            var player = _audioManager.CreatePlayer(stream);
-            player.PlaybackEnded += (s, args) => { player.Dispose(); stream.Dispose(); };
-            player.Play();
+            await _audioManager.PlayChimeAsync();
         });
     }
 }

@@ -208,14 +208,7 @@ namespace PortalApp.ViewModels
                 if (RequestData.Any(r => !r.Complete))
                 {
                     // The chime plays on every tick while any request is still open.
-                    var chimeStream = await FileSystem.OpenAppPackageFileAsync("chime.mp3");
-                    var player = _audioManager.CreatePlayer(chimeStream);
-                    player.PlaybackEnded += (s, e) =>
-                    {
-                        player.Dispose();
-                        chimeStream.Dispose();
-                    };
-                    player.Play();
+                    await _audioManager.PlayChimeAsync();
                 }
             });
         }

@@ -1,3 +1,4 @@
+using PortalApp.Extensions;
 using CommunityToolkit.Maui.Alerts;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.ComponentModel;
@@ -330,10 +331,7 @@ namespace PortalApp.Views
                 // No chime or toast while the user is already on the tower returns page.
                 if (Shell.Current.CurrentPage is not TowerReturnsPage)
                 {
-                    var stream = await FileSystem.OpenAppPackageFileAsync("chime.mp3");
-                    var player = _audioManager.CreatePlayer(stream);
-                    player.PlaybackEnded += (s, args) => { player.Dispose(); stream.Dispose(); };
-                    player.Play();
+                    await _audioManager.PlayChimeAsync();
 
                     // Show on-screen alert
                     await Toast.Make("You have incomplete tower returns.", CommunityToolkit.Maui.Core.ToastDuration.Long, 14).Show();
