@@ -248,7 +248,6 @@ public partial class ViewPartTransfersViewModel : ObservableObject, IViewModel
             LastPageNumber = PageCount;
             LastPageButtonEnabled = true;
             BuildPageControl();
-            PageLabelText = $"Page {PageNumber} of {PageCount} ({TransferCount})";
         }
     }
 

@@ -90,7 +90,6 @@ public partial class ViewTireTransfersViewModel: ObservableObject, IViewModel
         PageNumber = num;
         await GetTransfers();
         BuildPageControl();
-        PageLabelText = $"Page {PageNumber} of {PageCount} ({TransferCount})";
     }
     [RelayCommand]
     private async Task GoToPreviousPage()
@@ -100,7 +99,6 @@ public partial class ViewTireTransfersViewModel: ObservableObject, IViewModel
         OnPropertyChanged(nameof(PageNumber));
         await GetTransfers();
         BuildPageControl();
-        PageLabelText = $"Page {PageNumber} of {PageCount} ({TransferCount})";
 
     }
 
@@ -111,7 +109,6 @@ public partial class ViewTireTransfersViewModel: ObservableObject, IViewModel
         OnPropertyChanged(nameof(PageNumber));
         await GetTransfers();
         BuildPageControl();
-        PageLabelText = $"Page {PageNumber} of {PageCount} ({TransferCount})";
     }
     #endregion
 
@@ -161,14 +158,13 @@ public partial class ViewTireTransfersViewModel: ObservableObject, IViewModel
             LastPageButtonEnabled = true;
 
             BuildPageControl();
-
-            PageLabelText = $"Page {PageNumber} of {PageCount} ({TransferCount})";
         }
     }
     private void BuildPageControl()
     {
         // The pager stays hidden when there are no results or only one page.
         PagerVisible = false;
+        PageLabelText = $"Page {PageNumber} of {PageCount} ({TransferCount})";
         if (PageCount <= 1)
         {
             return;
