@@ -297,10 +297,6 @@ public static class SqlDataProvider
                 }
             }
         }
-        catch (Exception ex)
-        {
-            throw;
-        }
         finally
         {
             _dbSemaphore.Release();

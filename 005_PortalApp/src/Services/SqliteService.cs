@@ -101,21 +101,17 @@ namespace PortalApp.Services
 
         public async Task<double> InitializeAsync(IProgress<(double percentComplete, string message, string color)> progress, double current, double contribution)
         {
-            try
+            // Splits this service's share evenly across the steps. For example, a contribution
+            // of 0.3 over 3 steps gives 0.1 each.
+            double stepSize = contribution / TaskDictionary.Count;
+            foreach (var task in TaskDictionary.Keys)
             {
-                // Splits this service's share evenly across the steps. For example, a contribution
-                // of 0.3 over 3 steps gives 0.1 each.
-                double stepSize = contribution / TaskDictionary.Count;
-                foreach (var task in TaskDictionary.Keys)
-                {
-                    // Reported before the step runs, so the label names the step in progress.
-                    progress.Report((current, InitMessage, task));
+                // Reported before the step runs, so the label names the step in progress.
+                progress.Report((current, InitMessage, task));
 
-                    current = await TaskDictionary[task](progress, current, stepSize);
-                }
+                current = await TaskDictionary[task](progress, current, stepSize);
             }
-            catch (Exception) { throw; }
-            
+
             // If a step throws, no later step runs and the exception reaches the caller.
             return current;
         }
