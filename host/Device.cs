@@ -1,5 +1,5 @@
 // The device's part of MAUI Essentials on this machine, as Android gives it to the app:
-// preferences kept in a file, the app's folders, the display, the device, the network, and the main thread.
+// preferences and secure storage kept in files, the app's folders, the display, the device, the network, and the main thread.
 using System.Collections.Concurrent;
 using System.Globalization;
 using System.Reflection;
@@ -18,6 +18,7 @@ namespace PortalApp.Host
         {
             Directory.CreateDirectory(dataDir);
             Hook(typeof(Preferences), "SetDefault", new FilePreferences(Path.Combine(dataDir, "preferences.json")));
+            Hook(typeof(SecureStorage), "SetDefault", new FileSecureStorage(new FilePreferences(Path.Combine(dataDir, "securestorage.json"))));
             Hook(typeof(FileSystem), "SetCurrent", new HostFileSystem(dataDir));
             var device = new HostDevice();
             Hook(typeof(DeviceDisplay), "SetCurrent", device);
@@ -85,6 +86,18 @@ namespace PortalApp.Host
         }
 
         void Save() => File.WriteAllText(file, JsonSerializer.Serialize(all));
+    }
+
+    // Android encrypts secure storage with a key in its keystore; this machine has none, so it is a file of its own.
+    sealed class FileSecureStorage(FilePreferences store) : ISecureStorage
+    {
+        public Task<string> GetAsync(string key) => Task.FromResult(store.Get<string>(key, null, null));
+
+        public Task SetAsync(string key, string value) { store.Set(key, value, null); return Task.CompletedTask; }
+
+        public bool Remove(string key) { var had = store.ContainsKey(key, null); store.Remove(key, null); return had; }
+
+        public void RemoveAll() => store.Clear(null);
     }
 
     sealed class HostFileSystem(string dataDir) : IFileSystem

@@ -28,7 +28,7 @@ namespace PortalApp.ViewModels
         private List<AppUser> _allUsers = new();
         private PasswordHasher Hasher;
 
-        //Additional Users for backdoor logins
+        //Additional built-in users; like every user, each signs in only with a password that its hash verifies
         List<AppUser> extraUsers = new()
         {
             new AppUser {  UserName = "TOWERS1", PasswordHash = string.Empty, Roles = "Towers" },
@@ -114,7 +114,7 @@ namespace PortalApp.ViewModels
                 return;
 
             var user = extraUsers.FirstOrDefault(e => e.UserName == UserName);
-            if (user is not null)
+            if (user is not null && Hasher.VerifyHashedPassword(user.PasswordHash, Password ?? string.Empty) == PasswordVerificationResult.Success)
             {
                 Preferences.Set("User", user.UserName);
                 Preferences.Set("UserRoles", user.Roles);
@@ -199,7 +199,8 @@ namespace PortalApp.ViewModels
             else
             {
                 UserName = user.UserName;
-                Password = user.Password;
+                // A card saved before passwords moved to secure storage still holds its own.
+                Password = await SecureStorage.Default.GetAsync(user.UserName) ?? user.Password;
                 Remembered = user.Remembered!.Value;
                 UserTextboxVisible = false;
                 PasswordTextboxVisible = !user.Remembered.Value;
@@ -227,6 +228,7 @@ namespace PortalApp.ViewModels
                 var existingUser = savedUsers.FirstOrDefault(u => u.UserName == SelectedUser.UserName);
                 
                 savedUsers.RemoveAll(u => u.UserName == SelectedUser.UserName);
+                SecureStorage.Default.Remove(SelectedUser.UserName);
                 Preferences.Set("SavedUsers", JsonSerializer.Serialize(savedUsers));
 
                 await LoadPreferences();
@@ -318,13 +320,16 @@ namespace PortalApp.ViewModels
         // Method to save the username, password and if the user wants to be remembered
         private void SaveUser(string username, string password, bool remember)
         {
+            // A remembered password is kept in the device's secure storage, not in the preferences' plain text.
+            if (remember) SecureStorage.Default.SetAsync(username.ToUpper(), password); else SecureStorage.Default.Remove(username.ToUpper());
+
             // Load existing Users
             var savedUsersJson = Preferences.Get("SavedUsers", String.Empty);
 
             if (String.IsNullOrEmpty(savedUsersJson))
             {
                 // No users saved yet
-                var user = new SavedUser { UserName = username.ToUpper(), Password = remember ? password : string.Empty, Remembered = remember };
+                var user = new SavedUser { UserName = username.ToUpper(), Password = string.Empty, Remembered = remember };
                 var list = new List<SavedUser> { user };
                 Preferences.Set("SavedUsers", JsonSerializer.Serialize(list));
             }
@@ -336,14 +341,14 @@ namespace PortalApp.ViewModels
                 if (existingUser is null)
                 {
                     // Add new user
-                    var user = new SavedUser { UserName = username.ToUpper(), Password = remember ? password : string.Empty, Remembered = remember };
+                    var user = new SavedUser { UserName = username.ToUpper(), Password = string.Empty, Remembered = remember };
                     list.Add(user);
                     Preferences.Set("SavedUsers", JsonSerializer.Serialize(list));
                 }
                 else
                 {
                     // Update
-                    existingUser.Password = (remember) ? password : String.Empty;
+                    existingUser.Password = String.Empty;
                     existingUser.Remembered = remember;
                     Preferences.Set("SavedUsers", JsonSerializer.Serialize(list));
                 }

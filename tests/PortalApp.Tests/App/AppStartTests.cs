@@ -30,6 +30,18 @@ public class AppStartTests(AppStart start)
         Assert.Equal(card, Preferences.Get("SavedUsers", ""));
         start.SignIn(AppStart.Badge.ToLower(), AppStart.Password);
         Assert.Equal(card, Preferences.Get("SavedUsers", ""));
+
+        // Remembered, the password goes to the tablet's secure storage and the card still keeps none; a tap of the card signs in.
+        app.Run("go //login");
+        app.Run("tap Add User");
+        app.Run($"type UserName {AppStart.Badge}");
+        app.Run($"type Password {AppStart.Password}");
+        app.Run("tap Remember Password");
+        app.Run("tap Login");
+        Assert.Equal(card.Replace("false", "true"), Preferences.Get("SavedUsers", ""));
+        app.Run("go //login");
+        app.Run($"tap {AppStart.Badge}");
+        Assert.StartsWith("== DashboardPage", app.Run($"tap {AppStart.Badge}"));
     }
 
     [Fact]
@@ -49,6 +61,9 @@ public class AppStartTests(AppStart start)
 
         Assert.StartsWith("== LoginPage", screen);
         Assert.Contains("ALERT \"Login Error\": Password does not match", screen);
+        app.Run("tap Okay");
+        // A built-in account holds no hash, so no password signs it in.
+        Assert.Contains("ALERT \"Login Error\": Password does not match", start.SignIn("TOWERS1", "wrong"));
         app.Run("tap Okay");
     }
 
