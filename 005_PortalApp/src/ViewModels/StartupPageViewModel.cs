@@ -36,7 +36,7 @@ namespace PortalApp.ViewModels
 
         private bool updating;
 
-        private readonly string JsonUrl = "http://www.portal-updates.example/portal/App/version.json";
+        private readonly string JsonUrl = "https://www.portal-updates.example/portal/App/version.json";
 
         private readonly IDataService dataService;
         private readonly IDataSyncService syncService;

@@ -10,7 +10,6 @@ public partial class StartupPage : ContentPage
     {
         InitializeComponent();
         this.viewModel = viewModel;
-        BindingContext = this.viewModel;
 
         BindingContextChanged += (s, e) =>
         {
@@ -31,5 +30,7 @@ public partial class StartupPage : ContentPage
                 };
             }
         };
+        // Set after the handler above is attached, so that it sees this change and listens to the view model.
+        BindingContext = this.viewModel;
     }
 }
