@@ -135,9 +135,10 @@ namespace PortalApp.ViewModels
             if (ins.InspectionOkay) ins.InspectionIssue = false;
             ins.IsDirty = true;
             await _dataService.UpdateLocalAsync(ins, true);
-            // Re-reads the joined view after the local write, so the rows shown carry the saved
-            // values.
+            // Re-reads the joined view after the local write, and the area's rows from it, so the
+            // rows shown and the completion check carry the saved values.
             InspectionViews = await _dataService.RunLocalQueryAsync<WarehouseInspectionView>(GetInspectionsQuery, null);
+            AreaInspections = InspectionViews.Where(iv => AreaInspections.Any(a => a.Id == iv.Id)).ToList();
             SectionData = new ObservableCollection<WarehouseInspectionView>(AreaInspections.Where(d => d.ZoneId == SectionNumber));
             // Sign-off needs every item in the area to be marked either okay or issue.
             CompleteButtonEnabled = AreaInspections.All(i => i.InspectionOkay || i.InspectionIssue) && !complete;
@@ -169,8 +170,9 @@ namespace PortalApp.ViewModels
             ins.IsDirty = true;
             await _dataService.UpdateLocalAsync(ins, true);
             InspectionViews = await _dataService.RunLocalQueryAsync<WarehouseInspectionView>(GetInspectionsQuery, null);
+            AreaInspections = InspectionViews.Where(iv => AreaInspections.Any(a => a.Id == iv.Id)).ToList();
             SectionData = new ObservableCollection<WarehouseInspectionView>(InspectionViews.Where(d => d.ZoneId == SectionNumber));
-            CompleteButtonEnabled = Inspections.All(i => i.InspectionOkay || i.InspectionIssue) && !complete;
+            CompleteButtonEnabled = AreaInspections.All(i => i.InspectionOkay || i.InspectionIssue) && !complete;
             await UpdateIssueReported();
         }
 
@@ -190,6 +192,7 @@ namespace PortalApp.ViewModels
                 ins.IsDirty = true;
                 await _dataService.UpdateLocalAsync(ins, true);
                 InspectionViews = await _dataService.RunLocalQueryAsync<WarehouseInspectionView>(GetInspectionsQuery, null);
+                AreaInspections = InspectionViews.Where(iv => AreaInspections.Any(a => a.Id == iv.Id)).ToList();
                 SectionData = new ObservableCollection<WarehouseInspectionView>(InspectionViews.Where(d => d.ZoneId == SectionNumber));
             }
         }
@@ -223,6 +226,7 @@ namespace PortalApp.ViewModels
             ins.IsDirty = true;
             await _dataService.UpdateLocalAsync(ins, true);
             InspectionViews = await _dataService.RunLocalQueryAsync<WarehouseInspectionView>(GetInspectionsQuery, null);
+            AreaInspections = InspectionViews.Where(iv => AreaInspections.Any(a => a.Id == iv.Id)).ToList();
             SectionData = new ObservableCollection<WarehouseInspectionView>(InspectionViews.Where(d => d.ZoneId == SectionNumber));
             InspectionEdit = null;
             HazardClassPopupOpen = false;
