@@ -541,8 +541,14 @@ public partial class DataSyncService : IDataSyncService, IDisposable
         {
             //normal on shutdown
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            // A failed step leaves the tablet on the rows it has; the timer and handlers still start, as
+            // they do offline, so the ticks sync once the server answers.
+            await WriteToLog($"Sync Start Error: {ex}");
+            _syncTimer = new Timer(OnTimerTick, null, TimeSpan.Zero, TimeSpan.FromSeconds(10));
+            AppLifecycle.Stopped += () => Stop();
+            AppLifecycle.Resumed += () => Resume();
         }
     }
 
