@@ -64,7 +64,14 @@ public class SyncTests
         await data.InsertLocalAsync(new MailPouch { StoreId = "12", Date = DateTime.Today, IsDirty = true });
         await data.InsertLocalAsync(new CoreDefectItem { SkidId = 1, IsDirty = true });
         await data.InsertLocalAsync(new InternalTransfer { TransferType = "Parts", IsDirty = true });
-        string[] tables = ["WarehouseInspections", "VehicleInspections", "DailyMailPouches", "CoreDefectItems", "InternalTransfers"];
+        var week = new ExpressProductivity { Id = 3, Employee = "EMP001", StartDate = DateTime.Today, SyncSource = "Server" };
+        var leftBehind = new TWLeftBehind { ShipId = 9, NumSkids = 1, DateLeft = DateTime.Today, SyncSource = "Server" };
+        await data.InsertLocalAsync(week);
+        await data.InsertLocalAsync(leftBehind);
+        (week.Monday, week.IsDirty, leftBehind.NumSkids, leftBehind.IsDirty) = (40, true, 2, true);
+        await data.UpdateLocalAsync(week);
+        await data.UpdateLocalAsync(leftBehind);
+        string[] tables = ["WarehouseInspections", "VehicleInspections", "DailyMailPouches", "CoreDefectItems", "InternalTransfers", "ExpressProductivity", "TwLeftBehind"];
 
         foreach (var table in tables)
             await sync.PushPendingChanges(table);
@@ -85,6 +92,17 @@ public class SyncTests
 
         Assert.Single(await data.GetLocalTableAsync<AppUser>(u => u.UserName == user.UserName));
         Assert.True(await new UserManager(data).UserHasRole(user.UserName, "Towers"));
+
+        // The start's seeding fails the same way; the sync timer still starts, and its first tick prunes yesterday's rows.
+        await data.InsertLocalAsync(new MailPouch { StoreId = "old", Date = DateTime.Today.AddDays(-1) });
+        TestPlatform.Preferences.Remove("LastPrune");
+        foreach (var seeded in new[] { "LastOrderSeed", "LastTireOrderSeed", "LastDailySeed" })
+            TestPlatform.Preferences.Set(seeded, DateTime.Now);
+        await sync.StartSyncServices(new LocalDataTests.Reports(), 0, 0);
+        for (var i = 0; i < 100 && (await data.GetLocalTableAsync<MailPouch>(p => p.StoreId == "old")).Any(); i++)
+            await Task.Delay(50);
+        sync.Stop();
+        Assert.Empty(await data.GetLocalTableAsync<MailPouch>(p => p.StoreId == "old"));
     }
 
     [Fact]

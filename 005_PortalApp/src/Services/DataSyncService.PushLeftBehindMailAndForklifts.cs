@@ -41,9 +41,10 @@ namespace PortalApp.Services
                         new SqlParameter("@shipments", dirtyUpdates.ToDataTable()) { SqlDbType = System.Data.SqlDbType.Structured, TypeName = "dbo.twLeftBehind_Tvp" }
                         ,new SqlParameter("@userId", user)
                     };
-                        // Success is judged only by this call returning. If it throws, the
-                        // clean-marking and queue removal below are skipped.
+                        // Success is judged by the rows the call returns. With none, or if it throws,
+                        // the clean-marking and queue removal below are skipped.
                         var resp = await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>("app_updateTwLeftBehind", parameters);
+                        if (!resp.Any()) return;    //No answer from the server: the records stay dirty and their entries queued
                         foreach (var item in dirtyUpdates)
                             item.IsDirty = false;  //Mark the item as clean
                         await _dataService.UpdateLocalAsync(dirtyUpdates, false);   //Update all records that are part of the update
@@ -78,9 +79,10 @@ namespace PortalApp.Services
                         new SqlParameter("@shipments", dirtyUpdates.ToDataTable()) { SqlDbType = System.Data.SqlDbType.Structured, TypeName = "dbo.soldemexLeftBehind_Tvp" }
                         ,new SqlParameter("@userId", user)
                     };
-                        // As with the other left-behind table, success is judged only by this call
-                        // returning without an exception.
+                        // As with the other left-behind table, success is judged by the rows the
+                        // call returns.
                         var resp = await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>("app_updateSoldemexLeftBehind", parameters);
+                        if (!resp.Any()) return;    //No answer from the server: the records stay dirty and their entries queued
                         foreach (var item in dirtyUpdates)
                             item.IsDirty = false;  //Mark the item as clean
                         await _dataService.UpdateLocalAsync(dirtyUpdates, false);   //Update all records that are part of the update
@@ -151,11 +153,15 @@ namespace PortalApp.Services
                         ,new SqlParameter("@userId", user)
                     };
                         var resp = await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>("app_updateExpressProductivity", parameters);
-                        foreach (var item in dirtyInserts) 
-                            item.IsDirty = false;  //Mark the item as clean
-                        await _dataService.UpdateLocalAsync(dirtyInserts, false);   //Update all records that are part of the update
+                        // With no answer from the server the records stay dirty, and so queued.
+                        if (resp.Any())
+                        {
+                            foreach (var item in dirtyInserts) 
+                                item.IsDirty = false;  //Mark the item as clean
+                            await _dataService.UpdateLocalAsync(dirtyInserts, false);   //Update all records that are part of the update
+                        }
                     }
-                    await _dataService.RemoveLocalAsync(items);    //Remove all processed sync items on success
+                    await _dataService.RemoveLocalAsync(items.Where(i => !dirty.Any(d => d.IsDirty && d.SyncId.ToString() == i.SyncId)).ToList());    //Remove the sync items of the records the server took; those still dirty stay queued
                 }
                 catch (Exception ex)
                 {
