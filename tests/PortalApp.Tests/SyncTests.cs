@@ -64,14 +64,21 @@ public class SyncTests
         await data.InsertLocalAsync(new MailPouch { StoreId = "12", Date = DateTime.Today, IsDirty = true });
         await data.InsertLocalAsync(new CoreDefectItem { SkidId = 1, IsDirty = true });
         await data.InsertLocalAsync(new InternalTransfer { TransferType = "Parts", IsDirty = true });
-        var week = new ExpressProductivity { Id = 3, Employee = "EMP001", StartDate = DateTime.Today, SyncSource = "Server" };
-        var leftBehind = new TWLeftBehind { ShipId = 9, NumSkids = 1, DateLeft = DateTime.Today, SyncSource = "Server" };
-        await data.InsertLocalAsync(week);
-        await data.InsertLocalAsync(leftBehind);
-        (week.Monday, week.IsDirty, leftBehind.NumSkids, leftBehind.IsDirty) = (40, true, 2, true);
-        await data.UpdateLocalAsync(week);
-        await data.UpdateLocalAsync(leftBehind);
-        string[] tables = ["WarehouseInspections", "VehicleInspections", "DailyMailPouches", "CoreDefectItems", "InternalTransfers", "ExpressProductivity", "TwLeftBehind"];
+        // Rows a sync left and then changed here go up as updates.
+        async Task Change<T>(T row) where T : SyncObject, new()
+        {
+            row.SyncSource = "Server";
+            await data.InsertLocalAsync(row);
+            row.IsDirty = true;
+            await data.UpdateLocalAsync(row);
+        }
+        await Change(new ExpressProductivity { Id = 3, StartDate = DateTime.Today });
+        await Change(new TWLeftBehind { ShipId = 9, DateLeft = DateTime.Today });
+        await Change(new TireStockOrderCheckoff { Id = 5, PoNumber = "PO5" });
+        await Change(new ShippingRecord { WhsShipId = 6, WhsShipDate = DateTime.Today });
+        await Change(new TowerOverstock { Id = 7 });
+        string[] tables = ["WarehouseInspections", "VehicleInspections", "DailyMailPouches", "CoreDefectItems", "InternalTransfers",
+            "ExpressProductivity", "TwLeftBehind", "TireStockOrderCheckoffs", "ShippingRecords", "TowerOverstock"];
 
         foreach (var table in tables)
             await sync.PushPendingChanges(table);
@@ -96,7 +103,7 @@ public class SyncTests
         // The start's seeding fails the same way; the sync timer still starts, and its first tick prunes yesterday's rows.
         await data.InsertLocalAsync(new MailPouch { StoreId = "old", Date = DateTime.Today.AddDays(-1) });
         TestPlatform.Preferences.Remove("LastPrune");
-        foreach (var seeded in new[] { "LastOrderSeed", "LastTireOrderSeed", "LastDailySeed" })
+        foreach (var seeded in new[] { "LastOrderSeed", "LastTireOrderSeed" })
             TestPlatform.Preferences.Set(seeded, DateTime.Now);
         await sync.StartSyncServices(new LocalDataTests.Reports(), 0, 0);
         for (var i = 0; i < 100 && (await data.GetLocalTableAsync<MailPouch>(p => p.StoreId == "old")).Any(); i++)

@@ -139,6 +139,7 @@ namespace PortalApp.Services
                             }
                             await _dataService.UpdateLocalAsync(dirtyInserts, true);   //Update all records that are part of the insert
                         }
+                        if (dirtyInserts.Any(d => d.IsDirty)) return;    //Records the server did not take keep their entries for the next sync
                     }
                     // This runs after the insert so that a record inserted above carries its new
                     // server Id here. It stays in the in-memory dirty list even after being marked
@@ -153,15 +154,12 @@ namespace PortalApp.Services
                         ,new SqlParameter("@userId", user)
                     };
                         var resp = await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>("app_updateExpressProductivity", parameters);
-                        // With no answer from the server the records stay dirty, and so queued.
-                        if (resp.Any())
-                        {
-                            foreach (var item in dirtyInserts) 
-                                item.IsDirty = false;  //Mark the item as clean
-                            await _dataService.UpdateLocalAsync(dirtyInserts, false);   //Update all records that are part of the update
-                        }
+                        if (!resp.Any()) return;    //No answer from the server: the records stay dirty and their entries queued
+                        foreach (var item in dirtyInserts) 
+                            item.IsDirty = false;  //Mark the item as clean
+                        await _dataService.UpdateLocalAsync(dirtyInserts, false);   //Update all records that are part of the update
                     }
-                    await _dataService.RemoveLocalAsync(items.Where(i => !dirty.Any(d => d.IsDirty && d.SyncId.ToString() == i.SyncId)).ToList());    //Remove the sync items of the records the server took; those still dirty stay queued
+                    await _dataService.RemoveLocalAsync(items);    //Remove all processed sync items on success
                 }
                 catch (Exception ex)
                 {

@@ -50,9 +50,10 @@ namespace PortalApp.Services
                     };
 
                     var result = await SqlDataProvider.RunUpdateProcedureAsync_Prod<TireStockOrderCheckoff>("app_updateTireStockOrderCheckoff", parms);
+                    if (!result.Any()) return;    //No answer from the server: the records stay dirty and their entries queued
 
-                    // Flags are cleared only after the procedure returns without throwing, so a
-                    // server failure leaves the rows dirty.
+                    // Flags are cleared only after the procedure returns rows, so a server
+                    // failure leaves the rows dirty.
                     foreach (var item in dirty)
                     {
                         item.IsDirty = false;
@@ -104,6 +105,7 @@ namespace PortalApp.Services
                     };
 
                     var result = await SqlDataProvider.RunUpdateProcedureAsync_Prod<ZoneCompleteCheckoff>("app_updateZoneCompleteCheckoff", parms);
+                    if (!result.Any()) return;    //No answer from the server: the records stay dirty and their entries queued
 
                     foreach (var item in dirty)
                     {
@@ -148,6 +150,7 @@ namespace PortalApp.Services
                     };
 
                     var result = await SqlDataProvider.RunUpdateProcedureAsync_Prod<TireOrderCompleteCheckoff>("app_updateTireOrderCompleteCheckoff", parms);
+                    if (!result.Any()) return;    //No answer from the server: the records stay dirty and their entries queued
 
                     foreach (var item in dirty)
                     {
@@ -192,6 +195,7 @@ namespace PortalApp.Services
                     };
 
                     var result = await SqlDataProvider.RunUpdateProcedureAsync_Prod<PackingCompleteCheckoff>("app_updatePackingCompleteCheckoff", parms);
+                    if (!result.Any()) return;    //No answer from the server: the records stay dirty and their entries queued
 
                     foreach (var item in dirty)
                     {
@@ -235,6 +239,7 @@ namespace PortalApp.Services
                     };
 
                     var result = await SqlDataProvider.RunUpdateProcedureAsync_Prod<BUOverStockOrderCheckoff>("app_updateBUOverStockOrderCheckoff", parms);
+                    if (!result.Any()) return;    //No answer from the server: the records stay dirty and their entries queued
 
                     foreach (var item in dirty)
                     {
@@ -278,6 +283,7 @@ namespace PortalApp.Services
                     };
 
                     var result = await SqlDataProvider.RunUpdateProcedureAsync_Prod<PaintStockOrder>("app_updatePaintStockOrders", parms);
+                    if (!result.Any()) return;    //No answer from the server: the records stay dirty and their entries queued
 
                     foreach (var item in dirty)
                     {
@@ -322,6 +328,7 @@ namespace PortalApp.Services
                     };
 
                     var result = await SqlDataProvider.RunUpdateProcedureAsync_Prod<PaintOrderCheckoff>("app_updatePaintOrderCheckoffs", parms);
+                    if (!result.Any()) return;    //No answer from the server: the records stay dirty and their entries queued
 
                     foreach (var item in dirty)
                     {
@@ -375,7 +382,8 @@ namespace PortalApp.Services
                     new SqlParameter("@userId", DeviceManager.DeviceName)
                         };
 
-                        await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>("app_updateTowerOrderRequests", parms);
+                        var resp = await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>("app_updateTowerOrderRequests", parms);
+                        if (!resp.Any()) return;    //No answer from the server: the records stay dirty and their entries queued
                         // Only the rows that were sent are cleared. Dirty rows from entries that
                         // are not "U" stay dirty.
                         foreach (var item in dirtyUpdates) item.IsDirty = false;
@@ -384,7 +392,7 @@ namespace PortalApp.Services
                     }
 
                     // Removes every entry in the batch, including those that were not pushed, once
-                    // the update step has finished without throwing.
+                    // the server has answered the update step.
                     await _dataService.RemoveLocalAsync(items);
                 }
                 catch (Exception)
@@ -421,7 +429,8 @@ namespace PortalApp.Services
                     new SqlParameter("@request", dirtyUpdates.ToDataTable()),
                     new SqlParameter("@userId", DeviceManager.DeviceName)
                         };
-                        await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>("app_updateOverstockRequests", parms);
+                        var resp = await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>("app_updateOverstockRequests", parms);
+                        if (!resp.Any()) return;    //No answer from the server: the records stay dirty and their entries queued
                         foreach (var item in dirtyUpdates) item.IsDirty = false;
                         await _dataService.UpdateLocalAsync(dirtyUpdates, false);
                     }

@@ -46,9 +46,10 @@ public partial class DataSyncService : IDataSyncService, IDisposable
                     new SqlParameter("@userId", DeviceManager.DeviceName)
                 };
 
-                await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>(
+                var resp = await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>(
                     "app_updateTowerOverstock", parameters
                 );
+                if (!resp.Any()) return;    //No answer from the server: the records stay dirty and their entries queued
 
                 foreach (var item in dirtyUpdates)
                 {
@@ -146,12 +147,13 @@ public partial class DataSyncService : IDataSyncService, IDisposable
                     new SqlParameter("@userId", DeviceManager.DeviceName)
                 };
 
-                await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>(
+                var resp = await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>(
                     "app_updateCoreDefectItems", parameters
                 );
+                if (!resp.Any()) return;    //No answer from the server: the records stay dirty and their entries queued
 
-                // IsDirty is cleared only after the procedure returns. If it throws, the records
-                // stay dirty along with their queue entries.
+                // IsDirty is cleared only after the procedure returns rows. With none, or if it
+                // throws, the records stay dirty along with their queue entries.
                 foreach (var item in dirtyInserts) { item.IsDirty = false; }
                 await _dataService.UpdateLocalAsync(dirtyInserts, false);
             }
@@ -198,9 +200,10 @@ public partial class DataSyncService : IDataSyncService, IDisposable
                     new SqlParameter("@userId", DeviceManager.DeviceName)
                 };
 
-                await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>(
+                var resp = await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>(
                     "app_updateCoreDefectSkids", parameters
                 );
+                if (!resp.Any()) return;    //No answer from the server: the records stay dirty and their entries queued
 
                 foreach (var item in dirtyUpdates) { item.IsDirty = false; }
                 await _dataService.UpdateLocalAsync(dirtyUpdates, false);
@@ -282,9 +285,10 @@ public partial class DataSyncService : IDataSyncService, IDisposable
                     new SqlParameter("@userId", DeviceManager.DeviceName)
                 };
 
-                await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>(
+                var resp = await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>(
                     "app_updateReturnSkidPutaways", parameters
                 );
+                if (!resp.Any()) return;    //No answer from the server: the records stay dirty and their entries queued
 
                 foreach (var item in dirtyInserts) { item.IsDirty = false; }
                 await _dataService.UpdateLocalAsync(dirtyInserts, false);

@@ -11,7 +11,7 @@ public partial class DataSyncService : IDataSyncService, IDisposable
     /// <summary>
     /// Pushes queued InternalTransfer changes. "I" entries go to the insert procedure, and "U"
     /// entries go to the update procedure. The queue batch is cleared only when both calls finish
-    /// without throwing.
+    /// and the update is answered.
     /// </summary>
     private async Task InternalTransfer_SyncToServer(List<SyncQueue> items)
     {
@@ -83,9 +83,10 @@ public partial class DataSyncService : IDataSyncService, IDisposable
                         new("@userId", userId)
                     };
 
-                    // The procedure's result is not read. Rows count as synced once the call
-                    // returns without throwing.
-                    await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>("app_updateInternalTransfers", parameters);
+                    // Rows count as synced once the call returns rows. With none, or if it
+                    // throws, they stay dirty and queued.
+                    var resp = await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>("app_updateInternalTransfers", parameters);
+                    if (!resp.Any()) return;    //No answer from the server: the records stay dirty and their entries queued
 
                     foreach (var item in dirtyUpdates)
                         item.IsDirty = false;
@@ -136,8 +137,9 @@ public partial class DataSyncService : IDataSyncService, IDisposable
                         new("@userId", userId)
                     };
 
-                    // The result is not read. Success means only that no exception was thrown.
-                    await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>("app_updateShippingRecord", parameters);
+                    // Success means that the call returned rows.
+                    var resp = await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>("app_updateShippingRecord", parameters);
+                    if (!resp.Any()) return;    //No answer from the server: the records stay dirty and their entries queued
 
                     foreach (var item in dirtyUpdates)
                         item.IsDirty = false;
@@ -180,8 +182,9 @@ public partial class DataSyncService : IDataSyncService, IDisposable
                         new("@userId", userId)
                     };
 
-                    // The result is not read. Rows are marked clean once the call returns.
-                    await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>("app_updateShippingPlackard", parameters);
+                    // Rows are marked clean once the call returns rows.
+                    var resp = await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>("app_updateShippingPlackard", parameters);
+                    if (!resp.Any()) return;    //No answer from the server: the records stay dirty and their entries queued
 
                     foreach (var item in dirtyUpdates)
                         item.IsDirty = false;
@@ -223,8 +226,9 @@ public partial class DataSyncService : IDataSyncService, IDisposable
                         new("@userId", userId)
                     };
 
-                    // The result is not read. Rows are marked clean once the call returns.
-                    await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>("app_updateExpressLeftBehind", parameters);
+                    // Rows are marked clean once the call returns rows.
+                    var resp = await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>("app_updateExpressLeftBehind", parameters);
+                    if (!resp.Any()) return;    //No answer from the server: the records stay dirty and their entries queued
 
                     foreach (var item in dirtyUpdates)
                         item.IsDirty = false;
@@ -266,8 +270,9 @@ public partial class DataSyncService : IDataSyncService, IDisposable
                         new("@userId", userId)
                     };
 
-                    // The result is not read. Rows are marked clean once the call returns.
-                    await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>("app_updateStockLeftBehind", parameters);
+                    // Rows are marked clean once the call returns rows.
+                    var resp = await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>("app_updateStockLeftBehind", parameters);
+                    if (!resp.Any()) return;    //No answer from the server: the records stay dirty and their entries queued
 
                     foreach (var item in dirtyUpdates)
                         item.IsDirty = false;
@@ -309,8 +314,9 @@ public partial class DataSyncService : IDataSyncService, IDisposable
                         new("@userId", userId)
                     };
 
-                    // The result is not read. Rows are marked clean once the call returns.
-                    await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>("app_updateTiresLeftBehind", parameters);
+                    // Rows are marked clean once the call returns rows.
+                    var resp = await SqlDataProvider.RunUpdateProcedureAsync_Prod<ServerSyncDto>("app_updateTiresLeftBehind", parameters);
+                    if (!resp.Any()) return;    //No answer from the server: the records stay dirty and their entries queued
 
                     foreach (var item in dirtyUpdates)
                         item.IsDirty = false;

@@ -31,9 +31,9 @@ public sealed class AppStart
             db.Insert(new AppUser { Id = "1", UserName = Badge, PasswordHash = new PasswordHasher().HashPassword(Password), Roles = "IT, Towers, Bulk, Tires, Express, Shipping, Returns, Transfers" });
         }
         FirstScreen = App.Start(dataDir);
-        // Today's order, tire and paint tables count as seeded, as a sync leaves them, so the sync timer's
-        // ticks leave alone the rows that each test seeds.
-        foreach (var seeded in new[] { "LastOrderSeed", "LastTireOrderSeed", "LastDailySeed" })
+        // Today's order and tire tables count as seeded, as a sync leaves them, so the sync timer's ticks
+        // leave alone the rows that each test seeds.
+        foreach (var seeded in new[] { "LastOrderSeed", "LastTireOrderSeed" })
             Microsoft.Maui.Storage.Preferences.Set(seeded, DateTime.Now);
         LoginScreen = WaitFor("UserName=Add User");
     }
