@@ -528,28 +528,26 @@ public partial class DataSyncService : IDataSyncService, IDisposable
 
 
             ct.ThrowIfCancellationRequested();
-            // The first tick fires at once, then one every ten seconds.
-            _syncTimer = new Timer(OnTimerTick, null, TimeSpan.Zero, TimeSpan.FromSeconds(10));
-
-            // These handlers are attached once, because Start runs its body only once.
-            AppLifecycle.Stopped += () => Stop();
-            AppLifecycle.Resumed += () => Resume();
-
             sw.Stop();
         }
         catch (OperationCanceledException)
         {
             //normal on shutdown
+            return;
         }
         catch (Exception ex)
         {
-            // A failed step leaves the tablet on the rows it has; the timer and handlers still start, as
-            // they do offline, so the ticks sync once the server answers.
+            // A failed step leaves the tablet on the rows it has; the timer and handlers below still
+            // start, as they do offline, so the ticks sync once the server answers.
             await WriteToLog($"Sync Start Error: {ex}");
-            _syncTimer = new Timer(OnTimerTick, null, TimeSpan.Zero, TimeSpan.FromSeconds(10));
-            AppLifecycle.Stopped += () => Stop();
-            AppLifecycle.Resumed += () => Resume();
         }
+
+        // The first tick fires at once, then one every ten seconds.
+        _syncTimer = new Timer(OnTimerTick, null, TimeSpan.Zero, TimeSpan.FromSeconds(10));
+
+        // These handlers are attached once, because Start runs its body only once.
+        AppLifecycle.Stopped += () => Stop();
+        AppLifecycle.Resumed += () => Resume();
     }
 
     private async Task StartTimerAsync(CancellationToken ct)
